@@ -1,0 +1,90 @@
+/*
+ * Splash form that checks for a running copy through a named mutex and then passes startup to a
+ * background thread. That thread builds the checkout form, tests the database connection and shows
+ * the sign-in dialog modally. It then either closes the splash or hands the signed-in cashier's
+ * details to the checkout form and runs it. Calls back to the splash go through Invoke, because
+ * they come from the worker thread.
+ */
+using System;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace pos {
+    public class StartForm : Form {
+        private void StartForm_Load(object sender, EventArgs e) {
+            try {
+                base.TopMost = false;
+                bool createdNew;
+                // A false createdNew means a mutex named POS already exists elsewhere; when the
+                // mutex is new, ownership is released at once and the field keeps the handle open.
+                this.newMutex = new Mutex(true, "POS", out createdNew);
+                if (createdNew) { this.newMutex.ReleaseMutex(); }
+                else {
+                    MessageBox.Show("收银程序已经在运行中!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    base.Close();
+                }
+                this.th = new Thread(new ParameterizedThreadStart(StartForm.startfn));
+                this.th.IsBackground = true;
+                this.th.Start(this);
+            }
+            catch (Exception) { }
+        }
+
+        public StartForm() { this.InitializeComponent(); }
+
+        private static void startfn(object obj) {
+            try {
+                CheckoutForm pos = new CheckoutForm();
+                if (!pos.database.ConnectData())
+                    ((StartForm)obj).Invoke(new MethodInvoker(delegate {
+                        MessageBox.Show("数据库连接失败!", "兴客隆提示");
+                        ((StartForm)obj).Close();
+                    }));
+
+                RegisterForm register = new RegisterForm(pos.database.con);
+                ((StartForm)obj).Invoke(new MethodInvoker(delegate {
+                    ((StartForm)obj).Hide();
+                }));
+                register.ShowDialog();
+                if (register.cancel)
+                    ((StartForm)obj).Invoke(new MethodInvoker(delegate {
+                        ((StartForm)obj).Close();
+                    }));
+                else {
+                    pos.SetYGH(register.ygh, register.szymc, register.szyid, register.order);
+                    // Application.Run starts a message loop on this worker thread, so the checkout
+                    // form lives on it rather than on the splash thread.
+                    Application.Run(pos);
+                }
+            }
+            catch (Exception) { }
+        }
+
+        protected override void Dispose(bool disposing) {
+            if (disposing && (this.components != null)) this.components.Dispose();
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent() {
+            System.ComponentModel.ComponentResourceManager manager = new System.ComponentModel.ComponentResourceManager(typeof(StartForm));
+            base.SuspendLayout();
+            base.AutoScaleDimensions = new global::System.Drawing. SizeF(6f, 12f);
+            base.AutoScaleMode = AutoScaleMode.Font;
+            this.BackgroundImage = (global::System.Drawing. Image)manager.GetObject("$this.BackgroundImage");
+            this.BackgroundImageLayout = ImageLayout.Stretch;
+            base.ClientSize = new global::System.Drawing. Size(400, 300);
+            base.FormBorderStyle = FormBorderStyle.None;
+            base.Icon = (global::System.Drawing. Icon)manager.GetObject("$this.Icon");
+            base.Name = "StartForm";
+            base.Opacity = 0.9;
+            base.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "StartForm";
+            base.Load += new EventHandler(this.StartForm_Load);
+            base.ResumeLayout(false);
+        }
+
+        private Thread th;
+        private Mutex newMutex = null;
+        private System.ComponentModel.IContainer components = null;
+    }
+}
