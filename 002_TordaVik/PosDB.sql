@@ -476,7 +476,7 @@ FROM spck_table WHERE spkh IS NOT NULL GROUP BY spkh;
 -- first rows
 INSERT INTO CXSet_Table (id, qc, qczk, qczktj, cz, czhyzk, czhytj, jm, jmfxe, jmjje, jmtj, xfjf)
     VALUES (1, 0, 1, 0, 0, 1, 0, 0, 0, 0, 0, 1);
-INSERT INTO QX_TB (id, inije, zjje, time) VALUES (1, 0, 0, '2000-01-01 00:00:00');
+INSERT INTO QX_TB (id, inije, zjje, time) VALUES (1, 0, 0, datetime('now', 'localtime'));
 INSERT INTO TMSet_Table (id, BSM, SPM, ZSM, XSM) VALUES (1, '', 0, 0, 0);
 INSERT INTO TMSet_Table (id, BSM, SPM, ZSM, XSM) VALUES (2, '', 0, 0, 0);
 INSERT INTO TMSet_Table (id, BSM, SPM, ZSM, XSM) VALUES (3, '', 0, 0, 0);

@@ -44,10 +44,7 @@ namespace TordaVik
                     while (Dr.Read())
                     {
                         hykh = Convert.ToString(Dr["HYKH"]);
-                        // This reads the "ygh" column, while GetHYStruct and Getygh read "yg_id".
-                        // If the column is absent, the exception returns 0 even though the member
-                        // exists.
-                        ygh = Convert.ToInt32(Dr["ygh"]);
+                        ygh = Convert.ToInt32(Dr["yg_id"]);
                         phone = Convert.ToString(Dr["Phone"]);
                         ydhjf = Convert.ToInt32(Dr["YDHJF"]);
                         zjf = Convert.ToInt32(Dr["ZJF"]);
@@ -824,9 +821,9 @@ namespace TordaVik
                 {
 
                     SQLinsert.Parameters.Add("@HYKH", DbType.String, 50, "HYKH").Value = hykh;
-                    // The date is stored as the current culture's short date text, not a full
+                    // The date is stored as yyyy-MM-dd text, not a full
                     // DateTime. StartTime records the day the card was created.
-                    SQLinsert.Parameters.Add("@StartTime", DbType.DateTime, 4, "StartTime").Value = DateTime.Now.ToShortDateString();
+                    SQLinsert.Parameters.Add("@StartTime", DbType.DateTime, 4, "StartTime").Value = DateTime.Now.ToString("yyyy-MM-dd");
                     SQLinsert.Parameters.Add("@ZT", DbType.Boolean, 1, "ZT").Value = zt;
                     SQLinsert.Parameters.Add("@Phone", DbType.String, 50, "Phone").Value = phone;
                     SQLinsert.Parameters.Add("@address", DbType.String, 50, "address").Value = addree;
@@ -987,7 +984,7 @@ namespace TordaVik
                     SQLupdata.Parameters.Add("@HYKH", DbType.String, 50, "HYKH").Value = hykh;
                     // Every edit overwrites StartTime with today's date, so the card-creation date
                     // does not survive an update. XFCS and yg_id are not touched here.
-                    SQLupdata.Parameters.Add("@StartTime", DbType.DateTime, 4, "StartTime").Value = DateTime.Now.ToShortDateString();
+                    SQLupdata.Parameters.Add("@StartTime", DbType.DateTime, 4, "StartTime").Value = DateTime.Now.ToString("yyyy-MM-dd");
                     SQLupdata.Parameters.Add("@ZT", DbType.Boolean, 1, "ZT").Value = zt;
                     SQLupdata.Parameters.Add("@Phone", DbType.String, 50, "Phone").Value = phone;
                     SQLupdata.Parameters.Add("@address", DbType.String, 50, "address").Value = address;

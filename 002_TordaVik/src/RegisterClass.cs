@@ -234,7 +234,7 @@ namespace TordaVik
             {
                 using (SQLiteCommand cmd = new SQLiteCommand("update LSH_Table set datatime=@datatime where ind=@ind ", con))
                 {
-                    cmd.Parameters.Add("@datatime", DbType.DateTime, 4, "datatime").Value = datatime;
+                    cmd.Parameters.Add("@datatime", DbType.DateTime, 4, "datatime").Value = Convert.ToDateTime(datatime).ToString("yyyy-MM-dd");
                     cmd.Parameters.Add("@ind", DbType.Int32, 4, "ind").Value = ind;
                     return cmd.ExecuteNonQuery();
                 }
@@ -316,7 +316,7 @@ namespace TordaVik
                 {
                     cmd.Parameters.Add("@ygh", DbType.String, 10, "ygh").Value = ygh;
                     cmd.Parameters.Add("@id", DbType.Int32, 4, "id").Value = 1;
-                    cmd.Parameters.Add("@datatime", DbType.DateTime, 4, "datatime").Value = DateTime.Now.ToShortDateString();
+                    cmd.Parameters.Add("@datatime", DbType.DateTime, 4, "datatime").Value = DateTime.Now.ToString("yyyy-MM-dd");
                     cmd.Parameters.Add("@ygmc", DbType.String, 10, "ygmc").Value = mc;
                     cmd.Parameters.Add("@ygkl", DbType.String, 50, "ygkl").Value = kl;
                     cmd.Parameters.Add("@zt", DbType.Boolean, 1, "zt").Value = 0;

@@ -860,9 +860,9 @@ namespace TordaVik
             try
             {
                 if (string.IsNullOrEmpty(data)) { return System.DBNull.Value; }
-                // A date in the short format of the current culture. Text that cannot be parsed is
+                // A date as yyyy-MM-dd text. Text that cannot be parsed is
                 // stored as null.
-                return System.Convert.ToDateTime(data).ToShortDateString();
+                return System.Convert.ToDateTime(data).ToString("yyyy-MM-dd");
             }
             catch (System.Exception)
             {

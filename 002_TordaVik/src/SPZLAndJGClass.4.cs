@@ -762,9 +762,9 @@ namespace TordaVik
                     {
                         curzpsm = tjsp_table.Rows[i]["spzpsm"].ToString();            //调用商品促销时,将促销内容赋值给dataGridView3
                     }
-                    // Parameters are added again on every pass over the same command; the first
-                    // parameter added under each name is the one bound, so later rows would reuse
-                    // the first row's values unless the collection is cleared.
+                    // Parameters are added again on every pass over the same command; the last
+                    // parameter added under each name is the one bound, so each row is written
+                    // with its own values.
                     cmd.Parameters.Add("@SPZPSM", DbType.String, 500, "SPZPSM").Value = curzpsm;
                     cmd.Parameters.Add("@jf", DbType.Boolean, 1, "jf").Value = tjsp_table.Rows[i]["jf"];
                     cmd.Parameters.Add("@SPDQZKJ", DbType.Double, 8, "SPDQZKJ").Value = tjsp_table.Rows[i]["SPDQZKJ"];
@@ -883,7 +883,8 @@ namespace TordaVik
                 {
 
                     // Parameters are added to the same command on every iteration without
-                    // clearing, so the first row's values stay bound for later rows.
+                    // clearing; the last one added under each name is bound, so each row gets
+                    // its own values.
                     cmd.Parameters.Add("@SM", DbType.String, 500, "SM").Value = zp_table.Rows[i]["SM"];
                     cmd.Parameters.Add("@jf", DbType.Int32, 4, "jf").Value = zp_table.Rows[i]["jf"];
                     cmd.Parameters.Add("@id", DbType.Int32, 4, "id").Value = zp_table.Rows[i]["id"];                 

@@ -2318,7 +2318,7 @@ namespace TordaVik
                     "     where " +
                         " [CKDateTime] between '{0} 00:01:59' and '{1} 23:59:59' "+
                         " and (CKYY=2 or CKYY=6)" +
-                        " and (spkh='{2}' or sptm='{2}' or spmc like '%{2}%' or c.sm like '%{2}%') group by [spmc],[spgg],[spdw],[spzl_id],[sphh],[spsize],[spkh]"
+                        " and (spkh='{2}' or sptm='{2}' or spmc like '%{2}%' or c.sm like '%{2}%') group by [spmc],[spgg],[spdw],spck_table.[spzl_id],[sphh],[spsize],[spkh]"
                         , SqlText(starttime), SqlText(endtime), SqlText(lsdh));//即时零售单
                 }
 

@@ -973,7 +973,7 @@ namespace TordaVik
                     // barcode, or a partial match on name or on SPZLTOGHS.sm. The date range still
                     // applies. The inner join drops items that have no SPZLTOGHS row, and an item
                     // with several such rows is counted once per row in the sums.
-                    sqlstring = "SELECT spmc,sptm,sphh,spdw,spgg,spck_table.spzl_id as spzl_id,sum(SPSL) as [spsl],sum(SPJE) as [SPJE],spsize,spkh ,(case  when  sum(SPSL)<=0  then 0 else round(sum(spje)/sum(SPSL),2) end) as [pjjj] from spck_table join SPZLTOGHS as c on c.[spzl_id]=spck_table.[spzl_id]  where CKDateTime between @startdate and @enddate and (spkh=@rkdh or sptm=@rkdh or spmc like '%' || @rkdh || '%' or c.sm like '%' || @rkdh || '%') and CKYY=1     group by  spmc,sptm,sphh,spdw,spgg,spzl_id,spsize,spkh  order by spkh ";
+                    sqlstring = "SELECT spmc,sptm,sphh,spdw,spgg,spck_table.spzl_id as spzl_id,sum(SPSL) as [spsl],sum(SPJE) as [SPJE],spsize,spkh ,(case  when  sum(SPSL)<=0  then 0 else round(sum(spje)/sum(SPSL),2) end) as [pjjj] from spck_table join SPZLTOGHS as c on c.[spzl_id]=spck_table.[spzl_id]  where CKDateTime between @startdate and @enddate and (spkh=@rkdh or sptm=@rkdh or spmc like '%' || @rkdh || '%' or c.sm like '%' || @rkdh || '%') and CKYY=1     group by  spmc,sptm,sphh,spdw,spgg,spck_table.spzl_id,spsize,spkh  order by spkh ";
                  
                 }
 
