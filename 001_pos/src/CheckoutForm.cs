@@ -570,13 +570,13 @@ namespace pos
                 if (qxwz == 2)
                 {
                     if (string.IsNullOrEmpty(printname)) return;
-                    // Encoding.Default gives the bytes in the system code page. The array is
-                    // pinned so its address stays valid while SendBytesToPrinter reads Length
-                    // bytes from it.
-                    byte[] send = Encoding.Default.GetBytes(data);
+                    // Latin-1 (code page 28591) gives each character 0-255 as the byte of the
+                    // same value. The array is pinned so its address stays valid while
+                    // SendBytesToPrinter reads all its bytes.
+                    byte[] send = Encoding.GetEncoding(28591).GetBytes(data);
                     GCHandle hand = GCHandle.Alloc(send, GCHandleType.Pinned);
                     IntPtr ptr = hand.AddrOfPinnedObject();
-                    RawPrinterHelper.SendBytesToPrinter(printname, ptr, Length);    
+                    RawPrinterHelper.SendBytesToPrinter(printname, ptr, send.Length);    
                 }
                 if (qxwz == 3)
                 {

@@ -552,7 +552,7 @@ namespace TordaVik
                 // The receipt id is set before SPCKForTB so that the stock-out is written against
                 // this receipt.
                 spcrkclass.SetSPQTLSid(qtid);
-                spcrkclass.SPCKForTB(ddh_id, 0, lsh, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),2);    //更新销售小票主表 
+                spcrkclass.SPCKForTB(tyg_id, 0, lsh, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),2);    //更新销售小票主表 
                 XSYClass sry=new XSYClass();
                 // XSYClass shares the same connection, so its writes go to the same database file.
                 sry.con=spcrkclass.con;

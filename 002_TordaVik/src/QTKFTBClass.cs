@@ -797,7 +797,7 @@ namespace TordaVik
                 // qctime is expected to be a date string; a time suffix is appended and the
                 // comparison is done on text, so the format must sort the same way as the stored
                 // CKDateTime values.
-                cmd.Parameters.Add("@qctime", System.Data.DbType.String).Value = qctime + " 0:0:59";
+                cmd.Parameters.Add("@qctime", System.Data.DbType.String).Value = qctime + " 00:00:59";
 
                 // This reader is not in a using block, so it stays open if Read throws.
                 System.Data.SQLite.SQLiteDataReader reader = cmd.ExecuteReader();

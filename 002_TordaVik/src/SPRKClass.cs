@@ -254,8 +254,9 @@ namespace TordaVik
                 }
 
 
-                // The production date is normalised the same way as the receipt date. Unparsable
-                // text becomes NULL.
+                // The expiry and production dates are normalised the same way as the receipt
+                // date. Unparsable text becomes NULL.
+                row["bztime"] = CheckData(sprkdata.bztime);
                 row["sctime"] = CheckData(sprkdata.sctime);
 
               
@@ -300,7 +301,7 @@ namespace TordaVik
             if (temp == null)//新增
             {
                 temp = sprktemp_table.NewRow();
-                sprkdata.id = maxid;
+                sprkdata.id = maxid + 1;
                 SetRowData(sprkdata, ref temp);
                 sprktemp_table.Rows.Add(temp);
                 // A new line is appended last, so its 1-based position is the new row count.
@@ -345,7 +346,7 @@ namespace TordaVik
                 if (temp == null)//新增
                 {
                     temp = sprktemp_table.NewRow();
-                    sprkdata.id = maxid;
+                    sprkdata.id = maxid + 1;
                     SetRowData(sprkdata, ref temp);
                     sprktemp_table.Rows.Add(temp);
                     rowcount = sprktemp_table.Rows.Count;
@@ -398,13 +399,21 @@ namespace TordaVik
                 {
                     sprkdata.sptm = (temp["sptm"].ToString());
                 }
-                if (Convert.IsDBNull(temp["spkh"]))
+                if (Convert.IsDBNull(temp["sphh"]))
                 {
                     sprkdata.sphh = null;
                 }
                 else
                 {
-                    sprkdata.sphh = (temp["spkh"].ToString());
+                    sprkdata.sphh = (temp["sphh"].ToString());
+                }
+                if (Convert.IsDBNull(temp["spkh"]))
+                {
+                    sprkdata.spkh = null;
+                }
+                else
+                {
+                    sprkdata.spkh = (temp["spkh"].ToString());
                 }
                 if (Convert.IsDBNull(temp["spdw"]))
                 {
@@ -1023,7 +1032,7 @@ namespace TordaVik
                     command.Parameters.Add("@SPJGRQ", DbType.DateTime, 4, "SPJGRQ").Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
 
-                    if (sprkdata.SM != null)
+                    if (sprkdata.SPZPSM != null)
                     {
                         command.Parameters.Add("@SPZPSM", DbType.String, 50, "SPZPSM").Value = sprkdata.SPZPSM;
                     }
@@ -1903,14 +1912,14 @@ namespace TordaVik
                 case 3://报损出库
                     xsje = 0;
                 xscb = pjjj * spsl;
-                spsl = -xscb;
+                spsl = -spsl;
                 spje = -spje;
                     break;
                
                 case 5://盘亏出库
                     xsje = 0;
                 xscb = pjjj * spsl;
-                spsl = -xscb;
+                spsl = -spsl;
                 spje = -spje;
                     break;
                 // The signs here match a sale, so xscb stays positive while quantity and amount

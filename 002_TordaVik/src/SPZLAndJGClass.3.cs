@@ -135,7 +135,7 @@ namespace TordaVik
                         }
                         else
                         {
-                            return 0;
+                            return -1;
                         }
                     }
                     catch (Exception ex)
@@ -409,7 +409,7 @@ namespace TordaVik
                         {
                             sprkdata.abcl = Convert.ToBoolean(tempdr["abcl"]);
                         }
-                        if (Convert.IsDBNull(tempdr["bztime"]))
+                        if (!tempdr.Table.Columns.Contains("bztime") || Convert.IsDBNull(tempdr["bztime"]))
                         {
                             sprkdata.bztime = null;
                         }

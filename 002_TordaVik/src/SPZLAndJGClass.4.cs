@@ -416,9 +416,8 @@ namespace TordaVik
                         return 0;
                     }
 
-                    // The loop reads every row, so the values kept at the end come from the last
-                    // row, which in this descending order is the oldest record, not the newest.
-                    while (rd.Read())
+                    // Only the first row, the newest purchase, is read.
+                    if (rd.Read())
                     {
 
                         cbjhj = Convert.ToDouble(rd["cbjhj"]);
