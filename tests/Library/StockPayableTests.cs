@@ -25,6 +25,7 @@ namespace tests
             Assert.NotEqual(0, yf.SPCK(1, 5, 0, 0, 50, 0, 1, 1, "RK1", null, rkd));
             DataTable t = yf.Getrkd(d, d, 1, 1);
             Assert.Equal(new object[] { 150.0, DBNull.Value }, new[] { t.Rows[0]["zje"], t.Rows[0]["yzf"] });
+            Assert.Equal(150.0, yf.Getrkd(d, d, 0, 0).Rows[0]["qk"]);
 
             int fkd = yf.InstFKD("FK1", 1, 1, "甲", null);
             Assert.Empty(yf.GetfkdfkMX(fkd).Rows);

@@ -28,6 +28,7 @@ namespace tests
             YSZDClass ys = new YSZDClass { con = con };
             DataTable t = ys.Gettgd("2024-03-20", "2024-03-20", null, 1);
             Assert.Equal(new object[] { 15.0, DBNull.Value }, new[] { t.Rows[0]["zje"], t.Rows[0]["yfk"] });
+            Assert.Equal(15.0, ys.Gettgd("2024-03-20", "2024-03-20", null, 0).Rows[0]["qk"]);
             int skd = ys.InstSKD("SK1", 1, "客户甲", null);
             Assert.Empty(ys.GetskdskMX(skd).Rows);
             ys.InsterTemp(tg, 1, 10, 0, "首付", skd, 15, 0, 15, lsh);
