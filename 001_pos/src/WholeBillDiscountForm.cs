@@ -115,6 +115,7 @@ namespace pos
                 zkje = PaidAmount;
                 MJcheck.Text = "满" + ReductionSpend.ToString("f") + "减" + ReductionValue.ToString("f");
                 MJcheck.Checked = false;
+                MJcheck.Visible = FullReductionEnabled;
                 MJcheck.Enabled = FullReductionEnabled && FullReductionAmount >= ReductionSpend;
                 ZDlab.Text = MinimumPaidAmount > 0 ? "最低限价合计:" + MinimumPaidAmount.ToString("f") : null;
                 SMlab.Text = null;
