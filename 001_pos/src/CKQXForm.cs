@@ -96,11 +96,13 @@ namespace pos
             double je;
             if (!double.TryParse(JEBox.Text.Trim(), out je))
             {
+                SMlab.ForeColor = Color.Red;
                 SMlab.Text = "请输入正确的金额！";
                 JEBox.Select();
                 JEBox.SelectAll();
                 return false;
             }
+            SMlab.ForeColor = Color.FromArgb(0, 0, 192);
             if (ini)
             {
                 tempposqtdatalibclas.SetIniJe(je);
