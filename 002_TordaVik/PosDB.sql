@@ -109,8 +109,7 @@ CREATE TABLE HY_Table (
     XFCS      INTEGER NOT NULL DEFAULT 0,
     ZK        REAL NOT NULL DEFAULT 1,
     KDL       INTEGER NOT NULL DEFAULT 0,
-    yg_id     INTEGER DEFAULT 0,
-    ygh       INTEGER DEFAULT 0
+    yg_id     INTEGER DEFAULT 0
 );
 
 -- 营业员 (salespeople)
@@ -123,7 +122,7 @@ CREATE TABLE XSY_Table (
     img  INTEGER DEFAULT 0
 );
 
--- 销售小票 (bill headers). ygh is an old column read only by XSYClass.
+-- 销售小票 (bill headers)
 CREATE TABLE SPQTXS_Table (
     id      INTEGER PRIMARY KEY AUTOINCREMENT,
     QTLSH   TEXT,
@@ -139,8 +138,7 @@ CREATE TABLE SPQTXS_Table (
     ys      REAL DEFAULT 0,
     dj      REAL DEFAULT 0,
     zp      REAL DEFAULT 0,
-    tg_id   INTEGER DEFAULT 0,
-    ygh     TEXT
+    tg_id   INTEGER DEFAULT 0
 );
 
 -- one row per bill that has a salesperson
@@ -194,7 +192,7 @@ CREATE TABLE rkfkmx_table (
 );
 
 -- 商品出入库 (stock ledger), one row per movement. id must stay the first column (SPRKClass reads Rows[i][0]).
--- SPSL and SPJE are signed (outgoing negative). SPXSJ and SPQTXS_id are old columns read only by XSYClass.
+-- SPSL and SPJE are signed (outgoing negative).
 CREATE TABLE spck_table (
     id         INTEGER PRIMARY KEY AUTOINCREMENT,
     spmc       TEXT,
@@ -223,9 +221,7 @@ CREATE TABLE spck_table (
     sctime     TEXT,
     xl_id      INTEGER DEFAULT 0,
     spkh       TEXT,
-    spsize     TEXT,
-    SPXSJ      REAL,
-    SPQTXS_id  INTEGER
+    spsize     TEXT
 );
 
 -- held bills; its declared types are the column types of the live bill

@@ -2,6 +2,7 @@
  * The customer pole display on a serial port. The till makes a new one each time it reloads its
  * settings and never closes the old one, so the port is opened for each write and closed again.
  */
+using System.IO;
 using System.IO.Ports;
 using System.Text;
 
@@ -42,11 +43,23 @@ namespace TordaVik
         private void Send(string data)
         {
             byte[] bytes = Encoding.GetEncoding(28591).GetBytes(data);
-            using (SerialPort port = new SerialPort(portName, baudRate, Parity.None, dataBits, stopBits))
+            try
             {
-                port.Open();
-                port.Write(bytes, 0, bytes.Length);
-                port.Close();
+                using (SerialPort port = new SerialPort(portName, baudRate, Parity.None, dataBits, stopBits))
+                {
+                    port.Open();
+                    port.Write(bytes, 0, bytes.Length);
+                    port.Close();
+                }
+            }
+            catch (IOException)
+            {
+                // A pseudo-terminal has no modem lines for SerialPort to set, so it cannot be
+                // opened as a serial port; the bytes are written to it as a file.
+                using (FileStream port = new FileStream(portName, FileMode.Open, FileAccess.Write))
+                {
+                    port.Write(bytes, 0, bytes.Length);
+                }
             }
         }
     }

@@ -112,6 +112,9 @@ namespace tests
             Assert.Equal(1, sp.GetRowIndex(b));
             Assert.Equal(b + ",", Ids(sp.GetAllSPZL("BSKL", Start, false)));
             Assert.Equal(2, sp.GetAllSPZL(null, Start, false).Rows.Count);
+            // jy=true leaves out the products marked jy
+            TestDb.Exec(con, "update SPZL_Table set jy=1 where id=@p0", a);
+            Assert.Equal(b + ",", Ids(sp.GetAllSPZL("可乐", Start, true)));
         }
 
         [Fact]
