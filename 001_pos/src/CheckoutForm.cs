@@ -1382,7 +1382,6 @@ namespace pos
                 {
                     e.HasMorePages = false;
                 }
-                g.Dispose();
             }
             catch (Exception ex)
             {
@@ -1690,7 +1689,6 @@ namespace pos
             {
                 e.HasMorePages = false;
             }
-            g.Dispose();
         }
 
         //无密度图象行打印
@@ -2251,13 +2249,12 @@ namespace pos
                 PosSpDataGrid.Columns.Add(sm);
 
                 DataGridViewTextBoxColumn spkc = new DataGridViewTextBoxColumn();
-                // kc, zdlsj and zp_id are hidden with width 0 but remain readable as Cells[10],
-                // Cells[11] and Cells[12].
+                // kc, zdlsj and zp_id are hidden but remain readable as Cells[10], Cells[11] and
+                // Cells[12].
                 spkc.DataPropertyName = "kc";
                 spkc.HeaderText = "kc";
                 spkc.Frozen = false;
                 spkc.ValueType = Type.GetType("System.Double");//暂时冗余
-                spkc.Width = 0;
                 spkc.ReadOnly = true;
                 spkc.Visible = false;
                 ch1 = spkc.HeaderCell;
@@ -2269,7 +2266,6 @@ namespace pos
                 dqlsj1.HeaderText = "zdlsj";
                 dqlsj1.Frozen = false;
                 dqlsj1.ValueType = Type.GetType("System.Double");//暂时冗余
-                dqlsj1.Width = 0;
                 dqlsj1.ReadOnly = true;
                 dqlsj1.Visible = false;
                 ch1 = dqlsj1.HeaderCell;
@@ -2281,7 +2277,6 @@ namespace pos
                 zp_id.HeaderText = "zp_id";
                 zp_id.Frozen = false;
                 zp_id.ValueType = Type.GetType("System.Int32");//暂时冗余
-                zp_id.Width = 0;
                 zp_id.ReadOnly = true;
                 zp_id.Visible = false;
                 ch1 = zp_id.HeaderCell;

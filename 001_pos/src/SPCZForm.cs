@@ -313,7 +313,6 @@ namespace pos
                     c10.HeaderText = "spzl_id";
                     c10.Frozen = false;
                     c10.ValueType = typeof(System.Int32);
-                    c10.Width = 0;
                     c10.ReadOnly = true;
                     c10.Visible = false;
                     DataGridViewColumnHeaderCell hc = c10.HeaderCell;

@@ -274,7 +274,6 @@ namespace pos
             dataGridViewColumn9.HeaderText = "id";
             dataGridViewColumn9.Frozen = true;
             dataGridViewColumn9.ValueType = typeof(int);
-            dataGridViewColumn9.Width = 0;
             dataGridViewColumn9.ReadOnly = true;
             dataGridViewColumn9.Visible = false;
             hdview1 = dataGridViewColumn9.HeaderCell;
