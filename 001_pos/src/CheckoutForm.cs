@@ -3452,9 +3452,9 @@ namespace pos
         {
             try
             {
-                // Sends, rather than posts, an Enter to SPTMBox, so the checkout or item lookup in
-                // SPTMBox_KeyDown finishes before this returns.
-                SendMessage(SPTMBox.Handle, WM_KEYDOWN, 13, (int)1835009);
+                // Runs SPTMBox_KeyDown with Enter, so the checkout or item lookup finishes before
+                // this returns.
+                SPTMBox_KeyDown(SPTMBox, new KeyEventArgs(Keys.Return));
             }
             catch (Exception ex)
             {

@@ -318,14 +318,14 @@ namespace pos
         }
 
         /// <summary>
-        /// Sends a Return key-down message to the text box, so the lookup runs through
-        /// LSHBox_KeyDown rather than through a second copy of that logic.
+        /// Runs LSHBox_KeyDown with Return, so the lookup goes through that handler rather than
+        /// through a second copy of that logic.
         /// </summary>
         private void CZLSDbut_Click(object sender, EventArgs e)
         {
             try
             {
-                SendMessage(this.LSHBox.Handle, WM_KEYDOWN, 0x0D, 0x1C0001);
+                LSHBox_KeyDown(this.LSHBox, new KeyEventArgs(Keys.Return));
             }
             catch (Exception)
             {
@@ -406,7 +406,7 @@ namespace pos
 
         /// <summary>
         /// Opens the receipt search modally with isth set. A non-empty selectedReceiptNo is placed
-        /// in the box and followed by a simulated Enter, so the chosen receipt loads through the
+        /// in the box and LSHBox_KeyDown runs with Return, so the chosen receipt loads through the
         /// same lookup path as typed input.
         /// </summary>
         private void CZLSbut_Click(object sender, EventArgs e)
@@ -419,7 +419,7 @@ namespace pos
                 if (!String.IsNullOrEmpty(f.selectedReceiptNo))
                 {
                     this.LSHBox.Text = f.selectedReceiptNo;
-                    SendMessage(this.LSHBox.Handle, WM_KEYDOWN, 0x0D, 0x1C0001);
+                    LSHBox_KeyDown(this.LSHBox, new KeyEventArgs(Keys.Return));
                 }
             }
             catch (Exception)

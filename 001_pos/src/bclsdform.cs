@@ -947,7 +947,8 @@ namespace pos
                 // Change is what cash, card and UnionPay bring beyond the part of the due the
                 // voucher does not cover; voucher value above the due is never paid back. Example:
                 // due 100, voucher 30, cash 50 and card 30 give 50 + 30 + 0 - 70 = 10.00. A
-                // voucher of 120 on a due of 100 gives 0.00, not 20.
+                // voucher of 120 on a due of 100 gives 0.00, not 20. A refund (due below 0) paid
+                // out in cash gives 0.00 too.
                 double xj = 0;
                 double.TryParse(XJlab.Text, out xj);
                 double yl = 0;
@@ -958,7 +959,7 @@ namespace pos
                 double.TryParse(DJJBox.Text, out dj);
                 double ss = 0;
                 double.TryParse(SSlab.Text, out ss);
-                if (dj < ss)
+                if (dj < ss || ss < 0)
                     ZLlab.Text = (xj + jc + yl - (ss - dj)).ToString("f");
                 else
                     ZLlab.Text = (xj + jc + yl).ToString("f");

@@ -1,0 +1,390 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using pos;
+using TordaVik;
+using Xunit;
+
+namespace tests
+{
+    // The till as StartForm leaves it after sign-in, with a catalogue entered as the back office does.
+    static class TillJobs
+    {
+        // A new product saved from the stock-in sheet (SetSPZL, SetSPJG_Table, SetSPZLForSPJGid, its
+        // initials through InsterJPM), then sl pieces at cost 2 posted by SPRK. dq is the fixed
+        // discount price SPDQZKJ, hyj the member price; abcl false lets the member rates apply.
+        public static int Product(SQLiteConnection con, string mc, string tm, double lsj, double sl, double dq = 0, double hyj = 0, bool abcl = true)
+        {
+            SPRKClass rk = new SPRKClass { con = con };
+            rk.GetCurrentTB();
+            SPRKStruct n = new SPRKStruct();
+            new SPCKRKClass(0, con).Inisprkdata(ref n);
+            n.spmc = mc; n.sptm = tm; n.spkh = "K" + tm; n.splsj = lsj; n.spdqlsj = dq; n.hyj1 = hyj; n.jf = true; n.abcl = abcl;
+            rk.SetSPZL(n);
+            n.spzl_id = rk.GetNewSPZLid();
+            rk.SetSPJG_Table(n);
+            rk.SetSPZLForSPJGid(n.spzl_id, rk.GetNewSPJGid());
+            SPZLTbClass jpm = new SPZLTbClass { con = con };
+            jpm.InsterJPM(n.spzl_id, jpm.GetJPM(n.spzl_id));
+            if (sl != 0)
+            {
+                n.spsl = sl; n.cbjhj = 2;
+                rk.InsertTempTable(n);
+                rk.SPRK(1, 0, "RK" + tm, DateTime.Now.ToString("yyyy-MM-dd"), 0);
+            }
+            return n.spzl_id;
+        }
+
+        // A member at rate zk with cz topped up on the card; returns the member id.
+        public static int Member(SQLiteConnection con, string kh, double zk, double cz)
+        {
+            HYTable hy = new HYTable { con = con };
+            hy.InsertHY(kh, "张三", null, 1, "139" + kh, null, null, zk, 0, true, 0);
+            int id = hy.GetHYid(kh);
+            if (cz != 0) new PosQtDataLibClass { con = con }.InsterCZJE(cz, null, 3, 1, id, null);
+            return id;
+        }
+
+        public static CheckoutForm Pos(SQLiteConnection con)
+        {
+            CheckoutForm f = new CheckoutForm();
+            f.database.con = con;
+            f.SetYGH("1001", "管理员", 1, 1);
+            Call(f, "pos_Load", EventArgs.Empty);
+            return f;
+        }
+
+        // Runs act with Set.xml keys changed (int values for is-keys, strings for bt-keys), then puts
+        // the file back.
+        public static void WithSet(Action act, params object[] keyValues)
+        {
+            string path = Path.Combine(Application.StartupPath, "Set.xml");
+            string keep = File.ReadAllText(path);
+            SetTable set = new SetTable();
+            for (int i = 0; i < keyValues.Length; i += 2)
+            {
+                if (keyValues[i + 1] is int) set.SetHardValuestring((string)keyValues[i], (int)keyValues[i + 1]);
+                else set.SetHardstring((string)keyValues[i], (string)keyValues[i + 1]);
+            }
+            try { act(); }
+            finally { File.WriteAllText(path, keep); }
+        }
+
+        // Calls a handler (sender and e are filled in for event handlers) or any other method.
+        public static object Call(object o, string method, params object[] args)
+        {
+            MethodInfo m = o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+            ParameterInfo[] p = m.GetParameters();
+            bool handler = p.Length == 2 && p[0].ParameterType == typeof(object);
+            return m.Invoke(o, handler ? new[] { o, args.Length > 0 ? args[0] : EventArgs.Empty } : args);
+        }
+
+        public static T Get<T>(Control f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true)[0];
+        }
+
+        public static string Text(Control f, string name) { return f.Controls.Find(name, true)[0].Text; }
+
+        public static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+        }
+
+        // Types code in the barcode box and presses Enter (an empty code is Enter on the empty box).
+        public static void Scan(CheckoutForm f, string code)
+        {
+            Get<TextBox>(f, "SPTMBox").Text = code;
+            Call(f, "SPTMBox_KeyDown", new KeyEventArgs(Keys.Return));
+        }
+
+        public static void Key(Control f, string box, Keys key) { Call(f, box + "_KeyDown", new KeyEventArgs(key)); }
+
+        public static DataGridView Grid(Control f) { return Get<DataGridView>(f, "PosSpDataGrid"); }
+
+        public static string Cell(CheckoutForm f, int row, int col) { return Grid(f).Rows[row].Cells[col].FormattedValue.ToString(); }
+
+        // Runs act while a timer on this thread answers the dialogs it opens, in order; a dialog with
+        // no answer left is closed. Returns the text of every message box shown.
+        public static List<string> Run(Action act, params Action<Form>[] answers)
+        {
+            List<string> shown = new List<string>();
+            Queue<Action<Form>> queue = new Queue<Action<Form>>(answers);
+            HashSet<Form> done = new HashSet<Form>();
+            Exception failed = null;
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += delegate
+            {
+                foreach (Form d in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!d.Modal || !d.Visible || done.Contains(d)) continue;
+                    done.Add(d);
+                    FieldInfo text = d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (text != null) shown.Add((string)text.GetValue(d));
+                    Action<Form> answer = queue.Count > 0 ? queue.Dequeue() : x => x.Close();
+                    // Run outside the tick, so a dialog the answer opens is answered in turn.
+                    d.BeginInvoke((MethodInvoker)delegate
+                    {
+                        try { answer(d); }
+                        catch (Exception e)
+                        {
+                            failed = failed ?? e;
+                            d.Close();
+                        }
+                    });
+                }
+            };
+            t.Start();
+            try { act(); }
+            finally { t.Stop(); t.Dispose(); }
+            if (failed != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failed).Throw();
+            Assert.Empty(queue);
+            return shown;
+        }
+
+        public static double Num(SQLiteConnection con, string sql, params object[] values)
+        {
+            return Convert.ToDouble(TestDb.Scalar(con, sql, values));
+        }
+    }
+
+    public class TillJobsTests
+    {
+        static readonly string Today = DateTime.Now.ToString("yyyyMMdd");
+
+        [Fact]
+        public void Scan_adds_rows_by_barcode_style_and_initials_raises_the_quantity_and_picks_among_several()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "可乐", "6901", 3.5, 20);
+            TillJobs.Product(con, "可比克", "6903", 6.8, 10);
+            var f = TillJobs.Pos(con);
+            var msgs = TillJobs.Run(() =>
+            {
+                TillJobs.Scan(f, "6901");
+                TillJobs.Scan(f, "6901");
+                TillJobs.Scan(f, "K6903");
+                TillJobs.Scan(f, "k");
+                TillJobs.Scan(f, "9999");
+            }, d => { var g = TillJobs.Get<DataGridView>(d, "GridView"); g.CurrentCell = g.Rows[1].Cells[0]; TillJobs.Key(d, "GridView", Keys.Return); });
+            Assert.Equal(new[] { "此商品未加入\"商品目录\"！" }, msgs);
+            Assert.Equal(2, TillJobs.Grid(f).RowCount);
+            Assert.Equal(new[] { "可乐", "2", "7.00" }, new[] { TillJobs.Cell(f, 0, 1), TillJobs.Cell(f, 0, 7), TillJobs.Cell(f, 0, 8) });
+            Assert.Equal(new[] { "可比克", "2", "13.60" }, new[] { TillJobs.Cell(f, 1, 1), TillJobs.Cell(f, 1, 7), TillJobs.Cell(f, 1, 8) });
+            Assert.Equal(new[] { "20.60", "4", "9999" }, new[] { TillJobs.Text(f, "SSlab"), TillJobs.Text(f, "JSlab"), TillJobs.Text(f, "SPTMBox") });
+        }
+
+        [Fact]
+        public void With_zocekc_an_item_without_stock_is_refused()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "毛巾", "6904", 12, 0);
+            TillJobs.WithSet(() =>
+            {
+                var f = TillJobs.Pos(con);
+                Assert.Equal(new[] { "此商品库存为0，禁止销售！" }, TillJobs.Run(() => TillJobs.Scan(f, "6904")));
+                Assert.Equal(0, TillJobs.Grid(f).RowCount);
+            }, "zocekc", 1);
+        }
+
+        [Fact]
+        public void Space_rounds_the_amount_due_in_each_MLFF_mode_on_the_last_row()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "可乐", "6901", 3, 20);
+            TillJobs.Product(con, "糖", "6906", 12.31, 20);
+            var due = new List<string>();
+            for (int mode = 0; mode < 4; mode++)
+                TillJobs.WithSet(() =>
+                {
+                    var f = TillJobs.Pos(con);
+                    TillJobs.Scan(f, "6901");
+                    TillJobs.Scan(f, "6906");
+                    TillJobs.Key(f, "SPTMBox", Keys.Space);
+                    due.Add(TillJobs.Text(f, "SSlab") + " " + TillJobs.Cell(f, 1, 8));
+                }, "ML", 1, "MLFF", mode);
+            Assert.Equal(new[] { "15.30 12.30", "15.30 12.30", "15.40 12.40", "16.00 13.00" }, due);
+        }
+
+        [Fact]
+        public void Settle_by_cash_with_change_salesperson_and_remark_saves_the_bill_and_starts_the_next()
+        {
+            var con = TestDb.Fresh();
+            int p = TillJobs.Product(con, "可乐", "6901", 3.5, 20);
+            TestDb.Exec(con, "insert into XSY_Table (mc,xsgh) values ('李四','01')");
+            var f = TillJobs.Pos(con);
+            TillJobs.Scan(f, "6901");
+            TillJobs.Scan(f, "6901");
+            TillJobs.Run(() => TillJobs.Call(f, "button1_Click"), d =>
+            {
+                Assert.Equal("7.00", TillJobs.Text(d, "XJlab"));
+                TillJobs.Get<TextBox>(d, "XJlab").Text = "20";
+                TillJobs.Key(d, "XJlab", Keys.Enter);
+                Assert.Equal("13.00", TillJobs.Text(d, "ZLlab"));
+                TillJobs.Get<ComboBox>(d, "XSYcombo").Text = "李四";
+                TillJobs.Get<TextBox>(d, "SMBox").Text = "备注1";
+                TillJobs.Call(d, "BCbut_Click");
+            });
+            using (var r = new SQLiteCommand("select QTLSH,ss,xjje,ylje,kfje,dj,ys,sm from SPQTXS_Table", con).ExecuteReader())
+            {
+                Assert.True(r.Read());
+                Assert.Equal(new object[] { Today + "000001-1001", 7.0, 7.0, 0.0, 0.0, 0.0, 7.0, "备注1" }, Enumerable.Range(0, 8).Select(i => r[i]).ToArray());
+            }
+            Assert.Equal("李四", TestDb.Scalar(con, "select xsygh from XSYXS_Table where spqtxs_id=1"));
+            Assert.Equal(new[] { -2.0, 7.0 }, new[] { TillJobs.Num(con, "select SPSL from spck_table where CKYY=2"), TillJobs.Num(con, "select xsje from spck_table where CKYY=2") });
+            Assert.Equal(18.0, new PosQtDataLibClass { con = con }.GetKC(p));
+            Assert.Equal(0, TillJobs.Grid(f).RowCount);
+            Assert.Equal(Today + "000002-1001", TillJobs.Field(f, "lsdh"));
+        }
+
+        [Fact]
+        public void Settle_by_voucher_member_card_and_UnionPay_charges_the_card_and_adds_points()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "可比克", "6903", 6.8, 10, hyj: 6);
+            TillJobs.Product(con, "牙膏", "6905", 10, 10, abcl: false);
+            int hy = TillJobs.Member(con, "8001", 0.9, 100);
+            var f = TillJobs.Pos(con);
+            TillJobs.Scan(f, "6903");
+            TillJobs.Scan(f, "6905");
+            TillJobs.Get<TextBox>(f, "HYKHBox").Text = "8001";
+            TillJobs.Run(() => TillJobs.Key(f, "HYKHBox", Keys.Return), d => TillJobs.Call(d, "OKbut_Click"));
+            Assert.Equal(new[] { "6.00", "9.00", "15.00", "100.00" }, new[] { TillJobs.Cell(f, 0, 8), TillJobs.Cell(f, 1, 8), TillJobs.Text(f, "SSlab"), TillJobs.Text(f, "YElab") });
+            TillJobs.Run(() => TillJobs.Scan(f, ""), d =>
+            {
+                TillJobs.Call(d, "DJJBox_MouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                TillJobs.Get<TextBox>(d, "DJJBox").Text = "2";
+                TillJobs.Key(d, "DJJBox", Keys.Up);
+                Assert.Equal("13.00", TillJobs.Text(d, "KFlab"));
+                TillJobs.Get<TextBox>(d, "KFlab").Text = "10";
+                TillJobs.Key(d, "KFlab", Keys.Up);
+                Assert.Equal(new[] { "0", "3.00", "0.00" }, new[] { TillJobs.Text(d, "XJlab"), TillJobs.Text(d, "YLlab"), TillJobs.Text(d, "ZLlab") });
+                TillJobs.Call(d, "BCbut_Click");
+            });
+            Assert.Equal(new[] { 15.0, 0.0, 3.0, 10.0, 2.0, hy }, new[] { "ss", "xjje", "ylje", "kfje", "dj", "HY_id" }.Select(c => TillJobs.Num(con, "select " + c + " from SPQTXS_Table")));
+            Assert.Equal(90.0, TillJobs.Num(con, "select sum(czje) from QTKF_Table where hy_id=@p0", hy));
+            Assert.Equal(new[] { 15.0, 1.0 }, new[] { TillJobs.Num(con, "select ZJF from HY_Table"), TillJobs.Num(con, "select XFCS from HY_Table") });
+        }
+
+        [Fact]
+        public void F7_holds_the_bill_a_second_F7_recalls_it_with_its_member_and_F5_clears_it()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "可乐", "6901", 3.5, 20);
+            TillJobs.Product(con, "雪碧", "6902", 4, 20);
+            TillJobs.Member(con, "8001", 0.9, 0);
+            var f = TillJobs.Pos(con);
+            TillJobs.Get<TextBox>(f, "HYKHBox").Text = "8001";
+            TillJobs.Run(() => TillJobs.Key(f, "HYKHBox", Keys.Return), d => TillJobs.Call(d, "OKbut_Click"));
+            TillJobs.Scan(f, "6901");
+            f.F1_F12Handle(Keys.F7);
+            Assert.Equal(new[] { "挂单完成!", "", "0.00" }, new[] { TillJobs.Text(f, "DataGridTS"), TillJobs.Text(f, "HYKHBox"), TillJobs.Text(f, "SSlab") });
+            Assert.Equal(1.0, TillJobs.Num(con, "select count(*) from QTLS_Table"));
+            TillJobs.Scan(f, "6902");
+            f.F1_F12Handle(Keys.F7);
+            Assert.Equal(new[] { "可乐", "8001", "3.50" }, new[] { TillJobs.Cell(f, 0, 1), TillJobs.Text(f, "HYKHBox"), TillJobs.Text(f, "SSlab") });
+            Assert.Equal(1, TillJobs.Grid(f).RowCount);
+            Assert.Equal(0.0, TillJobs.Num(con, "select count(*) from QTLS_Table"));
+            f.F1_F12Handle(Keys.F5);
+            Assert.Equal(new[] { "", "0.00" }, new[] { TillJobs.Text(f, "HYKHBox"), TillJobs.Text(f, "SSlab") });
+            Assert.Equal(0, TillJobs.Grid(f).RowCount);
+        }
+
+        [Fact]
+        public void F8_returns_a_line_of_a_receipt_found_in_SalesDetailForm_and_gives_back_stock_and_points()
+        {
+            var con = TestDb.Fresh();
+            int p = TillJobs.Product(con, "可乐", "6901", 3.5, 20);
+            TillJobs.Product(con, "雪碧", "6902", 4, 20);
+            int hy = TillJobs.Member(con, "8001", 1, 0);
+            var f = TillJobs.Pos(con);
+            TillJobs.Get<TextBox>(f, "HYKHBox").Text = "8001";
+            TillJobs.Run(() => TillJobs.Key(f, "HYKHBox", Keys.Return), d => TillJobs.Call(d, "OKbut_Click"));
+            TillJobs.Scan(f, "6902");
+            TillJobs.Scan(f, "6901");
+            TillJobs.Scan(f, "6901");
+            TillJobs.Run(() => TillJobs.Scan(f, ""), d => TillJobs.Call(d, "BCbut_Click"));
+            Assert.Equal(new[] { 18.0, 11.0 }, new[] { new PosQtDataLibClass { con = con }.GetKC(p), TillJobs.Num(con, "select ZJF from HY_Table") });
+
+            TillJobs.Run(() => f.F1_F12Handle(Keys.F8),
+                d =>
+                {
+                    TillJobs.Call(d, "CZLSbut_Click");
+                    var g = TillJobs.Get<DataGridView>(d, "MXdataGrid");
+                    Assert.Equal(2, g.RowCount);
+                    g.ClearSelection();
+                    g.Rows[1].Selected = true;
+                    TillJobs.Call(d, "OKbut_Click");
+                },
+                d =>
+                {
+                    var g = TillJobs.Get<DataGridView>(d, "SPRKGridView");
+                    g.CurrentCell = g.Rows[0].Cells[0];
+                    TillJobs.Call(d, "SPRKGridView_MouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+                });
+            Assert.Equal(new[] { "可乐", "-2", "-7.00", "8001" }, new[] { TillJobs.Cell(f, 0, 1), TillJobs.Cell(f, 0, 7), TillJobs.Cell(f, 0, 8), TillJobs.Text(f, "HYKHBox") });
+            TillJobs.Run(() => TillJobs.Scan(f, ""), d =>
+            {
+                TillJobs.Key(d, "XJlab", Keys.Enter);
+                Assert.Equal(new[] { "-7.00", "0.00" }, new[] { TillJobs.Text(d, "XJlab"), TillJobs.Text(d, "ZLlab") });
+                TillJobs.Call(d, "BCbut_Click");
+            });
+            Assert.Equal(new[] { 20.0, 4.0 }, new[] { new PosQtDataLibClass { con = con }.GetKC(p), TillJobs.Num(con, "select ZJF from HY_Table") });
+            Assert.Equal(new[] { -7.0, -7.0, 1.0, hy }, new[] { "ss", "xjje", "thdh_id", "HY_id" }.Select(c => TillJobs.Num(con, "select " + c + " from SPQTXS_Table where id=2")));
+            Assert.Equal(2.0, TillJobs.Num(con, "select SPSL from spck_table where CKYY=6"));
+        }
+
+        [Fact]
+        public void Sales_detail_lists_the_days_receipts_and_goods_and_filters_by_cashier()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "可乐", "6901", 3.5, 20);
+            var f = TillJobs.Pos(con);
+            for (int i = 0; i < 2; i++)
+            {
+                TillJobs.Scan(f, "6901");
+                TillJobs.Run(() => TillJobs.Scan(f, ""), d => TillJobs.Call(d, "BCbut_Click"));
+            }
+            TestDb.Exec(con, "insert into LSH_Table (ygh,ygmc,ygkl,id,datatime,zt,qx) values ('1002','乙','1002',1,'2000-01-01',0,1)");
+            var s = new SalesDetailForm(con);
+            s.Show();
+            Assert.Equal(2, TillJobs.Get<DataGridView>(s, "SPRKGridView").RowCount);
+            Assert.Equal(new[] { "2", "7.00" }, new[] { TillJobs.Get<DataGridView>(s, "MXdataGrid").Rows[0].Cells[5].FormattedValue.ToString(), TillJobs.Text(s, "HZYYElab") });
+            TillJobs.Get<ComboBox>(s, "YGHcombo").Text = "1002";
+            TillJobs.Call(s, "CZbut_Click");
+            Assert.Equal(0, TillJobs.Get<DataGridView>(s, "SPRKGridView").RowCount);
+        }
+
+        [Fact]
+        public void Pole_display_shows_the_amount_due_and_numpad_plus_opens_the_drawer_through_it()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "可乐", "6901", 3.5, 20);
+            string port = Path.Combine(Application.StartupPath, "pole.out");
+            File.WriteAllText(port, "");
+            TillJobs.WithSet(() =>
+            {
+                var f = TillJobs.Pos(con);
+                TillJobs.Scan(f, "6901");
+                Assert.Equal("\x1BQA3.50\r", File.ReadAllText(port));
+                File.WriteAllText(port, "");
+                f.F1_F12Handle(Keys.Add);
+                Assert.Equal(new byte[] { 27, 112, 0, 60, 255 }, File.ReadAllBytes(port));
+            }, "KX", 1, "KXJK", port, "KXPT", "2400", "YQX", 1, "QX", 1, "QXZL", "27,112,0,60,255");
+        }
+
+        [Fact]
+        public void Exit_asks_first_and_cancelling_keeps_the_till_open()
+        {
+            var con = TestDb.Fresh();
+            var f = TillJobs.Pos(con);
+            TillJobs.Run(() => TillJobs.Call(f, "Closepanel_MouseClick", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)),
+                d => TillJobs.Call(d, "button2_Click"));
+            Assert.Equal(System.Data.ConnectionState.Open, con.State);
+        }
+    }
+}
