@@ -2697,7 +2697,7 @@ namespace pos
         /// 判断小数
         /// </summary>
         /// <param name="ff">去尾舍入类型</param>
-        private bool IsDec(string dec, int ff)
+        internal static bool IsDec(string dec, int ff)
         {
             // Modes 0 to 2 match exactly two decimals with a nonzero last digit: 12.34 matches,
             // but 12.30 and 12.3 do not. Mode 3 needs a nonzero first decimal, so 12.34 matches

@@ -205,15 +205,15 @@ namespace pos
                 if (!double.TryParse(SSBox.Text, out ss))
                     return;
                 double nextss = ss;
-                if (RoundingMethod == 0 && IsDec(ss.ToString(), 0))
+                if (RoundingMethod == 0 && CheckoutForm.IsDec(ss.ToString(), 0))
                     nextss = Math.Round(ss + 0.01, 1);
-                if (RoundingMethod == 1 && IsDec(ss.ToString(), 1))
+                if (RoundingMethod == 1 && CheckoutForm.IsDec(ss.ToString(), 1))
                     nextss = Math.Round(ss - 0.04, 1, MidpointRounding.AwayFromZero);
-                if (RoundingMethod == 2 && IsDec(ss.ToString(), 2))
+                if (RoundingMethod == 2 && CheckoutForm.IsDec(ss.ToString(), 2))
                     nextss = Math.Round(ss + 0.05, 1, MidpointRounding.AwayFromZero);
                 if (RoundingMethod == 3)
                 {
-                    if (IsDec(ss.ToString(), 3))
+                    if (CheckoutForm.IsDec(ss.ToString(), 3))
                         nextss = Math.Ceiling(ss);
                     else
                         nextss = Convert.ToInt32(ss);
@@ -225,19 +225,6 @@ namespace pos
             catch (Exception ex)
             {
             }
-        }
-
-        private bool IsDec(string dec, int ff)
-        {
-            if (ff == 0 || ff == 1 || ff == 2)
-            {
-                return System.Text.RegularExpressions.Regex.IsMatch(dec, @"^[0-9]+\.[0-9]{1}[1-9]{1}$");
-            }
-            else if (ff == 3)
-            {
-                return System.Text.RegularExpressions.Regex.IsMatch(dec, @"^[0-9]+\.[1-9]{1}[0-9]{1}$");
-            }
-            return false;
         }
 
         //确定
