@@ -3344,6 +3344,7 @@ namespace pos
                 IsKX();
                 IsQX();
                 mousehelp = IsToolip();
+                toolTip1.ShowAlways = mousehelp;
                 SetFocer();
             }
             catch (Exception ex)
