@@ -744,9 +744,9 @@ namespace pos
                         }
                         else
                         {
-                            // Removes the current grid row from the bound table. The totals labels
-                            // are not refreshed here.
-                            PosSpDataGrid.Rows.RemoveAt(PosSpDataGrid.CurrentCell.RowIndex);
+                            // Deletes the current row's bound row, as RemoveAt on a bound grid does
+                            // on .NET; the table's RowDeleted handler refreshes the totals.
+                            ((DataRowView)PosSpDataGrid.Rows[PosSpDataGrid.CurrentCell.RowIndex].DataBoundItem).Delete();
                             SetFocer();
                         }
                          
@@ -2882,6 +2882,8 @@ namespace pos
                     bclsdform.ChangeAmount = 0;
                     bclsdform.gmhyclass = gmhyclass;
                     bclsdform.ShowDialog();
+                    // Mono without a window manager gives the till no focus back after a dialog.
+                    SetFocer();
                     // Only DialogResultCode 1 settles the bill. Any other result leaves the bill
                     // open.
                     if (bclsdform.DialogResultCode == 1)

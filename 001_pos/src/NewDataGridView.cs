@@ -128,6 +128,8 @@ namespace pos
             if (tooLow)
             {
                 MessageBox.Show("售价过低，禁止销售！", "提示");
+                // Mono without a window manager gives no focus back after the message.
+                Focus();
             }
             return false;
         }

@@ -1,9 +1,8 @@
 /*
- * Splash form that checks for a running copy through a named mutex and then passes startup to a
- * background thread. That thread builds the checkout form, tests the database connection and shows
- * the sign-in dialog modally. It then either closes the splash or hands the signed-in cashier's
- * details to the checkout form and runs it. Calls back to the splash go through Invoke, because
- * they come from the worker thread.
+ * Splash form that checks for a running copy through a named mutex and then passes startup to
+ * startfn on its own message loop. startfn builds the checkout form, tests the database connection
+ * and shows the sign-in dialog modally. It then either closes the splash or hands the signed-in
+ * cashier's details to the checkout form and shows it.
  */
 using System;
 using System.Threading;
@@ -22,10 +21,10 @@ namespace pos {
                 else {
                     MessageBox.Show("收银程序已经在运行中!", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     base.Close();
+                    return;
                 }
-                this.th = new Thread(new ParameterizedThreadStart(StartForm.startfn));
-                this.th.IsBackground = true;
-                this.th.Start(this);
+                // Start-up runs on this thread's loop: two message loops on Mono's one X connection hang.
+                base.BeginInvoke(new MethodInvoker(delegate { StartForm.startfn(this); }));
             }
             catch (Exception) { }
         }
@@ -35,11 +34,13 @@ namespace pos {
         private static void startfn(object obj) {
             try {
                 CheckoutForm pos = new CheckoutForm();
-                if (!pos.database.ConnectData())
+                if (!pos.database.ConnectData()) {
                     ((StartForm)obj).Invoke(new MethodInvoker(delegate {
                         MessageBox.Show("数据库连接失败!", "兴客隆提示");
                         ((StartForm)obj).Close();
                     }));
+                    return;
+                }
 
                 RegisterForm register = new RegisterForm(pos.database.con);
                 ((StartForm)obj).Invoke(new MethodInvoker(delegate {
@@ -52,9 +53,8 @@ namespace pos {
                     }));
                 else {
                     pos.SetYGH(register.ygh, register.szymc, register.szyid, register.order);
-                    // Application.Run starts a message loop on this worker thread, so the checkout
-                    // form lives on it rather than on the splash thread.
-                    Application.Run(pos);
+                    // The checkout form shows on the splash's loop; 确定退出 ends it with Application.Exit.
+                    pos.Show();
                 }
             }
             catch (Exception) { }

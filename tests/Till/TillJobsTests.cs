@@ -242,6 +242,45 @@ namespace tests
         }
 
         [Fact]
+        public void Start_signs_in_on_the_splashs_own_thread_and_shows_the_till_with_the_cashier()
+        {
+            // Earlier tests' pos_Load took the till's POS mutex on this thread: let it go, so this start is the first copy.
+            System.Threading.Mutex held;
+            if (System.Threading.Mutex.TryOpenExisting("POS", out held))
+                using (held) try { while (true) held.ReleaseMutex(); } catch (ApplicationException) { }
+            TestDb.Fresh();
+            var splash = new StartForm();
+            int thread = System.Threading.Thread.CurrentThread.ManagedThreadId, signIn = 0;
+            TillJobs.Run(() => { splash.Show(); Application.DoEvents(); }, d =>
+            {
+                signIn = System.Threading.Thread.CurrentThread.ManagedThreadId;
+                TillJobs.Get<ComboBox>(d, "YGHcombo").Text = "1001";
+                TillJobs.Get<TextBox>(d, "KLBox").Text = "1001";
+                TillJobs.Call(d, "OKbut_Click");
+            });
+            var till = Application.OpenForms.OfType<CheckoutForm>().Single();
+            Assert.Equal(new object[] { thread, false, true, "1001", Today + "000001-1001" }, new object[] { signIn, splash.Visible, till.Visible, ((ToolStripItem)TillJobs.Field(till, "YGHLabel")).Text, TillJobs.Field(till, "lsdh") });
+            till.Hide();
+        }
+
+        [Fact]
+        public void Delete_removes_the_current_row_from_the_bill_and_the_settled_lines_add_up_to_its_total()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "可乐", "6901", 3.5, 20);
+            TillJobs.Product(con, "雪碧", "6902", 3, 20);
+            var f = TillJobs.Pos(con);
+            TillJobs.Scan(f, "6901");
+            TillJobs.Scan(f, "6902");
+            TillJobs.Grid(f).CurrentCell = TillJobs.Grid(f).Rows[0].Cells[1];
+            f.F1_F12Handle(Keys.Delete);
+            Assert.Equal(new object[] { "6902" }, ((System.Data.DataTable)TillJobs.Grid(f).DataSource).Rows.Cast<System.Data.DataRow>().Select(r => r["sptm"]).ToArray());
+            Assert.Equal("3.00", TillJobs.Text(f, "SSlab"));
+            TillJobs.Run(() => TillJobs.Call(f, "button1_Click"), d => TillJobs.Call(d, "BCbut_Click"));
+            Assert.Equal(new[] { 3.0, 3.0 }, new[] { TillJobs.Num(con, "select ss from SPQTXS_Table"), TillJobs.Num(con, "select sum(xsje) from spck_table where CKYY=2") });
+        }
+
+        [Fact]
         public void Settle_by_voucher_member_card_and_UnionPay_charges_the_card_and_adds_points()
         {
             var con = TestDb.Fresh();
