@@ -25,7 +25,7 @@ CREATE TABLE SPDL_Table (
 );
 CREATE TABLE spxl_Table (
     id    INTEGER PRIMARY KEY AUTOINCREMENT,
-    dl_id INTEGER,
+    dl_id INTEGER REFERENCES SPDL_Table(id) ON DELETE CASCADE,
     xlmc  TEXT
 );
 
@@ -188,8 +188,10 @@ CREATE TABLE rkfkmx_table (
     yfk      REAL DEFAULT 0,
     mck      REAL DEFAULT 0,
     sm       TEXT,
-    fkd_id   INTEGER REFERENCES FKD_Table(id) ON DELETE CASCADE
+    fkd_id   INTEGER
 );
+-- fkd_id is 0 for a payment made without a slip, so it is no foreign key; a deleted slip takes its lines here.
+CREATE TRIGGER FKD_Table_delete AFTER DELETE ON FKD_Table BEGIN DELETE FROM rkfkmx_table WHERE fkd_id = old.id; END;
 
 -- 商品出入库 (stock ledger), one row per movement. id must stay the first column (SPRKClass reads Rows[i][0]).
 -- SPSL and SPJE are signed (outgoing negative).

@@ -251,8 +251,7 @@ namespace TordaVik
                 using (SQLiteCommand com = new SQLiteCommand("INSERT INTO Size_Table (size,BM) VALUES (@size,@BM)", this.con))
                 {
                     com.Parameters.Add("@size", DbType.String, 50, "size").Value = size;
-                    // The BM argument is ignored and NULL is always stored, unlike InsterColor.
-                    com.Parameters.Add("@BM", DbType.String, 50, "BM").Value = System.DBNull.Value;
+                    com.Parameters.Add("@BM", DbType.String, 50, "BM").Value = BM;
 
                     if (com.ExecuteNonQuery() == 0)
                     {

@@ -283,7 +283,7 @@ namespace TordaVik
             try
             {
                 string selectstr = string.Format("SELECT spmc,spkh ,'该商品“零售价”或“会员价”或“特价”其中之一利率为负' as [sm]  FROM SPZLAndSPJG " +
-                    " left join  KCVIEW on KCVIEW.[spzl_id]=SPZLANDSPJG.[id] where  (KCVIEW.[pjjj] > SPZLAndSPJG.SPDQZKJ) or (KCVIEW.[pjjj] > SPZLAndSPJG.SPLSJ) or (KCVIEW.[pjjj] > SPZLAndSPJG.SPHYJ) and SPZLAndSPJG.jy==0");
+                    " left join  KCVIEW on KCVIEW.[spzl_id]=SPZLANDSPJG.[id] where  ((KCVIEW.[pjjj] > SPZLAndSPJG.SPDQZKJ) or (KCVIEW.[pjjj] > SPZLAndSPJG.SPLSJ) or (KCVIEW.[pjjj] > SPZLAndSPJG.SPHYJ)) and SPZLAndSPJG.jy==0");
                 SQLiteDataAdapter adapter = new SQLiteDataAdapter(selectstr, con);
                 adapter.Fill(sprktemp_table);
                 return sprktemp_table;

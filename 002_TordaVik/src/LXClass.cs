@@ -487,10 +487,8 @@ namespace TordaVik
                 }
                 if (dr.Read())
                 {
-                    // kcxx is a double, but it is read through ToInt32, which rounds: a stored 2.5
-                    // comes back as 2 (banker's rounding) and 3.7 as 4. A NULL column throws and
-                    // leaves both ref values as the caller passed them.
-                    kcxx = Convert.ToInt32(dr["kcxx"]);
+                    // A NULL column throws and leaves both ref values as the caller passed them.
+                    kcxx = Convert.ToDouble(dr["kcxx"]);
                     bztx = Convert.ToInt32(dr["bztxtime"]);
 
                 }
@@ -553,8 +551,7 @@ namespace TordaVik
                 }
                 if (dr.Read())
                 {
-                    // The same rounding to an int as GetLXKCXX applies here to a double column.
-                    kcxx = Convert.ToInt32(dr["kcxx"]);
+                    kcxx = Convert.ToDouble(dr["kcxx"]);
                     bztx = Convert.ToInt32(dr["bztxtime"]);
 
                 }

@@ -709,7 +709,7 @@ namespace TordaVik
             string reszje = null;
             try
             {
-                string sqlCX = string.Format("SELECT  spkh  FROM [SPZL_Table] where  id ={0}", spzlid.ToString());
+                string sqlCX = string.Format("SELECT  sphh  FROM [SPZL_Table] where  id ={0}", spzlid.ToString());
                 using (System.Data.SQLite.SQLiteCommand dbcmd = new System.Data.SQLite.SQLiteCommand(sqlCX, con))
                 {
 
@@ -724,7 +724,7 @@ namespace TordaVik
                         if (reader.Read())
                         {
 
-                            reszje = Convert.ToString(reader["spkh"]);
+                            reszje = Convert.ToString(reader["sphh"]);
                         }
                         reader.Close();
                         return reszje;

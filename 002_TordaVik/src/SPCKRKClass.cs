@@ -1183,10 +1183,10 @@ namespace TordaVik
                 // the range. Rows with SPSL 0 are kept only when they still carry an amount. Sales
                 // tied to a credit record (tg_table) whose sold total minus paid total is non-zero
                 // are left out, so open credit sales stay itemised. A credit record with no tgmx
-                // rows gives a NULL difference, which SQL does not treat as non-zero, so its sales
-                // are summarised. When the excluded list is non-empty, rows whose spqtls_id is
-                // NULL fail the NOT IN test and are left out as well.
-                string sqlstr ="select spmc,sptm,sphh,spdw,spgg,spzl_id,spdl_id,xl_id,spkh,spsize   ,sum(SPSL) as [SPSL],sum(xsje) as [xsje],sum(xscb) as[xscb],sum(SPJE) as [SPJE]  from spck_table where  ([CKYY]=2 or [CKYY]=6) and (SPSL<>0 or (SPSL=0 and SPJE<>0))  and spck_table.CKDateTime between @start and @end and spck_table.[spqtls_id] not in  (select [spqt_id] from tg_table  where  ((select sum(a.[xsje]) from spck_table as a where  a.[spqtls_id]=tg_table.[spqt_id] ) -(select sum(tgmx_table.[yfk]) from tgmx_table where tgmx_table.[tg_id]=tg_table.[id])) <>0   ) group by  spmc,sptm,sphh,spdw,spgg,spzl_id,spdl_id,xl_id,spkh,spsize ";
+                // rows counts as nothing paid, so its sales stay itemised too. When the excluded
+                // list is non-empty, rows whose spqtls_id is NULL fail the NOT IN test and are left
+                // out as well.
+                string sqlstr ="select spmc,sptm,sphh,spdw,spgg,spzl_id,spdl_id,xl_id,spkh,spsize   ,sum(SPSL) as [SPSL],sum(xsje) as [xsje],sum(xscb) as[xscb],sum(SPJE) as [SPJE]  from spck_table where  ([CKYY]=2 or [CKYY]=6) and (SPSL<>0 or (SPSL=0 and SPJE<>0))  and spck_table.CKDateTime between @start and @end and spck_table.[spqtls_id] not in  (select [spqt_id] from tg_table  where  ((select sum(a.[xsje]) from spck_table as a where  a.[spqtls_id]=tg_table.[spqt_id] ) -ifnull((select sum(tgmx_table.[yfk]) from tgmx_table where tgmx_table.[tg_id]=tg_table.[id]),0)) <>0   ) group by  spmc,sptm,sphh,spdw,spgg,spzl_id,spdl_id,xl_id,spkh,spsize ";
                 SQLiteDataAdapter sqldataSource = new SQLiteDataAdapter(sqlstr, con);
                 sqldataSource.SelectCommand.Parameters.AddWithValue("@start", start);
                 sqldataSource.SelectCommand.Parameters.AddWithValue("@end", end);
@@ -1346,7 +1346,7 @@ namespace TordaVik
             {
                 // Deletes sale headers in the range unless they are tied to a credit record that
                 // still has an open balance. Run this after GetQTLS has read the totals.
-                string sqlstr = "PRAGMA foreign_keys=1;delete from SPQTXS_Table  where Time between @start and @end and SPQTXS_TABLE.[id] not in  (select [spqt_id] from tg_table  where  ((select sum(a.[xsje]) from spck_table as a where  a.[spqtls_id]=tg_table.[spqt_id] ) -(select sum(tgmx_table.[yfk]) from tgmx_table where tgmx_table.[tg_id]=tg_table.[id])) <>0   ) ";
+                string sqlstr = "PRAGMA foreign_keys=1;delete from SPQTXS_Table  where Time between @start and @end and SPQTXS_TABLE.[id] not in  (select [spqt_id] from tg_table  where  ((select sum(a.[xsje]) from spck_table as a where  a.[spqtls_id]=tg_table.[spqt_id] ) -ifnull((select sum(tgmx_table.[yfk]) from tgmx_table where tgmx_table.[tg_id]=tg_table.[id]),0)) <>0   ) ";
                 SQLiteCommand mycom = new SQLiteCommand(sqlstr, con);
                 mycom.Parameters.AddWithValue("@start", start);
                 mycom.Parameters.AddWithValue("@end", end);
@@ -1543,7 +1543,7 @@ namespace TordaVik
                 // GetQLTable. This lets one merged header replace them. If no header matches, SUM
                 // yields NULL, and the conversion below throws into the empty catch. The ref
                 // values then keep what they held on entry.
-                string sqlstr = "select sum(ss) as ss,sum(xjje) as xj,sum(ylje) as yl,sum(kfje) as kf ,sum(dj) as dj,sum(zp) as zp,sum(ys) as ys from SPQTXS_Table  where Time between @start and @end and SPQTXS_TABLE.[id] not in  (select [spqt_id] from tg_table  where  ((select sum(a.[xsje]) from spck_table as a where  a.[spqtls_id]=tg_table.[spqt_id] ) -(select sum(tgmx_table.[yfk]) from tgmx_table where tgmx_table.[tg_id]=tg_table.[id])) <>0   ) ";
+                string sqlstr = "select sum(ss) as ss,sum(xjje) as xj,sum(ylje) as yl,sum(kfje) as kf ,sum(dj) as dj,sum(zp) as zp,sum(ys) as ys from SPQTXS_Table  where Time between @start and @end and SPQTXS_TABLE.[id] not in  (select [spqt_id] from tg_table  where  ((select sum(a.[xsje]) from spck_table as a where  a.[spqtls_id]=tg_table.[spqt_id] ) -ifnull((select sum(tgmx_table.[yfk]) from tgmx_table where tgmx_table.[tg_id]=tg_table.[id]),0)) <>0   ) ";
                 SQLiteCommand mycom = new SQLiteCommand();
                 mycom.Connection = con;
                 mycom.CommandType = CommandType.Text;
@@ -1617,10 +1617,10 @@ namespace TordaVik
             try
             {
                 // Deletes stock-in orders in the range, except those whose line total is greater
-                // than their payments. Orders that are paid in full, overpaid, or have no lines or
-                // payments (NULL comparison) are removed. Foreign keys are switched on first so
-                // that cascades declared in the schema apply.
-                string sqlstr ="PRAGMA foreign_keys=1;delete from rkd_table where rkd_table.[id] not in (select a.[id] from rkd_table as a where (select sum(b.[SPJE]) from spck_table as b where b.rkd_id=a.id)> (select sum(c.[yfk]) from rkfkmx_table as c where c.[rkdtb_id]=a.id) group by a.[id] ) and rkd_table.rktime between @start and @end; ";
+                // than their payments (no payments count as 0). Orders that are paid in full,
+                // overpaid, or have no lines (NULL comparison) are removed. Foreign keys are
+                // switched on first so that cascades declared in the schema apply.
+                string sqlstr ="PRAGMA foreign_keys=1;delete from rkd_table where rkd_table.[id] not in (select a.[id] from rkd_table as a where (select sum(b.[SPJE]) from spck_table as b where b.rkd_id=a.id)> ifnull((select sum(c.[yfk]) from rkfkmx_table as c where c.[rkdtb_id]=a.id),0) group by a.[id] ) and rkd_table.rktime between @start and @end; ";
                 SQLiteCommand mycom = new SQLiteCommand(sqlstr, con);
                 mycom.Parameters.AddWithValue("@start", start);
                 mycom.Parameters.AddWithValue("@end", end);

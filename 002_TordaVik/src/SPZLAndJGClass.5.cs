@@ -97,7 +97,7 @@ namespace TordaVik
                 // initial-stock label. sel 9 and sel 10 split on the same test.
                 if(sel==0)
                 getstring = @"select a.id,a.[spmc],a.[sphh],a.[SPSL],a.[CKYY],a.[xsje],a.[spgg],a.[spkh],a.[spsize] 
-                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0 end) as [lr] 
+                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0.0 end) as [lr] 
                 ,a.[SPJE],a.[CKDateTime],a.sm
                 , (case a.[CKYY] when 3 then '报废出库' when 5 then '盘亏出库' when 6 then '客户退货入库' when 7 then '采购退货' 
                 when 8 then '拆零组合出库' when 9 then '拆零组合入库' when 10 then '盘盈' when 11 then '前台换货入库' when 13 then '其它原因入库' when 14 then '其它原因出库'
@@ -111,7 +111,7 @@ namespace TordaVik
                  // columns are the same as in sel 0.
                  if(sel==1)
                 getstring = @"select a.id,a.[spmc],a.[sphh],a.[SPSL],a.[CKYY],a.[xsje],a.[spgg],a.[spkh],a.[spsize] 
-                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0 end) as [lr] 
+                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0.0 end) as [lr] 
                 ,a.[SPJE],a.[CKDateTime],a.sm
                 , (case a.[CKYY] when 3 then '报废出库' when 5 then '盘亏出库' when 6 then '客户退货入库' when 7 then '采购退货' 
                 when 8 then '拆零组合出库' when 9 then '拆零组合入库' when 10 then '盘盈' when 11 then '前台换货入库' when 13 then '其它原因入库' when 14 then '其它原因出库'
@@ -123,7 +123,7 @@ namespace TordaVik
                  from spck_table as a where a.CKDateTime between @startdate || ' 00:00:00' and @enddate || ' 23:59:59' and a.[CKYY]=2 order by  a.[CKDateTime] ";
                 if(sel==2)
                 getstring = @"select a.id,a.[spmc],a.[sphh],a.[SPSL],a.[CKYY],a.[xsje],a.[spgg],a.[spkh],a.[spsize] 
-                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0 end) as [lr] 
+                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0.0 end) as [lr] 
                 ,a.[SPJE],a.[CKDateTime],a.sm
                 , (case a.[CKYY] when 3 then '报废出库' when 5 then '盘亏出库' when 6 then '客户退货入库' when 7 then '采购退货' 
                 when 8 then '拆零组合出库' when 9 then '拆零组合入库' when 10 then '盘盈' when 11 then '前台换货入库' when 13 then '其它原因入库' when 14 then '其它原因出库'
@@ -135,7 +135,7 @@ namespace TordaVik
                  from spck_table as a where a.CKDateTime between @startdate || ' 00:00:00' and @enddate || ' 23:59:59' and a.[CKYY]=1 order by  a.[CKDateTime] ";
                       if(sel==3)
                 getstring = @"select a.id,a.[spmc],a.[sphh],a.[SPSL],a.[CKYY],a.[xsje],a.[spgg],a.[spkh],a.[spsize] 
-                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0 end) as [lr] 
+                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0.0 end) as [lr] 
                 ,a.[SPJE],a.[CKDateTime],a.sm
                 , (case a.[CKYY] when 3 then '报废出库' when 5 then '盘亏出库' when 6 then '客户退货入库' when 7 then '采购退货' 
                 when 8 then '拆零组合出库' when 9 then '拆零组合入库' when 10 then '盘盈' when 11 then '前台换货入库' when 13 then '其它原因入库' when 14 then '其它原因出库'
@@ -147,7 +147,7 @@ namespace TordaVik
                  from spck_table as a where a.CKDateTime between @startdate || ' 00:00:00' and @enddate || ' 23:59:59' and a.[CKYY]=5 order by  a.[CKDateTime] ";
                       if(sel==4)
                 getstring = @"select a.id,a.[spmc],a.[sphh],a.[SPSL],a.[CKYY],a.[xsje],a.[spgg],a.[spkh],a.[spsize] 
-                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0 end) as [lr] 
+                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0.0 end) as [lr] 
                 ,a.[SPJE],a.[CKDateTime],a.sm
                 , (case a.[CKYY] when 3 then '报废出库' when 5 then '盘亏出库' when 6 then '客户退货入库' when 7 then '采购退货' 
                 when 8 then '拆零组合出库' when 9 then '拆零组合入库' when 10 then '盘盈' when 11 then '前台换货入库' when 13 then '其它原因入库' when 14 then '其它原因出库'
@@ -159,7 +159,7 @@ namespace TordaVik
                  from spck_table as a where a.CKDateTime between @startdate || ' 00:00:00' and @enddate || ' 23:59:59' and a.[CKYY]=10 order by  a.[CKDateTime] ";
                       if(sel==5)
                 getstring = @"select a.id,a.[spmc],a.[sphh],a.[SPSL],a.[CKYY],a.[xsje],a.[spgg],a.[spkh],a.[spsize] 
-                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0 end) as [lr] 
+                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0.0 end) as [lr] 
                 ,a.[SPJE],a.[CKDateTime],a.sm
                 , (case a.[CKYY] when 3 then '报废出库' when 5 then '盘亏出库' when 6 then '客户退货入库' when 7 then '采购退货' 
                 when 8 then '拆零组合出库' when 9 then '拆零组合入库' when 10 then '盘盈' when 11 then '前台换货入库' when 13 then '其它原因入库' when 14 then '其它原因出库'
@@ -171,7 +171,7 @@ namespace TordaVik
                  from spck_table as a where a.CKDateTime between @startdate || ' 00:00:00' and @enddate || ' 23:59:59' and a.[CKYY]=3 order by  a.[CKDateTime] ";
                 if (sel == 6)
                     getstring = @"select a.id,a.[spmc],a.[sphh],a.[SPSL],a.[CKYY],a.[xsje],a.[spgg],a.[spkh],a.[spsize] 
-                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0 end) as [lr] 
+                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0.0 end) as [lr] 
                 ,a.[SPJE],a.[CKDateTime],a.sm
                 , (case a.[CKYY] when 3 then '报废出库' when 5 then '盘亏出库' when 6 then '客户退货入库' when 7 then '采购退货' 
                 when 8 then '拆零组合出库' when 9 then '拆零组合入库' when 10 then '盘盈' when 11 then '前台换货入库' when 13 then '其它原因入库' when 14 then '其它原因出库'
@@ -183,7 +183,7 @@ namespace TordaVik
                  from spck_table as a where a.CKDateTime between @startdate || ' 00:00:00' and @enddate || ' 23:59:59' and a.[CKYY]=6 order by  a.[CKDateTime] ";
                 if (sel == 7)
                     getstring = @"select a.id,a.[spmc],a.[sphh],a.[SPSL],a.[CKYY],a.[xsje],a.[spgg],a.[spkh],a.[spsize] 
-                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0 end) as [lr] 
+                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0.0 end) as [lr] 
                 ,a.[SPJE],a.[CKDateTime],a.sm
                 , (case a.[CKYY] when 3 then '报废出库' when 5 then '盘亏出库' when 6 then '客户退货入库' when 7 then '采购退货' 
                 when 8 then '拆零组合出库' when 9 then '拆零组合入库' when 10 then '盘盈' when 11 then '前台换货入库' when 13 then '其它原因入库' when 14 then '其它原因出库'
@@ -195,7 +195,7 @@ namespace TordaVik
                  from spck_table as a where a.CKDateTime between @startdate || ' 00:00:00' and @enddate || ' 23:59:59' and a.[CKYY]=7 order by  a.[CKDateTime] ";
                 if (sel == 8)
                     getstring = @"select a.id,a.[spmc],a.[sphh],a.[SPSL],a.[CKYY],a.[xsje],a.[spgg],a.[spkh],a.[spsize] 
-                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0 end) as [lr] 
+                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0.0 end) as [lr] 
                 ,a.[SPJE],a.[CKDateTime],a.sm
                 , (case a.[CKYY] when 3 then '报废出库' when 5 then '盘亏出库' when 6 then '客户退货入库' when 7 then '采购退货' 
                 when 8 then '拆零组合出库' when 9 then '拆零组合入库' when 10 then '盘盈' when 11 then '前台换货入库' when 13 then '其它原因入库' when 14 then '其它原因出库'
@@ -210,7 +210,7 @@ namespace TordaVik
                 // as price adjustments.
                 if(sel==9)
                 getstring = @"select a.id,a.[spmc],a.[sphh],a.[SPSL],a.[CKYY],a.[xsje],a.[spgg],a.[spkh],a.[spsize] 
-                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0 end) as [lr] 
+                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0.0 end) as [lr] 
                 ,a.[SPJE],a.[CKDateTime],a.sm
                 , (case a.[CKYY] when 3 then '报废出库' when 5 then '盘亏出库' when 6 then '客户退货入库' when 7 then '采购退货' 
                 when 8 then '拆零组合出库' when 9 then '拆零组合入库' when 10 then '盘盈' when 11 then '前台换货入库' when 13 then '其它原因入库' when 14 then '其它原因出库'
@@ -226,7 +226,7 @@ namespace TordaVik
                        if(sel==10)
 
                 getstring = @"select a.id,a.[spmc],a.[sphh],a.[SPSL],a.[CKYY],a.[xsje],a.[spgg],a.[spkh],a.[spsize] 
-                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0 end) as [lr] 
+                ,(case a.ckyy when 2 then a.[xsje]-a.[xscb] else 0.0 end) as [lr] 
                 ,a.[SPJE],a.[CKDateTime],a.sm
                 , (case a.[CKYY] when 3 then '报废出库' when 5 then '盘亏出库' when 6 then '客户退货入库' when 7 then '采购退货' 
                 when 8 then '拆零组合出库' when 9 then '拆零组合入库' when 10 then '盘盈' when 11 then '前台换货入库' when 13 then '其它原因入库' when 14 then '其它原因出库'

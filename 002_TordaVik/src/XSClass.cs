@@ -684,7 +684,7 @@ namespace TordaVik
                 " ,round(sum((select sum(xsje-xscb) from spck_table where spck_table.[spqtls_id]=SPQTXS_Table.id)),2) as [lslr] " +
                  " ,round(sum((select sum(xscb) from spck_table where spck_table.[spqtls_id]=SPQTXS_Table.id)),2) as [lscb]" +//成本
                  " From SPQTXS_Table" +
-                " where  Time between '{0} 00:00:00' and '{1} 23:59:30' " +
+                " where  Time between '{0} 00:00:00' and '{1} 23:59:59' " +
                 "   group by date([Time])  order by  [Time] ", SqlText(starttime), SqlText(endtime));
 
                 SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);

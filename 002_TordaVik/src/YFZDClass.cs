@@ -307,11 +307,9 @@ namespace TordaVik
                            }
                            SQLiteDataAdapter da = new SQLiteDataAdapter(sqlstring, con);
                            // Dates are compared as text. The start gets " 00:00 " with a trailing
-                           // space, and the end gets " 23:59", which stops short of seconds. For
-                           // example, endtime "2020-01-05" gives "2020-01-05 23:59", so a receipt
-                           // stamped "2020-01-05 23:59:30" compares greater and is left out.
+                           // space, and the end gets " 23:59:59", so the whole end day is covered.
                            da.SelectCommand.Parameters.AddWithValue("@starttime", starttime + " 00:00 ");
-                           da.SelectCommand.Parameters.AddWithValue("@endtime", endtime + " 23:59");
+                           da.SelectCommand.Parameters.AddWithValue("@endtime", endtime + " 23:59:59");
                            da.Fill(rkd_table);
                            return rkd_table;
             }

@@ -67,6 +67,7 @@ namespace tests
         {
             var con = TestDb.Fresh();
             int id = MasterData.Product(con, "可乐", "690001", 3, kh: "K01");
+            TestDb.Exec(con, "update SPZL_Table set sphh='H01'");
             var tb = new SPZLTbClass { con = con };
             Assert.Equal(1, tb.InsertNewTM("880001", id));
             Assert.Equal(1, tb.InsertNewTM("880002", id));
@@ -78,7 +79,7 @@ namespace tests
             Assert.Equal(1, tb.DelTM(Convert.ToInt32(t.Rows[0]["id"])));
             Assert.Null(tb.GetYPDMForTM("880001"));
             Assert.Single(tb.GetYPDMTB(id).Rows);
-            Assert.Equal(id + "|K01|可乐", tb.GetSPZLid("690001") + "|" + tb.GetSPhh(id) + "|" + tb.GetSPMC(id));
+            Assert.Equal(id + "|H01|可乐", tb.GetSPZLid("690001") + "|" + tb.GetSPhh(id) + "|" + tb.GetSPMC(id));
         }
 
         [Fact]

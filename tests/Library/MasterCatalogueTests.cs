@@ -26,8 +26,10 @@ namespace tests
             Assert.Equal("糖果", lx.GetDLMC(id));
             Assert.Equal(0, lx.GetIdForName("零食"));
 
+            Assert.Equal(1, lx.AddNewTowXL(id, "软糖"));
             Assert.True(lx.DeleteDL(id, 0));
             Assert.Null(lx.GetDLMC(id));
+            Assert.Null(lx.GetspxlTable(id));
             lx.GetSPDLTable();
             Assert.Equal(1, lx.GetRowCount());
             Assert.Equal(-1, lx.GetSPDLMc(id, ref mc));
@@ -65,14 +67,14 @@ namespace tests
             double kcxx = 0;
             int bztx = 0;
 
-            Assert.True(lx.UpdataKCXX(1, 10, 7));
+            Assert.True(lx.UpdataKCXX(1, 2.5, 7));
             lx.GetLXKCXX(1, ref kcxx, ref bztx);
-            Assert.Equal("10|7", kcxx + "|" + bztx);
-            Assert.Equal(2L, TestDb.Scalar(con, "select count(*) from SPZL_Table where kcxx=10 and bztxtime=7"));
+            Assert.Equal("2.5|7", kcxx + "|" + bztx);
+            Assert.Equal(2L, TestDb.Scalar(con, "select count(*) from SPZL_Table where kcxx=2.5 and bztxtime=7"));
 
-            Assert.True(lx.xlUpdataKCXX(2, 4, 3));
+            Assert.True(lx.xlUpdataKCXX(2, 4.5, 3));
             lx.xlGetKCXX(2, ref kcxx, ref bztx);
-            Assert.Equal("4|3", kcxx + "|" + bztx);
+            Assert.Equal("4.5|3", kcxx + "|" + bztx);
             lx.GetLXKCXX(2, ref kcxx, ref bztx);
             Assert.Equal("0|0", kcxx + "|" + bztx);
 
@@ -97,8 +99,8 @@ namespace tests
         public void ColorAndSizeClass_adds_lists_edits_and_deletes_sizes()
         {
             var cs = new ColorAndSizeClass { con = TestDb.Fresh() };
-            int id = cs.InsterSize("XL", null);
-            Assert.Equal("XL", cs.GetSizeTable().Rows[0]["size"]);
+            int id = cs.InsterSize("XL", "X1");
+            Assert.Equal("XL|X1", cs.GetSizeTable().Rows[0]["size"] + "|" + cs.GetSizeTable().Rows[0]["BM"]);
             Assert.True(cs.UpdataSize(id, "XXL"));
             Assert.Equal("XXL", cs.GetSizeTable().Rows[0]["size"]);
             Assert.Equal(1, cs.DelSizeForid(id));

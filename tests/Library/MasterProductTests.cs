@@ -252,7 +252,7 @@ namespace tests
             int a = MasterData.Product(con, "可乐", "690001", 3);
             int b = MasterData.Product(con, "雪碧", "690002", 4);
             MasterData.Move(con, a, 1, 10, 20, when: Today + " 08:00:00");
-            MasterData.Move(con, a, 2, -2, -4, 6, when: Today + " 09:00:00");
+            MasterData.Move(con, a, 2, -2, -4, 5.8, when: Today + " 09:00:00");
             int loss = MasterData.Move(con, a, 3, -1, -2, when: Today + " 10:00:00");
             MasterData.Move(con, b, 3, -1, -2, when: Today + " 11:00:00");
             var sp = new SPZLAndJGClass { con = con };
@@ -261,12 +261,14 @@ namespace tests
             Assert.Equal(2, t.Rows.Count);
             Assert.Equal("报废出库|1|2", t.Rows[0]["kcyy"] + "|" + t.Rows[0]["spsl"] + "|" + t.Rows[0]["spje"]);
 
-            t = sp.GetKCYD2(Today, Today, 1);
-            Assert.Equal("销售出库|2|8", t.Rows[0]["kcyy"] + "|" + t.Rows[0]["lr"] + "|" + t.Rows[0]["jc"]);
+            // the sale's profit keeps its fraction when a stock-in row comes first
+            t = sp.GetKCYD2(Today, Today, 0);
+            Assert.Equal("销售出库|1.8|8", t.Rows[1]["kcyy"] + "|" + t.Rows[1]["lr"] + "|" + t.Rows[1]["jc"]);
 
             t = sp.GetKCYD3(Today, Today, 1, "可乐");
-            Assert.Equal("销售出库|-2|2", t.Rows[0]["kcyy"] + "|" + t.Rows[0]["SPSL"] + "|" + t.Rows[0]["lr"]);
-            Assert.Equal(3, sp.GetKCYD3(Today, Today, 0, "690001").Rows.Count);
+            Assert.Equal("销售出库|-2|1.8", t.Rows[0]["kcyy"] + "|" + t.Rows[0]["SPSL"] + "|" + t.Rows[0]["lr"]);
+            t = new SPZLAndJGClass { con = con }.GetKCYD3(Today, Today, 0, "690001");
+            Assert.Equal("3|1.8", t.Rows.Count + "|" + t.Rows[1]["lr"]);
 
             sp.GetKCYD(Today, Today, 0);
             DataTable yd = sp.GetYDPR();

@@ -54,6 +54,7 @@ namespace tests.Library
             int a = Product(con, "苹果", "111", 30, 20, 10, dl);
             Product(con, "梨", "222", 12.5, 5, 0);
             Product(con, "绿茶", "333", 8, 10, 5);
+            TestDb.Exec(con, "update SPZL_Table set jy=1 where id=@p0", Product(con, "红茶", "444", 8, 10, 5));
             Assert.True(lx.UpdataKCXX(dl, 0, 3));
             Assert.True(new SPRKClass { con = con }.SetRowRK(1, 10, 20, DateTime.Now.AddDays(2).ToString("yyyy-MM-dd HH:mm:ss"), "初始库存"));
             Return(con, Sell(con, a, 1), a);

@@ -18,7 +18,7 @@ namespace tests.Library
             var con = TestDb.Fresh();
             int a = Product(con, "苹果", "111", 30, 20, 10), b = Product(con, "梨", "222", 12.5, 5, 10);
             Sell(con, a, 1);
-            Sell(con, b, 1);
+            TestDb.Exec(con, "update SPQTXS_Table set Time=@p0 where id=@p1", D + " 23:59:45", Sell(con, b, 1));
             var xs = new XSClass { con = con };
 
             DataRow day = Rows(xs.GetRXSETJTB(D, D)).Single();

@@ -33,18 +33,18 @@ namespace tests
             int p = Stock.Product(con, "可乐", "690001", 5);
             Stock.In(con, p, 10, 2, "2024-01-02");
             string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            double[] sold = { 2, 3, 1 };
-            int credit = 0;
+            double[] sold = { 2, 3, 1, 2 };
+            int[] sq = new int[sold.Length];
             for (int i = 0; i < sold.Length; i++)
             {
                 SPCKRKClass sale = Stock.Sheet(con, p, sold[i], 2, 5);
-                int sq = sale.AddSPQTXS("XS" + i, 1, 0, 0, sold[i], sold[i] * 5, 0, 0, null, 0, 0);
-                sale.SetSPQTLSid(sq);
+                sq[i] = sale.AddSPQTXS("XS" + i, 1, 0, 0, sold[i], sold[i] * 5, 0, 0, null, 0, 0);
+                sale.SetSPQTLSid(sq[i]);
                 sale.SPCKForTB(1, 0, "XS" + i, now, 2);
-                credit = sq;
             }
             SPCKRKClass tgck = new SPCKRKClass(0, con);
-            tgck.Insttgmx(tgck.AddTGTB(credit, "XS2", 1, "客户甲", 0, 1, 0, Stock.Today, null), 2, 1, 0, "部分收款", null, 0);
+            tgck.Insttgmx(tgck.AddTGTB(sq[2], "XS2", 1, "客户甲", 0, 1, 0, Stock.Today, null), 2, 1, 0, "部分收款", null, 0);
+            tgck.AddTGTB(sq[3], "XS3", 1, "客户乙", 0, 2, 0, Stock.Today, null);
             string start = Stock.Today + " 00:00:00", end = Stock.Today + " 23:59:59";
 
             SPCKRKClass ck = new SPCKRKClass(0, con);
@@ -57,12 +57,12 @@ namespace tests
             int merged = ck.InsterQTLS(end, ss, xj, yl, kf, dj, zp, ys, 1);
             Assert.Equal(1, ck.SaveQLTB(start, end, merged));
 
-            Assert.Equal(2L, Stock.Count(con, "SPQTXS_Table"));
-            Assert.Equal(1L, Stock.Count(con, "spck_table where spqtls_id=@p0 and SPSL=-1", credit));
+            Assert.Equal(3L, Stock.Count(con, "SPQTXS_Table"));
+            Assert.Equal(2L, Stock.Count(con, "spck_table where spqtls_id in (@p0,@p1) and SPSL in (-1,-2)", sq[2], sq[3]));
             string sm = DateTime.Now.Year + "年" + DateTime.Now.Month + "月出库合计";
             Assert.Equal(1L, Stock.Count(con, "spck_table where spqtls_id=@p0 and CKYY=2 and SPSL=-5 and SPJE=-10 and xsje=25 and sm=@p1", merged, sm));
-            Assert.Equal(3L, Stock.Count(con, "spck_table"));
-            Assert.Equal(new[] { 4.0, 8.0, 2.0 }, Stock.Kc(con, p));
+            Assert.Equal(4L, Stock.Count(con, "spck_table"));
+            Assert.Equal(new[] { 2.0, 4.0, 2.0 }, Stock.Kc(con, p));
         }
 
         [Fact]
@@ -72,12 +72,13 @@ namespace tests
             int p = Stock.Product(con, "可乐", "690001", 5);
             int q = Stock.Product(con, "雪碧", "690002", 4);
             YFZDClass yf = new YFZDClass { con = con };
-            int rk1 = yf.InstRKD("RK1", 1, 0, "甲", null), rk2 = yf.InstRKD("RK2", 1, 0, "甲", null);
+            int rk1 = yf.InstRKD("RK1", 1, 0, "甲", null), rk2 = yf.InstRKD("RK2", 1, 0, "甲", null), rk3 = yf.InstRKD("RK3", 1, 0, "甲", null);
             int fk1 = yf.InstFKD("FK1", 1, 0, "甲", null), fk2 = yf.InstFKD("FK2", 1, 0, "甲", null);
             yf.spzl_id = p;
             yf.SPCK(1, 10, 0, 0, 20, 0, 0, 1, "RK1", null, rk1);
             yf.spzl_id = q;
             yf.SPCK(1, 5, 0, 0, 15, 0, 0, 1, "RK2", null, rk2);
+            yf.SPCK(1, 30, 0, 0, 33, 0, 0, 1, "RK3", null, rk3);
             yf.InsterYFK(rk1, 1, 20, 0, null, fk1);
             yf.InsterYFK(rk2, 1, 5, 0, null, fk2);
             string start = Stock.Today + " 00:00:00", end = Stock.Today + " 23:59:59";
@@ -86,11 +87,11 @@ namespace tests
             Assert.True(ck.GetRKQLTable(start, end));
             Assert.True(ck.Del_RK(start, end));
             Assert.Equal(1, ck.SaveRKQLTB(start, end));
-            Assert.Equal(rk2, Convert.ToInt32(TestDb.Scalar(con, "select id from rkd_table")));
+            Assert.Equal(rk2 + "," + rk3, TestDb.Scalar(con, "select group_concat(id) from rkd_table"));
             string sm = DateTime.Now.Year + "年" + DateTime.Now.Month + "月入库合计";
             Assert.Equal(1L, Stock.Count(con, "spck_table where spzl_id=@p0 and CKYY=12 and rkd_id is null and SPSL=10 and SPJE=20 and sm=@p1", p, sm));
             Assert.Equal(new[] { 10.0, 20.0, 2.0 }, Stock.Kc(con, p));
-            Assert.Equal(new[] { 5.0, 15.0, 3.0 }, Stock.Kc(con, q));
+            Assert.Equal(new[] { 35.0, 48.0, 1.37 }, Stock.Kc(con, q));
             Assert.True(ck.QLFKDTB());
             Assert.Equal(fk2, Convert.ToInt32(TestDb.Scalar(con, "select id from FKD_Table")));
 

@@ -18,6 +18,7 @@ namespace tests
             string d = Stock.Today;
             YFZDClass yf = new YFZDClass { con = con };
             int rkd = yf.InstRKD("RK1", 1, 1, "甲", null);
+            TestDb.Exec(con, "update rkd_table set rktime=@p0", d + " 23:59:30");
             Assert.Equal(rkd, yf.GetRKDid("RK1"));
             yf.spzl_id = p;
             Assert.NotEqual(0, yf.SPCK(1, 10, 0, 0, 100, 0, 1, 1, "RK1", null, rkd));
@@ -44,6 +45,8 @@ namespace tests
 
             Assert.Equal(1, yf.DelFKD(fkd));
             Assert.Equal(0L, Stock.Count(con, "rkfkmx_table"));
+            // a payment without a slip (fkd_id 0) still saves once foreign keys are on
+            Assert.NotEqual(0, yf.InsterYFK(rkd, 1, 5, 0, null, 0));
             Assert.Equal(1, yf.DelRKD(rkd));
             Assert.Equal(0L, Stock.Count(con, "spck_table"));
         }
