@@ -821,8 +821,8 @@ namespace TordaVik
                 {
 
                     SQLinsert.Parameters.Add("@HYKH", DbType.String, 50, "HYKH").Value = hykh;
-                    // The date is stored as yyyy-MM-dd text, not a full
-                    // DateTime. StartTime records the day the card was created.
+                    // The date is bound as yyyy-MM-dd and stored as "yyyy-MM-dd 00:00:00" text, with
+                    // no time of day. StartTime records the day the card was created.
                     SQLinsert.Parameters.Add("@StartTime", DbType.DateTime, 4, "StartTime").Value = DateTime.Now.ToString("yyyy-MM-dd");
                     SQLinsert.Parameters.Add("@ZT", DbType.Boolean, 1, "ZT").Value = zt;
                     SQLinsert.Parameters.Add("@Phone", DbType.String, 50, "Phone").Value = phone;

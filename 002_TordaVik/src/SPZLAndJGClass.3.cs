@@ -341,7 +341,8 @@ namespace TordaVik
 
                         // The row must also carry the columns below (dlmc, kcxx, SPZDLSJ and
                         // others). The search query in this file does not select them. If any one
-                        // is missing, the access throws and the method returns false.
+                        // but bztime is missing, the access throws and the method returns false; a
+                        // missing bztime is read as null.
                         sprkdata.spzl_id = Convert.ToInt32(tempdr["id"]);
                         if (Convert.IsDBNull(tempdr["spmc"]))
                         {
