@@ -7,6 +7,7 @@ using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using TordaVik;
 using Xunit;
+using static tests.TestDb;
 
 namespace tests
 {
@@ -37,21 +38,11 @@ namespace tests
             return cells;
         }
 
-        // A product added through the price editor, with 10 taken in for 25.00 and 2 sold for 7.00 at a cost of 5.00.
-        private static int AddProduct(SQLiteConnection con, SPZLAndJGClass sp)
+        // 可口可乐 (500ml, 瓶, member price 3.20), with 10 taken in for 25.00 and 2 sold for 7.00 at a cost of 5.00.
+        private static int AddProduct(SQLiteConnection con)
         {
-            sp.GetAllSPZL(null, "", false);
-            SPRKStruct p = new SPRKStruct();
-            Assert.True(sp.AddNewRowDate(ref p));
-            p.spmc = "可口可乐";
-            p.sptm = "6900000000011";
-            p.spgg = "500ml";
-            p.spdw = "瓶";
-            p.sphh = "KL01";
-            p.splsj = 3.5;
-            p.hyj1 = 3.2;
-            Assert.True(sp.SetNewTempTableRowData(p));
-            int id = sp.GetNewSPZLid();
+            int id = Product(con, "可口可乐", "6900000000011", 3.5);
+            Exec(con, "update SPZL_Table set spgg='500ml',spdw='瓶'; update SPJG_Table set HYJ=3.2");
             SPCKRKClass ck = new SPCKRKClass(id, con);
             Assert.NotEqual(0, ck.SPRK(1, 10, 0, 0, 25, 0, 0, 0, null, null));
             Assert.NotEqual(0, ck.SPCK(2, -2, 7, 5, -5, 0, 0, 0, null, null));
@@ -61,7 +52,7 @@ namespace tests
         [Fact]
         public void CreateExecl_writes_the_loaded_members_and_the_total_row_to_an_xls_and_refuses_an_existing_sheet()
         {
-            SQLiteConnection con = TestDb.Fresh();
+            SQLiteConnection con = Fresh();
             HYTable hy = new HYTable();
             hy.con = con;
             Assert.Equal(1, hy.InsertHY("8001", "张三", "北京路1号", 0, "13800000001", "05-01", "", 1, 0, true, 120));
@@ -118,8 +109,8 @@ namespace tests
         [Fact]
         public void PDClass_CreateExecl_writes_the_stocktake_rows_as_text()
         {
-            SQLiteConnection con = TestDb.Fresh();
-            int id = AddProduct(con, new SPZLAndJGClass { con = con });
+            SQLiteConnection con = Fresh();
+            int id = AddProduct(con);
             PDClass pd = new PDClass();
             pd.con = con;
             DataTable tb = pd.GetCurrentTB();
@@ -138,9 +129,9 @@ namespace tests
         [Fact]
         public void CreateExeclForJG_writes_each_product_with_its_prices_stock_and_sales()
         {
-            SQLiteConnection con = TestDb.Fresh();
+            SQLiteConnection con = Fresh();
             SPZLAndJGClass sp = new SPZLAndJGClass { con = con };
-            AddProduct(con, sp);
+            AddProduct(con);
             Assert.NotNull(sp.GetAllSPZL(null, "2000-01-01 00:00:00", false));
             string file = NewFile("prices.xls");
 
@@ -149,7 +140,7 @@ namespace tests
             ISheet sheet = ReadSheet(file);
             Assert.Equal(new object[] { "序号", "名称", "编码", "规格", "单位", "货号", "零售价", "毛利率", "会员价", "库存量", "进价", "库存金额", "售出数量", "毛利润", "销售额" }, Cells(sheet, 0));
             // 8 left of 10 taken in for 25.00 less 5.00 of cost sold: 20.00, 2.50 each; margin rate 1 - round(2.5/3.5, 2).
-            Assert.Equal(new object[] { 1.0, "可口可乐", "6900000000011", "500ml", "瓶", "KL01", 3.5, 0.29, 3.2, 8.0, 2.5, 20.0, 2.0, 2.0, 7.0 }, Cells(sheet, 1));
+            Assert.Equal(new object[] { 1.0, "可口可乐", "6900000000011", "500ml", "瓶", "H6900000000011", 3.5, 0.29, 3.2, 8.0, 2.5, 20.0, 2.0, 2.0, 7.0 }, Cells(sheet, 1));
             Assert.Equal(1, sheet.LastRowNum);
         }
     }

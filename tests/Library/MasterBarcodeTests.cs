@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using TordaVik;
 using Xunit;
+using static tests.TestDb;
 
 namespace tests
 {
@@ -12,7 +13,7 @@ namespace tests
         [Fact]
         public void TMSetClass_saves_the_scale_barcode_layout_and_the_member_card_prefix()
         {
-            var tms = new TMSetClass { con = TestDb.Fresh() };
+            var tms = new TMSetClass { con = Fresh() };
             Assert.Equal(1, tms.UpdataTMSet("22", 5, 3, 2, 1));
             string bsm = null;
             Assert.True(tms.GetBSM(1, ref bsm));
@@ -30,9 +31,9 @@ namespace tests
         [Fact]
         public void TMSetClass_CZSpzl_finds_the_weighed_product_by_its_code()
         {
-            var con = TestDb.Fresh();
-            int id = MasterData.Product(con, "猪肉", "10023", 26.8);
-            MasterData.Product(con, "牛肉", "10024", 58);
+            var con = Fresh();
+            int id = Product(con, "猪肉", "10023", 26.8);
+            Product(con, "牛肉", "10024", 58);
             var tms = new TMSetClass { con = con };
             string bm = "10023", mc = null, dw = null;
             double sj = 0;
@@ -46,7 +47,7 @@ namespace tests
         [Fact]
         public void BZSPTM_Class_keeps_the_packaged_goods_barcode_list()
         {
-            var bz = new BZSPTM_Class { con = TestDb.Fresh() };
+            var bz = new BZSPTM_Class { con = Fresh() };
             Assert.Equal(1, bz.InsterBZSPTM("散装米", "2000011", 4.5));
             Assert.Equal(1, bz.InsterBZSPTM("散装面", "2000012", 3));
             Assert.Equal(2, bz.GetCurrentTB().Rows.Count);
@@ -65,9 +66,8 @@ namespace tests
         [Fact]
         public void SPZLTbClass_keeps_extra_barcodes_that_lead_to_the_main_barcode()
         {
-            var con = TestDb.Fresh();
-            int id = MasterData.Product(con, "可乐", "690001", 3, kh: "K01");
-            TestDb.Exec(con, "update SPZL_Table set sphh='H01'");
+            var con = Fresh();
+            int id = Product(con, "可乐", "690001", 3);
             var tb = new SPZLTbClass { con = con };
             Assert.Equal(1, tb.InsertNewTM("880001", id));
             Assert.Equal(1, tb.InsertNewTM("880002", id));
@@ -79,21 +79,21 @@ namespace tests
             Assert.Equal(1, tb.DelTM(Convert.ToInt32(t.Rows[0]["id"])));
             Assert.Null(tb.GetYPDMForTM("880001"));
             Assert.Single(tb.GetYPDMTB(id).Rows);
-            Assert.Equal(id + "|H01|可乐", tb.GetSPZLid("690001") + "|" + tb.GetSPhh(id) + "|" + tb.GetSPMC(id));
+            Assert.Equal(id + "|H690001|可乐", tb.GetSPZLid("690001") + "|" + tb.GetSPhh(id) + "|" + tb.GetSPMC(id));
         }
 
         [Fact]
         public void SPZLTbClass_stores_pinyin_initials_and_finds_the_product_by_those_letters()
         {
-            var con = TestDb.Fresh();
-            int id = MasterData.Product(con, "可口可乐", "690001", 3);
-            MasterData.Product(con, "雪碧", "690002", 3);
+            var con = Fresh();
+            int id = Product(con, "可口可乐", "690001", 3);
+            Product(con, "雪碧", "690002", 3);
             var tb = new SPZLTbClass { con = con };
             string jpm = tb.GetJPM(id);
             Assert.Equal("KKKL", jpm);
             Assert.Equal(1, tb.InsterJPM(id, jpm));
             Assert.Equal(1, tb.InsterJPM(id, jpm));
-            Assert.Equal(1L, TestDb.Scalar(con, "select count(*) from SPZLToGHS where spzl_id=@p0", id));
+            Assert.Equal(1L, Count(con, "SPZLToGHS where spzl_id=@p0", id));
 
             Assert.Single(tb.GetSPZLTb("kkl").Rows);
             Assert.Equal(id + "|690001", tb.GetId(0) + "|" + tb.GetTM(0));
@@ -105,10 +105,10 @@ namespace tests
         [Fact]
         public void SPZLTbClass_GetQCKC_gives_the_stock_before_a_day()
         {
-            var con = TestDb.Fresh();
-            int id = MasterData.Product(con, "可乐", "690001", 3);
-            MasterData.Move(con, id, 1, 10, 20, when: "2024-04-30 18:00:00");
-            MasterData.Move(con, id, 2, -3, -6, 9, when: "2024-05-01 09:00:00");
+            var con = Fresh();
+            int id = Product(con, "可乐", "690001", 3);
+            Move(con, id, 1, 10, 20, when: "2024-04-30 18:00:00");
+            Move(con, id, 2, -3, -6, 9, when: "2024-05-01 09:00:00");
             var tb = new SPZLTbClass { con = con };
             Assert.Equal(10, tb.GetQCKC(id, "2024-05-01"));
             Assert.Equal(7, tb.GetQCKC(id, "2024-05-02"));

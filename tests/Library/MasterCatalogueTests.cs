@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using TordaVik;
 using Xunit;
+using static tests.TestDb;
 
 namespace tests
 {
@@ -11,7 +12,7 @@ namespace tests
         [Fact]
         public void LXClass_adds_lists_renames_and_deletes_categories()
         {
-            var lx = new LXClass { con = TestDb.Fresh() };
+            var lx = new LXClass { con = Fresh() };
             Assert.True(lx.AddNewDL("饮料", 5));
             Assert.Equal(2, lx.AutoAddDL("零食"));
             lx.GetSPDLTable();
@@ -38,7 +39,7 @@ namespace tests
         [Fact]
         public void LXClass_adds_lists_renames_and_deletes_series_of_a_category()
         {
-            var lx = new LXClass { con = TestDb.Fresh() };
+            var lx = new LXClass { con = Fresh() };
             int dl = lx.AutoAddDL("饮料");
             Assert.Equal(1, lx.AddNewTowXL(dl, "碳酸"));
             Assert.Equal(1, lx.AddNewTowXL(dl, "果汁"));
@@ -59,18 +60,18 @@ namespace tests
         [Fact]
         public void LXClass_sets_the_stock_limit_and_reminder_days_per_category_and_per_series()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             var lx = new LXClass { con = con };
-            int a = MasterData.Product(con, "可乐", "1", 3, dl: 1, xl: 1);
-            int b = MasterData.Product(con, "雪碧", "2", 3, dl: 1, xl: 2);
-            int c = MasterData.Product(con, "薯片", "3", 5, dl: 2, xl: 3);
+            int a = Product(con, "可乐", "1", 3, dl: 1, xl: 1);
+            int b = Product(con, "雪碧", "2", 3, dl: 1, xl: 2);
+            int c = Product(con, "薯片", "3", 5, dl: 2, xl: 3);
             double kcxx = 0;
             int bztx = 0;
 
             Assert.True(lx.UpdataKCXX(1, 2.5, 7));
             lx.GetLXKCXX(1, ref kcxx, ref bztx);
             Assert.Equal("2.5|7", kcxx + "|" + bztx);
-            Assert.Equal(2L, TestDb.Scalar(con, "select count(*) from SPZL_Table where kcxx=2.5 and bztxtime=7"));
+            Assert.Equal(2L, Count(con, "SPZL_Table where kcxx=2.5 and bztxtime=7"));
 
             Assert.True(lx.xlUpdataKCXX(2, 4.5, 3));
             lx.xlGetKCXX(2, ref kcxx, ref bztx);
@@ -80,13 +81,13 @@ namespace tests
 
             // category 0 sets every product
             Assert.True(lx.UpdataKCXX(0, 1, 0));
-            Assert.Equal(3L, TestDb.Scalar(con, "select count(*) from SPZL_Table where kcxx=1"));
+            Assert.Equal(3L, Count(con, "SPZL_Table where kcxx=1"));
         }
 
         [Fact]
         public void ColorAndSizeClass_adds_lists_edits_and_deletes_colours()
         {
-            var cs = new ColorAndSizeClass { con = TestDb.Fresh() };
+            var cs = new ColorAndSizeClass { con = Fresh() };
             int id = cs.InsterColor("红", "R");
             Assert.Equal("红|R", cs.GetColorTable().Rows[0]["color"] + "|" + cs.GetColorTable().Rows[0]["BM"]);
             Assert.True(cs.UpdataColor(id, "蓝"));
@@ -98,7 +99,7 @@ namespace tests
         [Fact]
         public void ColorAndSizeClass_adds_lists_edits_and_deletes_sizes()
         {
-            var cs = new ColorAndSizeClass { con = TestDb.Fresh() };
+            var cs = new ColorAndSizeClass { con = Fresh() };
             int id = cs.InsterSize("XL", "X1");
             Assert.Equal("XL|X1", cs.GetSizeTable().Rows[0]["size"] + "|" + cs.GetSizeTable().Rows[0]["BM"]);
             Assert.True(cs.UpdataSize(id, "XXL"));
@@ -110,7 +111,7 @@ namespace tests
         [Fact]
         public void ColorAndSizeClass_adds_lists_edits_and_deletes_brands()
         {
-            var cs = new ColorAndSizeClass { con = TestDb.Fresh() };
+            var cs = new ColorAndSizeClass { con = Fresh() };
             int id = cs.Insterpp("甲牌");
             Assert.Equal("甲牌", cs.GetppTable().Rows[0]["pp"]);
             Assert.True(cs.Updatapp(id, "乙牌"));
@@ -122,7 +123,7 @@ namespace tests
         [Fact]
         public void ColorAndSizeClass_adds_lists_edits_and_deletes_seasons()
         {
-            var cs = new ColorAndSizeClass { con = TestDb.Fresh() };
+            var cs = new ColorAndSizeClass { con = Fresh() };
             int id = cs.Insterjj("春");
             Assert.Equal("春", cs.GetjjTable().Rows[0]["jj"]);
             Assert.True(cs.Updatajj(id, "夏"));
@@ -134,7 +135,7 @@ namespace tests
         [Fact]
         public void GHSClass_adds_lists_edits_through_the_table_finds_and_deletes_suppliers()
         {
-            var ghs = new GHSClass { con = TestDb.Fresh() };
+            var ghs = new GHSClass { con = Fresh() };
             int a = ghs.InsterGHS("甲公司", "老张", "1381", "北路1号", "6222", "a@x.cn", null);
             int b = ghs.InsterGHS("乙商行", "老李", "1392", null, null, null, null);
             Assert.Equal(2, ghs.GetGHSTable().Rows.Count);

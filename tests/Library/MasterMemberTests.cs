@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using TordaVik;
 using Xunit;
+using static tests.TestDb;
 
 namespace tests
 {
@@ -17,7 +18,7 @@ namespace tests
         [Fact]
         public void HYTable_adds_finds_edits_and_deletes_members()
         {
-            var hy = new HYTable { con = TestDb.Fresh() };
+            var hy = new HYTable { con = Fresh() };
             int id = NewMember(hy, "A001", "王小明", "13800000001");
             NewMember(hy, "A002", "李四", "13800000002");
 
@@ -45,7 +46,7 @@ namespace tests
         [Fact]
         public void HYTable_GetHYTable_finds_a_member_by_card_or_phone_with_its_staff()
         {
-            var hy = new HYTable { con = TestDb.Fresh() };
+            var hy = new HYTable { con = Fresh() };
             int id = NewMember(hy, "A001", "王小明", "13800000001");
             hy.SetYDHJF(id, 40);
             string kh = null, phone = null;
@@ -61,7 +62,7 @@ namespace tests
         [Fact]
         public void HYTable_levels_carry_a_discount_that_reaches_their_members()
         {
-            var hy = new HYTable { con = TestDb.Fresh() };
+            var hy = new HYTable { con = Fresh() };
             int gold = hy.InsertNewKDL("金卡", 0.8);
             int silver = hy.InsertNewKDL("银卡", 0.95);
             Assert.Equal(2, hy.GetHYDLTable());
@@ -87,7 +88,7 @@ namespace tests
         [Fact]
         public void HYTable_keeps_total_and_redeemed_points_and_visits_and_HYJFQL_zeroes_the_available_points()
         {
-            var hy = new HYTable { con = TestDb.Fresh() };
+            var hy = new HYTable { con = Fresh() };
             int a = NewMember(hy, "A001", "王小明", "138");
             int b = NewMember(hy, "A002", "李四", "139");
             Assert.True(hy.SetZJF(a, 500));
@@ -108,7 +109,7 @@ namespace tests
         [Fact]
         public void QTKFTBClass_records_top_ups_and_payments_and_gives_the_balance()
         {
-            var hy = new HYTable { con = TestDb.Fresh() };
+            var hy = new HYTable { con = Fresh() };
             int id = NewMember(hy, "A001", "王小明", "138");
             var kf = new QTKFTBClass { con = hy.con };
             Assert.True(kf.InsterCZJE(100, null, 1, 1, id, null));
@@ -130,7 +131,7 @@ namespace tests
         [Fact]
         public void GMHYClass_refuses_a_disabled_or_unknown_member()
         {
-            var hy = new HYTable { con = TestDb.Fresh() };
+            var hy = new HYTable { con = Fresh() };
             int off = NewMember(hy, "A001", "王小明", "138", zt: false);
             var gm = new GMHYClass { con = hy.con };
             Assert.Equal(0, gm.iniHY("A001", 0, "0001"));
@@ -143,7 +144,7 @@ namespace tests
         [Fact]
         public void HYTable_adds_members_to_the_SMS_list_and_removes_them()
         {
-            var hy = new HYTable { con = TestDb.Fresh() };
+            var hy = new HYTable { con = Fresh() };
             int a = NewMember(hy, "A001", "王小明", "138");
             int b = NewMember(hy, "A002", "李四", "139");
             hy.GetCurrentTB(null);

@@ -1,8 +1,10 @@
 using System;
 using System.Data;
 using System.Data.SQLite;
+using System.Linq;
 using TordaVik;
 using Xunit;
+using static tests.TestDb;
 
 namespace tests
 {
@@ -10,30 +12,21 @@ namespace tests
     public class MasterProductTests
     {
         const string Start = "2000-01-01 00:00:00";
-        static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
 
         static object Cell(SQLiteConnection con, string column, int spzl_id)
         {
-            return TestDb.Scalar(con, "select " + column + " from SPZLAndSPJG where id=@p0", spzl_id);
-        }
-
-        static long PriceRows(SQLiteConnection con, int spzl_id)
-        {
-            return (long)TestDb.Scalar(con, "select count(*) from SPJG_Table where spzl_id=@p0", spzl_id);
+            return Scalar(con, "select " + column + " from SPZLAndSPJG where id=@p0", spzl_id);
         }
 
         static string Ids(DataTable t)
         {
-            if (t == null) return "";
-            string s = "";
-            foreach (DataRow r in t.Rows) s += r["id"] + ",";
-            return s;
+            return t == null ? "" : string.Concat(Rows(t).Select(r => r["id"] + ","));
         }
 
         [Fact]
         public void SPZLAndJGClass_adds_a_product_with_its_price()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             var sp = new SPZLAndJGClass { con = con };
             Assert.Null(sp.GetAllSPZLForDLid(0, 0, Start, 0, false));
             var s = new SPRKStruct();
@@ -47,14 +40,14 @@ namespace tests
             Assert.Equal(sp.GetNewSPJGid(), sp.GetJGid(id));
             Assert.Equal("可乐|690001|罐|1|3|2.8|3|3", Cell(con, "spmc", id) + "|" + Cell(con, "sptm", id) + "|" + Cell(con, "spdw", id) + "|" + Cell(con, "spdl_id", id)
                 + "|" + Cell(con, "SPLSJ", id) + "|" + Cell(con, "SPHYJ", id) + "|" + Cell(con, "SPZDLSJ", id) + "|" + Cell(con, "SPDQZKJ", id));
-            Assert.Equal(1L, PriceRows(con, id));
+            Assert.Equal(1L, Count(con, "SPJG_Table where spzl_id=@p0", id));
         }
 
         [Fact]
         public void SPZLAndJGClass_edit_adds_a_price_row_unless_the_price_is_special()
         {
-            var con = TestDb.Fresh();
-            int id = MasterData.Product(con, "可乐", "690001", 3);
+            var con = Fresh();
+            int id = Product(con, "可乐", "690001", 3);
             var sp = new SPZLAndJGClass { con = con };
             sp.GetAllSPZLForDLid(0, 0, Start, 0, false);
             var s = new SPRKStruct();
@@ -64,7 +57,7 @@ namespace tests
 
             s.spmc = "可口可乐"; s.splsj = 3.5; s.hyj1 = 3.2;
             Assert.True(sp.SetTempTableRowData(s, true, true));
-            Assert.Equal(2L, PriceRows(con, id));
+            Assert.Equal(2L, Count(con, "SPJG_Table where spzl_id=@p0", id));
             Assert.NotEqual(first, Convert.ToInt32(Cell(con, "spjg_id", id)));
             Assert.Equal("可口可乐|3.5|3.2", Cell(con, "spmc", id) + "|" + Cell(con, "SPLSJ", id) + "|" + Cell(con, "SPHYJ", id));
 
@@ -72,15 +65,15 @@ namespace tests
             Assert.Equal(3.5, s.splsj);
             s.tj = true; s.splsj = 2.5;
             Assert.True(sp.SetTempTableRowData(s, false, true));
-            Assert.Equal(2L, PriceRows(con, id));
+            Assert.Equal(2L, Count(con, "SPJG_Table where spzl_id=@p0", id));
             Assert.Equal("2.5|True", Cell(con, "SPLSJ", id) + "|" + Cell(con, "tj", id));
         }
 
         [Fact]
         public void SPZLAndJGClass_lists_and_deletes_the_price_history()
         {
-            var con = TestDb.Fresh();
-            int id = MasterData.Product(con, "可乐", "690001", 3);
+            var con = Fresh();
+            int id = Product(con, "可乐", "690001", 3);
             var sp = new SPZLAndJGClass { con = con };
             var s = new SPRKStruct { spzl_id = id, splsj = 3.5 };
             Assert.Equal(1, sp.SetSPJG_Table(s));
@@ -96,13 +89,13 @@ namespace tests
         [Fact]
         public void SPZLAndJGClass_finds_products_by_code_name_or_initials()
         {
-            var con = TestDb.Fresh();
-            int a = MasterData.Product(con, "可口可乐", "690001", 3, kh: "K01");
-            int b = MasterData.Product(con, "百事可乐", "690002", 3, kh: "K02");
+            var con = Fresh();
+            int a = Product(con, "可口可乐", "690001", 3);
+            int b = Product(con, "百事可乐", "690002", 3);
             new SPZLTbClass { con = con }.InsterJPM(b, "BSKL");
             var sp = new SPZLAndJGClass { con = con };
             Assert.Equal(a + ",", Ids(sp.GetSPZL_Table("690001")));
-            Assert.Equal(a + ",", Ids(sp.GetSPZL_Table("K01")));
+            Assert.Equal(a + ",", Ids(sp.GetSPZL_Table("K690001")));
             Assert.Equal(a + "," + b + ",", Ids(sp.GetSPZL_Table("可乐")));
             Assert.Equal(b + ",", Ids(sp.GetSPZL_Table("bskl")));
             Assert.Equal(b, sp.GetSelSPid(0));
@@ -110,25 +103,26 @@ namespace tests
 
             Assert.Equal(a + "," + b + ",", Ids(sp.GetAllSPZL("可乐", Start, false)));
             Assert.Equal(1, sp.GetRowIndex(b));
+            Assert.Equal(-1, sp.GetRowIndex(0));
             Assert.Equal(b + ",", Ids(sp.GetAllSPZL("BSKL", Start, false)));
             Assert.Equal(2, sp.GetAllSPZL(null, Start, false).Rows.Count);
             // jy=true leaves out the products marked jy
-            TestDb.Exec(con, "update SPZL_Table set jy=1 where id=@p0", a);
+            Exec(con, "update SPZL_Table set jy=1 where id=@p0", a);
             Assert.Equal(b + ",", Ids(sp.GetAllSPZL("可乐", Start, true)));
         }
 
         [Fact]
         public void SPZLAndJGClass_lists_products_by_category_and_series_with_their_stock_filters_and_totals()
         {
-            var con = TestDb.Fresh();
-            int a = MasterData.Product(con, "可乐", "1", 3, dl: 1, xl: 1);
-            int b = MasterData.Product(con, "雪碧", "2", 3, dl: 1, xl: 2);
-            int c = MasterData.Product(con, "薯片", "3", 5, dl: 2, xl: 3);
-            int d = MasterData.Product(con, "金条", "4", 500, dl: 2, xl: 3);
-            TestDb.Exec(con, "update SPZL_Table set jy=1 where id=@p0", d);
-            MasterData.Move(con, a, 1, 10, 20);
-            MasterData.Move(con, a, 2, -2, -4, 6);
-            MasterData.Move(con, c, 1, 3, 9);
+            var con = Fresh();
+            int a = Product(con, "可乐", "1", 3, dl: 1, xl: 1);
+            int b = Product(con, "雪碧", "2", 3, dl: 1, xl: 2);
+            int c = Product(con, "薯片", "3", 5, dl: 2, xl: 3);
+            int d = Product(con, "金条", "4", 500, dl: 2, xl: 3);
+            Exec(con, "update SPZL_Table set jy=1 where id=@p0", d);
+            Move(con, a, 1, 10, 20);
+            Move(con, a, 2, -2, -4, 6);
+            Move(con, c, 1, 3, 9);
             var sp = new SPZLAndJGClass { con = con };
 
             Assert.Equal(a + "," + b + ",", Ids(sp.GetAllSPZLForDLid(1, 0, Start, 0, false)));
@@ -150,9 +144,9 @@ namespace tests
         [Fact]
         public void SPZLAndJGClass_deletes_a_product()
         {
-            var con = TestDb.Fresh();
-            int a = MasterData.Product(con, "可乐", "1", 3);
-            int b = MasterData.Product(con, "雪碧", "2", 3);
+            var con = Fresh();
+            int a = Product(con, "可乐", "1", 3);
+            int b = Product(con, "雪碧", "2", 3);
             var sp = new SPZLAndJGClass { con = con };
             sp.GetAllSPZL(null, Start, false);
             Assert.Equal(1, sp.DelSPZL(b));
@@ -162,15 +156,15 @@ namespace tests
             Assert.Equal(0, sp.DelSPZL(b));
             Assert.Equal(a, sp.GetRowSPid(0));
             Assert.Equal(1, sp.DelSPZLForDH(a));
-            Assert.Equal(0L, TestDb.Scalar(con, "select count(*) from SPZL_Table"));
+            Assert.Equal(0L, Count(con, "SPZL_Table"));
         }
 
         [Fact]
         public void SPZLAndJGClass_GetPJJHJ_gives_the_cost_and_supplier_of_the_latest_purchase()
         {
-            var con = TestDb.Fresh();
-            int a = MasterData.Product(con, "可乐", "1", 3);
-            TestDb.Exec(con, "insert into spck_table (spzl_id,CKYY,SPSL,SPJE,cbjhj,GHS_id,CKDateTime) values (@p0,1,10,20,2,1,'2024-05-01 08:00:00'),(@p0,1,10,25,2.5,2,'2024-05-03 08:00:00'),(@p0,2,-1,-2.25,0,0,'2024-05-04 08:00:00')", a);
+            var con = Fresh();
+            int a = Product(con, "可乐", "1", 3);
+            Exec(con, "insert into spck_table (spzl_id,CKYY,SPSL,SPJE,cbjhj,GHS_id,CKDateTime) values (@p0,1,10,20,2,1,'2024-05-01 08:00:00'),(@p0,1,10,25,2.5,2,'2024-05-03 08:00:00'),(@p0,2,-1,-2.25,0,0,'2024-05-04 08:00:00')", a);
             int ghs = 0;
             Assert.Equal(2.5, new SPZLAndJGClass { con = con }.GetPJJHJ(a, ref ghs));
             Assert.Equal(2, ghs);
@@ -179,9 +173,9 @@ namespace tests
         [Fact]
         public void SPZLAndJGClass_lists_and_edits_special_prices()
         {
-            var con = TestDb.Fresh();
-            int a = MasterData.Product(con, "可乐", "1", 3);
-            int b = MasterData.Product(con, "雪碧", "2", 4);
+            var con = Fresh();
+            int a = Product(con, "可乐", "1", 3);
+            int b = Product(con, "雪碧", "2", 4);
             var sp = new SPZLAndJGClass { con = con };
             Assert.Null(sp.GetTJSP());
             sp.SetNewTJ(a, 1);
@@ -208,8 +202,8 @@ namespace tests
         [Fact]
         public void SPZLAndJGClass_SetTJ_keeps_the_prices_of_a_product_in_the_loaded_list()
         {
-            var con = TestDb.Fresh();
-            int a = MasterData.Product(con, "可乐", "1", 3);
+            var con = Fresh();
+            int a = Product(con, "可乐", "1", 3);
             var sp = new SPZLAndJGClass { con = con };
             sp.GetAllSPZL(null, Start, false);
             sp.SetNewTJ(a, 1);
@@ -224,10 +218,10 @@ namespace tests
         [Fact]
         public void SPZLAndJGClass_keeps_the_gift_list()
         {
-            var con = TestDb.Fresh();
-            int a = MasterData.Product(con, "可乐", "1", 3);
-            int b = MasterData.Product(con, "雪碧", "2", 4);
-            MasterData.Move(con, b, 1, 6, 12);
+            var con = Fresh();
+            int a = Product(con, "可乐", "1", 3);
+            int b = Product(con, "雪碧", "2", 4);
+            Move(con, b, 1, 6, 12);
             var sp = new SPZLAndJGClass { con = con };
             Assert.True(sp.InsZPTB(a));
             Assert.True(sp.InsZPTB(b));
@@ -248,13 +242,13 @@ namespace tests
         [Fact]
         public void SPZLAndJGClass_lists_stock_movements_and_edits_their_notes()
         {
-            var con = TestDb.Fresh();
-            int a = MasterData.Product(con, "可乐", "690001", 3);
-            int b = MasterData.Product(con, "雪碧", "690002", 4);
-            MasterData.Move(con, a, 1, 10, 20, when: Today + " 08:00:00");
-            MasterData.Move(con, a, 2, -2, -4, 5.8, when: Today + " 09:00:00");
-            int loss = MasterData.Move(con, a, 3, -1, -2, when: Today + " 10:00:00");
-            MasterData.Move(con, b, 3, -1, -2, when: Today + " 11:00:00");
+            var con = Fresh();
+            int a = Product(con, "可乐", "690001", 3);
+            int b = Product(con, "雪碧", "690002", 4);
+            Move(con, a, 1, 10, 20, when: Today + " 08:00:00");
+            Move(con, a, 2, -2, -4, 5.8, when: Today + " 09:00:00");
+            int loss = Move(con, a, 3, -1, -2, when: Today + " 10:00:00");
+            Move(con, b, 3, -1, -2, when: Today + " 11:00:00");
             var sp = new SPZLAndJGClass { con = con };
 
             DataTable t = sp.GetKCYD(Today, Today, 0);
@@ -274,7 +268,7 @@ namespace tests
             DataTable yd = sp.GetYDPR();
             yd.Rows[0]["sm"] = "破损";
             Assert.True(sp.UpdataYDTB());
-            Assert.Equal("破损", TestDb.Scalar(con, "select sm from spck_table where id=@p0", loss));
+            Assert.Equal("破损", Scalar(con, "select sm from spck_table where id=@p0", loss));
             Assert.Equal(1, sp.DelYDForid(loss));
             Assert.Single(sp.GetKCYD(Today, Today, 0).Rows);
         }
@@ -282,7 +276,7 @@ namespace tests
         [Fact]
         public void TempSPZLClass_keeps_a_grid_of_new_variants_in_memory()
         {
-            var tmp = new TempSPZLClass { con = TestDb.Fresh() };
+            var tmp = new TempSPZLClass { con = Fresh() };
             DataTable t = tmp.CreateTempDB();
             tmp.InsterNewSP();
             tmp.InsterNewSP();
@@ -300,7 +294,7 @@ namespace tests
         [Fact]
         public void SPRKClass_adds_edits_and_reads_a_product_with_its_price_and_opening_stock()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             var rk = new SPRKClass { con = con };
             var s = new SPRKStruct { spmc = "衬衫", sptm = "690009", spkh = "C01", spsize = "L", spdi_id = 1, splsj = 99, hyj1 = 89, abcl = true, SPZPSM = "送领带" };
             Assert.Equal(1, rk.SetSPZL(s));
@@ -322,7 +316,7 @@ namespace tests
 
             back.pjjj = 40;
             int ck = rk.InsternullSPCK(back, 5);
-            Assert.Equal("12|5.0|200.0|初始值", TestDb.Scalar(con, "select CKYY||'|'||SPSL||'|'||SPJE||'|'||rkdh from spck_table where id=@p0", ck));
+            Assert.Equal("12|5.0|200.0|初始值", Scalar(con, "select CKYY||'|'||SPSL||'|'||SPJE||'|'||rkdh from spck_table where id=@p0", ck));
         }
     }
 }

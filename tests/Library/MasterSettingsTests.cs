@@ -2,6 +2,7 @@ using System.IO;
 using System.Windows.Forms;
 using TordaVik;
 using Xunit;
+using static tests.TestDb;
 
 namespace tests
 {
@@ -11,7 +12,7 @@ namespace tests
         [Fact]
         public void XSZKClass_loads_and_saves_the_promotion_settings()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             var zk = new XSZKClass { con = con };
             zk.IniXSZK();
             Assert.Equal("False|1|False|1|0|1", zk.qc + "|" + zk.qczk + "|" + zk.jm + "|" + zk.czhyzk + "|" + zk.jmxf + "|" + zk.xfjf);

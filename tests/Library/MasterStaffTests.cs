@@ -2,26 +2,20 @@ using System;
 using System.Data;
 using TordaVik;
 using Xunit;
+using static tests.TestDb;
 
 namespace tests
 {
     // Staff (RegisterClass) and salespeople (XSYClass).
     public class MasterStaffTests
     {
-        static int RowOf(DataTable t, string column, string value)
-        {
-            for (int i = 0; i < t.Rows.Count; i++)
-                if (Convert.ToString(t.Rows[i][column]) == value) return i;
-            return -1;
-        }
-
         [Fact]
         public void RegisterClass_adds_lists_edits_and_deletes_staff_with_their_rights()
         {
-            var reg = new RegisterClass { con = TestDb.Fresh() };
+            var reg = new RegisterClass { con = Fresh() };
             Assert.Equal(1, reg.InsertYG("2001", "张三", "abc", 2));
             DataTable t = reg.GetYGH();
-            int row = RowOf(t, "ygh", "2001");
+            int row = t.Rows.IndexOf(Row(t, "ygh", "2001"));
             Assert.Equal("前台操作、后台查询", t.Rows[row]["qxtext"]);
             int ind = reg.GetYGid(row);
             string mc = null, kl = null;
@@ -41,9 +35,10 @@ namespace tests
         [Fact]
         public void RegisterClass_keeps_the_bill_counter_and_its_day()
         {
-            var reg = new RegisterClass { con = TestDb.Fresh() };
+            var reg = new RegisterClass { con = Fresh() };
             reg.InsertYG("2001", "张三", "abc", 0);
-            int ind = reg.GetYGid(RowOf(reg.GetYGH(), "ygh", "2001"));
+            DataTable t = reg.GetYGH();
+            int ind = reg.GetYGid(t.Rows.IndexOf(Row(t, "ygh", "2001")));
             string day = null;
             Assert.True(reg.Getdatatime(ind, ref day));
             Assert.Equal(DateTime.Today, Convert.ToDateTime(day).Date);
@@ -59,7 +54,7 @@ namespace tests
         [Fact]
         public void XSYClass_adds_lists_edits_and_deletes_salespeople_and_their_picture()
         {
-            var xsy = new XSYClass { con = TestDb.Fresh() };
+            var xsy = new XSYClass { con = Fresh() };
             Assert.Equal(1, xsy.InsertXSY("08", "小王", "早班", "123"));
             Assert.Single(xsy.GetCurrentTB().Rows);
             Assert.Equal("08|小王|早班", xsy.GetYGH(0) + "|" + xsy.GetMC(0) + "|" + xsy.GetSM(0));
@@ -78,27 +73,26 @@ namespace tests
         [Fact]
         public void XSYClass_lists_a_salespersons_sale_lines_and_totals_them()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             var xsy = new XSYClass { con = con };
             xsy.InsertXSY("08", "小王", null, null);
             int id = xsy.GetID(xsy.GetCurrentTB().Rows.Count - 1);
-            int p = MasterData.Product(con, "可乐", "690001", 3);
+            int p = Product(con, "可乐", "690001", 3);
             string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             // one bill of 2 cans for 5.00 and one for 1 can at 3.00, both by this salesperson
             foreach (var sale in new[] { new { lsh = "0001", sl = 2.0, je = 5.0 }, new { lsh = "0002", sl = 1.0, je = 3.0 } })
             {
-                TestDb.Exec(con, "insert into SPQTXS_Table (QTLSH,yg_id,ss,Time) values (@p0,1,@p1,@p2)", sale.lsh, sale.je, now);
-                int bill = Convert.ToInt32(TestDb.Scalar(con, "select max(id) from SPQTXS_Table"));
-                MasterData.Move(con, p, 2, -sale.sl, -sale.sl * 2, sale.je, bill);
+                Exec(con, "insert into SPQTXS_Table (QTLSH,yg_id,ss,Time) values (@p0,1,@p1,@p2)", sale.lsh, sale.je, now);
+                int bill = Convert.ToInt32(Scalar(con, "select max(id) from SPQTXS_Table"));
+                Move(con, p, 2, -sale.sl, -sale.sl * 2, sale.je, bill);
                 Assert.True(xsy.InsterXSYXS(id, bill, sale.je, "08"));
             }
-            string today = DateTime.Today.ToString("yyyy-MM-dd");
 
-            DataTable mx = xsy.GetMXTB(today, today, id);
+            DataTable mx = xsy.GetMXTB(Today, Today, id);
             Assert.Equal(2, mx.Rows.Count);
             Assert.Equal("可乐|0001|2|5|2.5", mx.Rows[0]["spmc"] + "|" + mx.Rows[0]["lsd"] + "|" + mx.Rows[0]["xssl"] + "|" + mx.Rows[0]["je"] + "|" + mx.Rows[0]["sj"]);
-            Assert.Equal(8, xsy.GetMXHJ(today, today, id));
-            Assert.Equal(0, xsy.GetMXHJ(today, today, id + 1));
+            Assert.Equal(8, xsy.GetMXHJ(Today, Today, id));
+            Assert.Equal(0, xsy.GetMXHJ(Today, Today, id + 1));
         }
     }
 }

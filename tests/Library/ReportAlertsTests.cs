@@ -3,7 +3,7 @@ using System.Data;
 using System.Linq;
 using TordaVik;
 using Xunit;
-using static tests.Library.ReportData;
+using static tests.TestDb;
 
 namespace tests.Library
 {
@@ -11,12 +11,12 @@ namespace tests.Library
     public class ReportAlertsTests
     {
         [Fact]
-        public void ConnectsAndKeepsThePreviousLogin()
+        public void Connects_and_keeps_the_previous_login()
         {
-            TestDb.Fresh().Close();
+            Fresh().Close();
             var db = new DataBase();
             Assert.True(db.ConnectData());
-            Assert.Equal("1001", TestDb.Scalar(db.con, "select ygh from LSH_Table where ind=1"));
+            Assert.Equal("1001", Scalar(db.con, "select ygh from LSH_Table where ind=1"));
             db.SysDLSJ("1001");
             Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d 工号:1001$", db.SysDLSJ("1002"));
             Assert.EndsWith("工号:1002", db.SysDLSJ("1001"));
@@ -24,9 +24,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void TodaysTurnoverPurchasesReturnsLimitsAndPriceReviews()
+        public void Todays_turnover_purchases_returns_limits_and_price_reviews()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             int dl = new LXClass { con = con }.AutoAddDL("水果");
             int a = Product(con, "苹果", "111", 30, 20, 10), b = Product(con, "梨", "222", 12.5, 5, 10, dl);
             Product(con, "绿茶", "333", 8, 6, 1, 0, false, 7.5);
@@ -46,15 +46,15 @@ namespace tests.Library
         }
 
         [Fact]
-        public void AlertListsBuildUpUntilCleared()
+        public void Alert_lists_build_up_until_cleared()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             var lx = new LXClass { con = con };
             int dl = lx.AutoAddDL("水果");
             int a = Product(con, "苹果", "111", 30, 20, 10, dl);
             Product(con, "梨", "222", 12.5, 5, 0);
             Product(con, "绿茶", "333", 8, 10, 5);
-            TestDb.Exec(con, "update SPZL_Table set jy=1 where id=@p0", Product(con, "红茶", "444", 8, 10, 5));
+            Exec(con, "update SPZL_Table set jy=1 where id=@p0", Product(con, "红茶", "444", 8, 10, 5));
             Assert.True(lx.UpdataKCXX(dl, 0, 3));
             Assert.True(new SPRKClass { con = con }.SetRowRK(1, 10, 20, DateTime.Now.AddDays(2).ToString("yyyy-MM-dd HH:mm:ss"), "初始库存"));
             Return(con, Sell(con, a, 1), a);

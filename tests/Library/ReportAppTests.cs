@@ -3,7 +3,7 @@ using System.Data;
 using System.Linq;
 using TordaVik;
 using Xunit;
-using static tests.Library.ReportData;
+using static tests.TestDb;
 
 namespace tests.Library
 {
@@ -24,9 +24,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void ConnectsAndListsTheCatalogue()
+        public void Connects_and_lists_the_catalogue()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             int dl = new LXClass { con = con }.AutoAddDL("水果");
             int a = Product(con, "苹果", "111", 30, 20, 10, dl, false, 24);
             int b = Product(con, "梨", "222", 12.5, 5, 10);
@@ -46,9 +46,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void SalespersonSignsInWithNameAndPassword()
+        public void Salesperson_signs_in_with_name_and_password()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             var xsy = new XSYClass { con = con };
             Assert.Equal(1, xsy.InsertXSY("07", "小王", "", "9"));
             xsy.SetIMG(1, 5);
@@ -68,9 +68,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void OrdersAreStoredListedAndMarked()
+        public void Orders_are_stored_listed_and_marked()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             Assert.Equal(1, new XSYClass { con = con }.InsertXSY("07", "小王", "", "9"));
             var app = new APPVisterClass { con = con };
             int dd = Order(app, "D001", "1", Line(1, "30", "2", "54"), Line(2, "12.5", "1", "12.5"));
@@ -101,9 +101,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void AutoCheckoutLeavesTheBillStockAndSalespersonSale()
+        public void Auto_checkout_leaves_the_bill_stock_and_salesperson_sale()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             Assert.Equal(1, new RegisterClass { con = con }.InsertYG("1002", "收银二", "2", 0));
             var xsy = new XSYClass { con = con };
             Assert.Equal(1, xsy.InsertXSY("07", "小王", "", "9"));
@@ -117,8 +117,8 @@ namespace tests.Library
             Assert.Equal(72.5, app.ys);
             Assert.Equal(3, app.zsl);
             Assert.Equal("小王", app.xsymc);
-            Assert.Equal(8, N(TestDb.Scalar(con, "select kc from KCVIEW where spzl_id=@p0", a)));
-            Assert.Equal(9, N(TestDb.Scalar(con, "select kc from KCVIEW where spzl_id=@p0", b)));
+            Assert.Equal(8, Kc(con, a)[0]);
+            Assert.Equal(9, Kc(con, b)[0]);
 
             var xs = new XSClass { con = con };
             DataRow bill = Rows(xs.GetLSDTJTB(Today, Today, 2)).Single();
@@ -130,22 +130,22 @@ namespace tests.Library
         }
 
         [Fact]
-        public void AutoCheckoutRefusesAnOrderWithoutSalespersonOrLines()
+        public void Auto_checkout_refuses_an_order_without_salesperson_or_lines()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             int a = Product(con, "苹果", "111", 30, 20, 10);
             var app = new APPVisterClass { con = con };
             Assert.False(app.AutoJZ(Order(app, "D001", "0", Line(a, "30", "1", "30")), 1));
             Assert.False(app.AutoJZ(Order(app, "D002", "1"), 1));
             Assert.False(app.AutoJZ(99, 1));
             Assert.Null(app.lsh);
-            Assert.Equal(0L, TestDb.Scalar(con, "select count(*) from SPQTXS_Table"));
+            Assert.Equal(0L, Count(con, "SPQTXS_Table"));
         }
 
         [Fact]
-        public void HandheldGoodsInLines()
+        public void Handheld_goods_in_lines()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             var app = new APPVisterClass { con = con };
             Assert.Equal(1, app.InsertRKNewRow(new RKDtb { spzl_id = "1", mc = "苹果", kh = "K111", rkj = "19.5", sl = "5" }, 1));
             Assert.Equal(1, app.InsertRKNewRow(new RKDtb { spzl_id = "2", mc = "梨" }, 1));
@@ -163,9 +163,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void HandheldStockTakeLines()
+        public void Handheld_stock_take_lines()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             var app = new APPVisterClass { con = con };
             Assert.Equal(1, app.InsertPDNewRow(new RKDtb { spzl_id = "1", mc = "苹果", rkj = "19", sl = "7" }, 1));
             DataRow pd = Rows(app.GetPDTable()).Single();

@@ -3,7 +3,7 @@ using System.Data;
 using System.Linq;
 using TordaVik;
 using Xunit;
-using static tests.Library.ReportData;
+using static tests.TestDb;
 
 namespace tests.Library
 {
@@ -13,12 +13,12 @@ namespace tests.Library
         static readonly string D = Today, E = Today + " 23:59:59";
 
         [Fact]
-        public void DailyTotalsTurnoverAndProfitAddUpTheBills()
+        public void Daily_totals_turnover_and_profit_add_up_the_bills()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             int a = Product(con, "苹果", "111", 30, 20, 10), b = Product(con, "梨", "222", 12.5, 5, 10);
             Sell(con, a, 1);
-            TestDb.Exec(con, "update SPQTXS_Table set Time=@p0 where id=@p1", D + " 23:59:45", Sell(con, b, 1));
+            Exec(con, "update SPQTXS_Table set Time=@p0 where id=@p1", D + " 23:59:45", Sell(con, b, 1));
             var xs = new XSClass { con = con };
 
             DataRow day = Rows(xs.GetRXSETJTB(D, D)).Single();
@@ -34,9 +34,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void ReceiptsByPeriodNumberAndCashier()
+        public void Receipts_by_period_number_and_cashier()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             Assert.Equal(1, new RegisterClass { con = con }.InsertYG("1002", "收银二", "2", 0));
             int a = Product(con, "苹果", "111", 30, 20, 10);
             string l1, l2;
@@ -63,9 +63,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void ReceiptLinesMemberSalesAndLookupByNumber()
+        public void Receipt_lines_member_sales_and_lookup_by_number()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             var hy = new HYTable { con = con };
             Assert.Equal(1, hy.InsertHY("H01", "张三", "", 1, "139", "", "", 1, 0, true, 0));
             int hyid = hy.GetNewHYid();
@@ -95,9 +95,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void ReturnsAndExchangesListTheReturnedLineAgainstItsBill()
+        public void Returns_and_exchanges_list_the_returned_line_against_its_bill()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             int a = Product(con, "苹果", "111", 30, 20, 10);
             string lsdh;
             int q = Sell(con, 1, 0, out lsdh, a, 1);
@@ -113,9 +113,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void LineDetailByCashierAndForExport()
+        public void Line_detail_by_cashier_and_for_export()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             Assert.Equal(1, new RegisterClass { con = con }.InsertYG("1002", "收银二", "2", 0));
             int a = Product(con, "苹果", "111", 30, 20, 10);
             var xsy = new XSYClass { con = con };
@@ -134,9 +134,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void GoodsSummariesAddUpEachProductAcrossBills()
+        public void Goods_summaries_add_up_each_product_across_bills()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             int a = Product(con, "苹果", "111", 30, 20, 10), b = Product(con, "梨", "222", 12.5, 5, 10);
             Assert.Equal(1, new SPZLTbClass { con = con }.InsterJPM(a, "pg"));
             string l1, l2;
@@ -164,9 +164,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void BestSellersByProductAndStyle()
+        public void Best_sellers_by_product_and_style()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             int dl = new LXClass { con = con }.AutoAddDL("水果");
             int a = Product(con, "苹果", "111", 30, 20, 10, dl), b = Product(con, "梨", "222", 12.5, 5, 10, dl);
             Sell(con, a, 2);
@@ -193,9 +193,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void StockStatisticsCarryOpeningInAndOut()
+        public void Stock_statistics_carry_opening_in_and_out()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             int a = Product(con, "苹果", "111", 30, 20, 10);
             Sell(con, a, 3);
             var xs = new XSClass { con = con };
@@ -214,9 +214,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void CategoryAndAbcStatistics()
+        public void Category_and_ABC_statistics()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             var lx = new LXClass { con = con };
             int fruit = lx.AutoAddDL("水果"), tea = lx.AutoAddDL("茶");
             int a = Product(con, "苹果", "111", 30, 20, 10, fruit, true), b = Product(con, "梨", "222", 12.5, 5, 10, fruit), c = Product(con, "绿茶", "333", 8, 6, 10, tea);
@@ -241,9 +241,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void SalespersonStatistics()
+        public void Salesperson_statistics()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             int a = Product(con, "苹果", "111", 30, 20, 10);
             var xsy = new XSYClass { con = con };
             Assert.Equal(1, xsy.InsertXSY("07", "小王", "", "9"));
@@ -266,9 +266,9 @@ namespace tests.Library
         }
 
         [Fact]
-        public void DeletingAReceiptDropsItsLinesAndSalespersonRow()
+        public void Deleting_a_receipt_drops_its_lines_and_salesperson_row()
         {
-            var con = TestDb.Fresh();
+            var con = Fresh();
             int a = Product(con, "苹果", "111", 30, 20, 10);
             var xsy = new XSYClass { con = con };
             Assert.Equal(1, xsy.InsertXSY("07", "小王", "", "9"));
@@ -282,7 +282,7 @@ namespace tests.Library
             Assert.Empty(xs.GetLSMXTB(q1).Rows);
             Assert.Equal(60, xs.GetZXSE(D));
             Assert.Equal(0, N(Rows(xs.GetXSYTJTB(D, D)).Single()["ss"]));
-            Assert.Equal(8, N(TestDb.Scalar(con, "select kc from KCVIEW where spzl_id=@p0", a)));
+            Assert.Equal(8, Kc(con, a)[0]);
         }
     }
 }

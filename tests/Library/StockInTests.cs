@@ -3,76 +3,17 @@ using System.Data;
 using System.Data.SQLite;
 using TordaVik;
 using Xunit;
+using static tests.TestDb;
 
 namespace tests
 {
-    // Set-up shared by the stock tests: products, stock-ins through SPRKClass, movement sheets through SPCKRKClass.
-    static class Stock
-    {
-        public static string Today { get { return DateTime.Now.ToString("yyyy-MM-dd"); } }
-
-        public static int Product(SQLiteConnection con, string mc, string tm, double lsj)
-        {
-            TestDb.Exec(con, "INSERT INTO SPZL_Table (spmc,sptm,sphh,spkh) VALUES (@p0,@p1,@p2,@p3)", mc, tm, "H" + tm, "K" + tm);
-            int id = Convert.ToInt32(TestDb.Scalar(con, "select max(id) from SPZL_Table"));
-            TestDb.Exec(con, "INSERT INTO SPJG_Table (SPLSJ,HYJ,SPDQZKJ,SPZDLSJ,spzl_id,tj) VALUES (@p0,@p0,@p0,@p0,@p1,0)", lsj, id);
-            TestDb.Exec(con, "update SPZL_Table set spjg_id=(select max(id) from SPJG_Table) where id=@p0", id);
-            return id;
-        }
-
-        // One stock-in line the way the goods-in sheet posts it.
-        public static int In(SQLiteConnection con, int spzl_id, double sl, double cbjhj, string date, int ghs_id = 0, int rkd_id = 0)
-        {
-            SPRKClass rk = new SPRKClass { con = con };
-            rk.GetCurrentTB();
-            SPRKStruct s = new SPRKStruct();
-            rk.GetSPZLAndJG(spzl_id, null, ref s);
-            s.spsl = sl;
-            s.cbjhj = cbjhj;
-            rk.InsertTempTable(s);
-            return rk.SPRK(1, ghs_id, "RK" + date, date, rkd_id);
-        }
-
-        // One movement line, entered in the order APPVisterClass.AutoJZ uses; the caller posts it with SPCKForTB.
-        public static SPCKRKClass Sheet(SQLiteConnection con, int spzl_id, double sl, double cbjhj, double spdqlsj)
-        {
-            SPCKRKClass ck = new SPCKRKClass(spzl_id, con);
-            ck.GetTempTable();
-            ck.GetSPZL(null);
-            double kc = 0, pjjj = 0;
-            ck.GetKCAndPJJJ(ref kc, ref pjjj);
-            SPRKStruct s = new SPRKStruct();
-            ck.Inisprkdata(ref s);
-            s.spzl_id = spzl_id; s.spmc = ck.spmc; s.sptm = ck.sptm; s.sphh = ck.sphh; s.spkh = ck.spkh;
-            s.spsl = sl; s.cbjhj = cbjhj; s.pjjj = pjjj; s.spdqlsj = spdqlsj;
-            ck.InsertTempTable(s, kc);
-            return ck;
-        }
-
-        // kc, kcje, pjjj as KCVIEW shows them; null when the product has no ledger rows.
-        public static double[] Kc(SQLiteConnection con, int spzl_id)
-        {
-            using (SQLiteCommand cmd = new SQLiteCommand("select kc,kcje,pjjj from KCVIEW where spzl_id=@p", con))
-            {
-                cmd.Parameters.AddWithValue("@p", spzl_id);
-                using (SQLiteDataReader r = cmd.ExecuteReader())
-                    return r.Read() ? new[] { Convert.ToDouble(r[0]), Convert.ToDouble(r[1]), Convert.ToDouble(r[2]) } : null;
-            }
-        }
-
-        public static long Count(SQLiteConnection con, string where, params object[] values)
-        {
-            return Convert.ToInt64(TestDb.Scalar(con, "select count(*) from " + where, values));
-        }
-    }
-
     public class StockInTests
     {
         [Fact]
         public void Stock_in_bill_saves_its_lines_with_a_new_product_and_prices_earlier_zero_cost_sales()
         {
-            SQLiteConnection con = TestDb.Fresh();
-            int old = Stock.Product(con, "可乐", "690001", 3);
+            SQLiteConnection con = Fresh();
+            int old = Product(con, "可乐", "690001", 3);
             Assert.NotEqual(0, new SPCKRKClass(old, con).SPCK(2, -4, 12, 0, 0, 0, 0, 1, null, null));
             int rkd = new YFZDClass { con = con }.InstRKD("RK001", 1, 7, "甲供货商", null);
             SPRKClass rk = new SPRKClass { con = con };
@@ -93,11 +34,11 @@ namespace tests
             Assert.Equal(2, rk.InsertTempTable(n));
             Assert.Equal(2, rk.SPRK(1, 7, "RK001", "2024-03-05", rkd));
 
-            Assert.Equal(2L, Stock.Count(con, "spck_table where CKYY=1 and rkd_id=@p0 and rkdh='RK001' and GHS_id=7 and CKDateTime='2024-03-05 00:00:00'", rkd));
-            Assert.Equal(-8.0, Convert.ToDouble(TestDb.Scalar(con, "select SPJE from spck_table where CKYY=2")));
-            Assert.Equal(new[] { 6.0, 12.0, 2.0 }, Stock.Kc(con, old));
-            Assert.Equal(new[] { 5.0, 12.5, 2.5 }, Stock.Kc(con, n.spzl_id));
-            Assert.StartsWith("2024-09-30", Convert.ToString(TestDb.Scalar(con, "select bztime1 from KCVIEW where spzl_id=@p0", old)));
+            Assert.Equal(2L, Count(con, "spck_table where CKYY=1 and rkd_id=@p0 and rkdh='RK001' and GHS_id=7 and CKDateTime='2024-03-05 00:00:00'", rkd));
+            Assert.Equal(-8.0, N(Scalar(con, "select SPJE from spck_table where CKYY=2")));
+            Assert.Equal(new[] { 6.0, 12.0, 2.0 }, Kc(con, old));
+            Assert.Equal(new[] { 5.0, 12.5, 2.5 }, Kc(con, n.spzl_id));
+            Assert.StartsWith("2024-09-30", Convert.ToString(Scalar(con, "select bztime1 from KCVIEW where spzl_id=@p0", old)));
             Assert.Equal(2, rk.GetRKTB("2024-03-05", "2024-03-05", null, 0, 0).Rows.Count);
             Assert.Equal(2, rk.GetRKTB(null, null, "RK001", 0, 1).Rows.Count);
             Assert.Single(rk.GetRKTB("2024-03-05", "2024-03-05", "雪", 7, 0).Rows);
@@ -106,15 +47,15 @@ namespace tests
         [Fact]
         public void Average_cost_follows_two_stock_ins_at_different_costs_and_last_cost_is_the_latest()
         {
-            SQLiteConnection con = TestDb.Fresh();
-            int p = Stock.Product(con, "可乐", "690001", 5);
-            Stock.In(con, p, 10, 2, "2024-03-01", 5);
-            Stock.In(con, p, 30, 3, "2024-03-02", 6);
+            SQLiteConnection con = Fresh();
+            int p = Product(con, "可乐", "690001", 5);
+            In(con, p, 10, 2, "2024-03-01", 5);
+            In(con, p, 30, 3, "2024-03-02", 6);
             double kc = 0, pjjj = 0;
             Assert.True(new SPCKRKClass(p, con).GetKCAndPJJJ(ref kc, ref pjjj));
             Assert.Equal(40, kc);
             Assert.Equal(2.75, pjjj);
-            Assert.Equal(new[] { 40.0, 110.0, 2.75 }, Stock.Kc(con, p));
+            Assert.Equal(new[] { 40.0, 110.0, 2.75 }, Kc(con, p));
             int ghs = 0;
             Assert.Equal(3, new SPRKClass { con = con }.GetPJJHJ(p, ref ghs));
             Assert.Equal(6, ghs);
@@ -123,9 +64,9 @@ namespace tests
         [Fact]
         public void A_line_read_back_from_the_sheet_is_edited_in_place_and_a_repeat_scan_adds_one()
         {
-            SQLiteConnection con = TestDb.Fresh();
-            int p = Stock.Product(con, "可乐", "690001", 5);
-            int q = Stock.Product(con, "雪碧", "690002", 4);
+            SQLiteConnection con = Fresh();
+            int p = Product(con, "可乐", "690001", 5);
+            int q = Product(con, "雪碧", "690002", 4);
             SPRKClass rk = new SPRKClass { con = con };
             rk.GetCurrentTB();
             SPRKStruct a = new SPRKStruct(), b = new SPRKStruct();
@@ -151,29 +92,29 @@ namespace tests
         [Fact]
         public void Stock_in_records_are_edited_checked_and_deleted_by_their_id()
         {
-            SQLiteConnection con = TestDb.Fresh();
-            int p = Stock.Product(con, "可乐", "690001", 5);
-            Stock.In(con, p, 10, 2, "2024-03-05");
+            SQLiteConnection con = Fresh();
+            int p = Product(con, "可乐", "690001", 5);
+            In(con, p, 10, 2, "2024-03-05");
             SPRKClass rk = new SPRKClass { con = con };
             Assert.Single(rk.GetRKTB("2024-03-05", "2024-03-05", null, 0, 0).Rows);
             int id = rk.GetRowRKid(0);
             Assert.True(rk.SetRowRK(id, 8, 2.5, "2024-12-31", "改"));
-            Assert.Equal(new[] { 8.0, 20.0, 2.5 }, Stock.Kc(con, p));
+            Assert.Equal(new[] { 8.0, 20.0, 2.5 }, Kc(con, p));
             Assert.True(rk.SetRowSW(id, true));
             DataTable t = rk.GetSPRKTB("2024-03-01", "2024-03-31", p);
             Assert.Single(t.Rows);
             Assert.Equal(new object[] { true, "改" }, new[] { t.Rows[0]["rkysw"], t.Rows[0]["sm"] });
             Assert.True(rk.DelRowRK(id));
-            Assert.Null(Stock.Kc(con, p));
+            Assert.Null(Kc(con, p));
         }
 
         [Fact]
         public void Movement_history_shows_running_stock_and_an_edited_scrap_row_keeps_its_quantity()
         {
-            SQLiteConnection con = TestDb.Fresh();
-            int p = Stock.Product(con, "可乐", "690001", 5);
-            Stock.In(con, p, 10, 2, "2024-03-01");
-            Assert.Equal(1, Stock.Sheet(con, p, 2, 2.5, 0).SPCKForTB(1, 0, "BF1", "2024-03-02", 3));
+            SQLiteConnection con = Fresh();
+            int p = Product(con, "可乐", "690001", 5);
+            In(con, p, 10, 2, "2024-03-01");
+            Assert.Equal(1, Sheet(con, p, 2, 2.5, 0).SPCKForTB(1, 0, "BF1", "2024-03-02", 3));
             SPRKClass rk = new SPRKClass { con = con };
             DataTable t = rk.GetSPCRKMX("2024-03-01", "2024-03-31", p);
             Assert.Equal(2, t.Rows.Count);
@@ -186,7 +127,7 @@ namespace tests
             sl = 3; spje = 7.5;
             rk.SetCRKValue(ckyy, 2, ref spje, ref sl, ref xsje, ref xscb);
             Assert.True(rk.SetRowCRKMX(ckyy, id, sl, 2.5, xsje, spje, xscb));
-            Assert.Equal(new[] { 7.0, 12.5, 1.79 }, Stock.Kc(con, p));
+            Assert.Equal(new[] { 7.0, 12.5, 1.79 }, Kc(con, p));
         }
     }
 }

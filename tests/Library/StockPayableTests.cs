@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SQLite;
 using TordaVik;
 using Xunit;
+using static tests.TestDb;
 
 namespace tests
 {
@@ -11,14 +12,14 @@ namespace tests
         [Fact]
         public void Part_payment_leaves_what_is_still_owed_and_deleting_the_bill_takes_its_lines_and_payments()
         {
-            SQLiteConnection con = TestDb.Fresh();
-            int p = Stock.Product(con, "可乐", "690001", 4);
-            int q = Stock.Product(con, "雪碧", "690002", 5);
-            TestDb.Exec(con, "INSERT INTO GHS_Table (GHS) VALUES ('甲')");
-            string d = Stock.Today;
+            SQLiteConnection con = Fresh();
+            int p = Product(con, "可乐", "690001", 4);
+            int q = Product(con, "雪碧", "690002", 5);
+            Exec(con, "INSERT INTO GHS_Table (GHS) VALUES ('甲')");
+            string d = Today;
             YFZDClass yf = new YFZDClass { con = con };
             int rkd = yf.InstRKD("RK1", 1, 1, "甲", null);
-            TestDb.Exec(con, "update rkd_table set rktime=@p0", d + " 23:59:30");
+            Exec(con, "update rkd_table set rktime=@p0", d + " 23:59:30");
             Assert.Equal(rkd, yf.GetRKDid("RK1"));
             yf.spzl_id = p;
             Assert.NotEqual(0, yf.SPCK(1, 10, 0, 0, 100, 0, 1, 1, "RK1", null, rkd));
@@ -44,22 +45,22 @@ namespace tests
             Assert.Equal(1, yf.UpdataRKD(rkd, "已核对"));
 
             Assert.Equal(1, yf.DelFKD(fkd));
-            Assert.Equal(0L, Stock.Count(con, "rkfkmx_table"));
+            Assert.Equal(0L, Count(con, "rkfkmx_table"));
             // a payment without a slip (fkd_id 0) still saves once foreign keys are on
             Assert.NotEqual(0, yf.InsterYFK(rkd, 1, 5, 0, null, 0));
             Assert.Equal(1, yf.DelRKD(rkd));
-            Assert.Equal(0L, Stock.Count(con, "spck_table"));
+            Assert.Equal(0L, Count(con, "spck_table"));
         }
 
         [Fact]
         public void Stock_in_reports_by_period_supplier_bill_and_barcode()
         {
-            SQLiteConnection con = TestDb.Fresh();
-            int p = Stock.Product(con, "可乐", "690001", 4);
-            int q = Stock.Product(con, "雪碧", "690002", 5);
-            TestDb.Exec(con, "INSERT INTO GHS_Table (GHS) VALUES ('甲'),('乙')");
-            TestDb.Exec(con, "INSERT INTO SPZLToGHS (sm,spzl_id) VALUES ('KL',@p0),('XB',@p1)", p, q);
-            string d = Stock.Today;
+            SQLiteConnection con = Fresh();
+            int p = Product(con, "可乐", "690001", 4);
+            int q = Product(con, "雪碧", "690002", 5);
+            Exec(con, "INSERT INTO GHS_Table (GHS) VALUES ('甲'),('乙')");
+            Exec(con, "INSERT INTO SPZLToGHS (sm,spzl_id) VALUES ('KL',@p0),('XB',@p1)", p, q);
+            string d = Today;
             YFZDClass yf = new YFZDClass { con = con };
             int rk1 = yf.InstRKD("RK1", 1, 1, "甲", null), rk2 = yf.InstRKD("RK2", 1, 2, "乙", null);
             yf.spzl_id = p;

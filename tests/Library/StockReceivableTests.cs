@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SQLite;
 using TordaVik;
 using Xunit;
+using static tests.TestDb;
 
 namespace tests
 {
@@ -11,17 +12,17 @@ namespace tests
         [Fact]
         public void Credit_sale_collections_leave_what_is_still_owed_and_deleting_the_sale_takes_the_credit_with_it()
         {
-            SQLiteConnection con = TestDb.Fresh();
-            int p = Stock.Product(con, "可乐", "690001", 5);
-            Stock.In(con, p, 10, 2, "2024-03-01");
-            TestDb.Exec(con, "INSERT INTO zp_tbale (SM,spzl_id,yssl) VALUES ('赠',@p0,1)", p);
+            SQLiteConnection con = Fresh();
+            int p = Product(con, "可乐", "690001", 5);
+            In(con, p, 10, 2, "2024-03-01");
+            Exec(con, "INSERT INTO zp_tbale (SM,spzl_id,yssl) VALUES ('赠',@p0,1)", p);
             const string lsh = "20240305000001-01";
-            SPCKRKClass ck = Stock.Sheet(con, p, 3, 2, 5);
+            SPCKRKClass ck = Sheet(con, p, 3, 2, 5);
             int sq = ck.AddSPQTXS(lsh, 1, 0, 0, 3, 0, 0, 0, "挂账", 0, 0);
             ck.SetSPQTLSid(sq);
             ck.SetZPid(1, 0);
             Assert.Equal(1, ck.SPCKForTB(1, 0, lsh, "2024-03-05 10:00:00", 2));
-            Assert.Equal(4.0, Convert.ToDouble(TestDb.Scalar(con, "select yssl from zp_tbale")));
+            Assert.Equal(4.0, N(Scalar(con, "select yssl from zp_tbale")));
             int tg = ck.AddTGTB(sq, lsh, 1, "客户甲", 0, 3, 0, "2024-03-20", null);
             Assert.NotEqual(0, tg);
 
@@ -50,9 +51,9 @@ namespace tests
             Assert.Equal(new object[] { 3.0, 15.0 }, new[] { t.Rows[0]["SPSL"], t.Rows[0]["SPJE"] });
 
             Assert.Equal(1, ys.DeltgD(sq));
-            Assert.Equal(0L, Stock.Count(con, "tg_table"));
-            Assert.Equal(0L, Stock.Count(con, "tgmx_Table"));
-            Assert.Equal(new[] { 10.0, 20.0, 2.0 }, Stock.Kc(con, p));
+            Assert.Equal(0L, Count(con, "tg_table"));
+            Assert.Equal(0L, Count(con, "tgmx_Table"));
+            Assert.Equal(new[] { 10.0, 20.0, 2.0 }, Kc(con, p));
         }
     }
 }
