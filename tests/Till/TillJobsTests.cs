@@ -378,6 +378,26 @@ namespace tests
         }
 
         [Fact]
+        public void Numpad_plus_in_drawer_mode_2_sends_the_receipt_printer_exactly_the_bytes_QXZL_lists()
+        {
+            // lp as CUPS has it, writing the raw job to a file.
+            string dir = Path.Combine(Path.GetTempPath(), "lp" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string job = Path.Combine(dir, "job");
+            File.WriteAllText(Path.Combine(dir, "lp"), "#!/bin/sh\necho \"$@\" > " + job + ".args\ncat > " + job + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(dir, "lp")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            try
+            {
+                TillJobs.WithSet(() => TillJobs.Pos(TestDb.Fresh()).F1_F12Handle(Keys.Add), "YQX", 1, "QX", 2, "QXZL", "27,112,0,60,255", "PR", "Drawer");
+            }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
+            Assert.Equal(new byte[] { 0x1B, 0x70, 0x00, 0x3C, 0xFF }, File.ReadAllBytes(job));
+            Assert.Contains("-d Drawer -o raw", File.ReadAllText(job + ".args"));
+        }
+
+        [Fact]
         public void Exit_asks_first_and_cancelling_keeps_the_till_open()
         {
             var con = TestDb.Fresh();
