@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using pos;
 using TordaVik;
 using Xunit;
@@ -107,6 +111,12 @@ namespace tests
         public static DataGridView Grid(Control f) { return Get<DataGridView>(f, "PosSpDataGrid"); }
 
         public static string Cell(CheckoutForm f, int row, int col) { return Grid(f).Rows[row].Cells[col].FormattedValue.ToString(); }
+
+        // The bill's rows: the given columns of each joined by spaces, the rows by "|".
+        public static string Rows(CheckoutForm f, params int[] cols)
+        {
+            return string.Join("|", Enumerable.Range(0, Grid(f).RowCount).Select(r => string.Join(" ", cols.Select(c => Cell(f, r, c)))));
+        }
 
         // Runs act while a timer on this thread answers the dialogs it opens, in order; a dialog with
         // no answer left is closed. Returns the text of every message box shown.
@@ -375,6 +385,228 @@ namespace tests
                 f.F1_F12Handle(Keys.Add);
                 Assert.Equal(new byte[] { 27, 112, 0, 60, 255 }, File.ReadAllBytes(port));
             }, "KX", 1, "KXJK", port, "KXPT", "2400", "YQX", 1, "QX", 1, "QXZL", "27,112,0,60,255");
+        }
+
+        [Fact]
+        public void Shift_change_signs_in_the_next_cashier_whose_number_goes_on_the_next_bill()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "可乐", "6901", 3.5, 20);
+            new RegisterClass { con = con }.InsertYG("2002", "李四", "abc", 0);
+            TillJobs.WithSet(() =>
+            {
+                var f = TillJobs.Pos(con);
+                TillJobs.Run(() => TillJobs.Call(f, "JGbut_Click"), d =>
+                {
+                    TillJobs.Get<ComboBox>(d, "YGHcombo").Text = "2002";
+                    TillJobs.Get<TextBox>(d, "KLBox").Text = "abc";
+                    TillJobs.Call(d, "OKbut_Click");
+                });
+                TillJobs.Scan(f, "6901");
+                TillJobs.Run(() => TillJobs.Scan(f, ""), d => TillJobs.Call(d, "BCbut_Click"));
+                // The sign-in is recorded for the next one to show.
+                string last = null;
+                new SetTable().GetHardString("RXSETJTime", ref last);
+                Assert.EndsWith("工号:2002", last);
+            });
+            Assert.EndsWith("-2002|2", (string)TestDb.Scalar(con, "select QTLSH||'|'||yg_id from SPQTXS_Table"));
+        }
+
+        [Fact]
+        public void Add_member_button_adds_a_member_at_the_chosen_level_tops_up_the_card_and_reprices_the_rows()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "牙膏", "6905", 10, 10, abcl: false);
+            TestDb.Exec(con, "insert into HYDL_Table (dlmc,zk) values ('普通卡',1),('金卡',0.8)");
+            var f = TillJobs.Pos(con);
+            TillJobs.Scan(f, "6905");
+            TillJobs.Run(() => TillJobs.Call(f, "AddHYbut_Click"), d =>
+            {
+                TillJobs.Get<TextBox>(d, "KHBox").Text = "8001";
+                TillJobs.Get<TextBox>(d, "NameBox").Text = "王五";
+                TillJobs.Get<ComboBox>(d, "DLcombo").SelectedIndex = 1;
+                TillJobs.Call(d, "TJbut_Click");
+                foreach (string je in new[] { "200", "50" })
+                {
+                    TillJobs.Get<TextBox>(d, "CZJEBox").Text = je;
+                    TillJobs.Call(d, "CZbut_Click");
+                }
+                TillJobs.Call(d, "OKbut_Click");
+            });
+            Assert.Equal(new[] { "8001", "80%", "250.00", "8.00" }, new[] { TillJobs.Text(f, "HYKHBox"), TillJobs.Text(f, "HYZKlab"), TillJobs.Text(f, "YElab"), TillJobs.Cell(f, 0, 8) });
+            Assert.Equal("王五|0.8|2|1|1", TestDb.Scalar(con, "select name||'|'||ZK||'|'||KDL||'|'||yg_id||'|'||ZT from HY_Table"));
+            Assert.Equal("200.0|1|1,50.0|3|1", TestDb.Scalar(con, "select group_concat(czje||'|'||czyy||'|'||ygh_id) from QTKF_Table"));
+        }
+
+        [Fact]
+        public void Numpad_divide_discounts_the_whole_bill_and_rows_and_total_follow_the_rate()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "衬衫", "6902", 50, 10);
+            TillJobs.Product(con, "可乐", "6901", 20, 10);
+            TestDb.Exec(con, "update SPJG_Table set SPZDLSJ=0");
+            var f = TillJobs.Pos(con);
+            foreach (string tm in new[] { "6902", "6902", "6901" }) TillJobs.Scan(f, tm);
+            TillJobs.Run(() => f.F1_F12Handle(Keys.Divide), d =>
+            {
+                TillJobs.Get<TextBox>(d, "ZKBox").Text = "85";
+                Assert.Equal(new[] { "102.00", "18.00" }, new[] { TillJobs.Text(d, "SSBox"), TillJobs.Text(d, "YHBox") });
+                TillJobs.Call(d, "WholeBillDiscountForm_KeyDown", new KeyEventArgs(Keys.Return));
+            });
+            Assert.Equal("85 42.50 2 85.00|85 17.00 1 17.00", TillJobs.Rows(f, 5, 6, 7, 8));
+            Assert.Equal(new[] { "120.00", "102.00" }, new[] { TillJobs.Text(f, "YJlab"), TillJobs.Text(f, "SSlab") });
+        }
+
+        // What the till's receipt page handler (the one PrintXPGrap gives the printer) draws on a
+        // blank page, page after page, as PNG bytes.
+        static string Receipt(CheckoutForm f)
+        {
+            using (var page = new Bitmap(400, 600))
+            using (var g = Graphics.FromImage(page))
+            using (var png = new MemoryStream())
+            {
+                var e = new PrintPageEventArgs(g, Rectangle.Empty, Rectangle.Empty, null);
+                do f.PrintPage(null, e); while (e.HasMorePages);
+                page.Save(png, ImageFormat.Png);
+                return Convert.ToBase64String(png.ToArray());
+            }
+        }
+
+        [Fact]
+        public void F4_after_a_settled_bill_prints_the_same_receipt_again()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "可乐", "6901", 3.5, 20);
+            TillJobs.Product(con, "雪碧", "6902", 4, 20);
+            TillJobs.WithSet(() =>
+            {
+                var f = TillJobs.Pos(con);
+                TillJobs.Scan(f, "6901");
+                TillJobs.Scan(f, "6902");
+                TillJobs.Run(() => TillJobs.Scan(f, ""), d => TillJobs.Call(d, "BCbut_Click"));
+                string printed = Receipt(f);
+                TillJobs.Scan(f, "6902");
+                f.F1_F12Handle(Keys.F4);
+                Assert.Equal(printed, Receipt(f));
+                Assert.NotEqual(printed, Receipt(f));
+            }, "PR", "Receipt");
+        }
+
+        [Fact]
+        public void F12_adds_a_product_found_by_its_initials_and_a_gift_at_0_marked_as_a_gift()
+        {
+            var con = TestDb.Fresh();
+            TillJobs.Product(con, "牛奶", "6907", 3, 3);
+            TillJobs.Product(con, "羊毛袜子", "6908", 10, 7);
+            int gift = TillJobs.Product(con, "钥匙扣", "6909", 5, 20);
+            TestDb.Exec(con, "insert into zp_tbale (zptime,SM,spzl_id) values ('2024-01-01 00:00:00','满百送',@p0)", gift);
+            var f = TillJobs.Pos(con);
+            TillJobs.Run(() => f.F1_F12Handle(Keys.F12), d =>
+            {
+                TillJobs.Get<TextBox>(d, "CXBox").Text = "xyz";
+                TillJobs.Call(d, "CXbut_Click");
+                Assert.Equal("没有找到商品", TillJobs.Text(d, "SMlab"));
+                TillJobs.Get<TextBox>(d, "CXBox").Text = "ymw";
+                TillJobs.Call(d, "CXbut_Click");
+                var g = TillJobs.Get<DataGridView>(d, "SPGrid");
+                Assert.Equal(new[] { "1", "7" }, new[] { g.RowCount.ToString(), g.Rows[0].Cells[7].FormattedValue.ToString() });
+                TillJobs.Call(d, "SPGrid_KeyDown", new KeyEventArgs(Keys.Return));
+            });
+            TillJobs.Run(() => f.F1_F12Handle(Keys.F12), d => TillJobs.Call(d, "ZPbut_Click"));
+            Assert.Equal("羊毛袜子 1 10.00 |钥匙扣 1 0.00 赠品", TillJobs.Rows(f, 1, 7, 8, 9));
+            Assert.Equal("10.00", TillJobs.Text(f, "SSlab"));
+        }
+
+        [Fact]
+        public void A_mobile_order_taken_fills_the_bill_and_settling_it_marks_the_order_settled_with_the_bill_number()
+        {
+            var con = TestDb.Fresh();
+            int shirt = TillJobs.Product(con, "衬衫", "6902", 50, 10);
+            int pants = TillJobs.Product(con, "长裤", "6903", 80, 10);
+            TestDb.Exec(con, "insert into XSY_Table (mc, xsgh) values ('王五', '07')");
+            var av = new APPVisterClass { con = con };
+            string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            int open = av.InsertDDNewRow(new DDtb { _id = "1", ddh = "A001", ddtime = now, xsy_id = "1", stat = "0" });
+            av.InsertDDmxNewRow(new DDmxtb { _id = "1", spzl_id = shirt.ToString(), mc = "衬衫", sl = "2", lsj = "50", je = "100" }, open);
+            av.InsertDDmxNewRow(new DDmxtb { _id = "2", spzl_id = pants.ToString(), mc = "长裤", sl = "1", lsj = "80", je = "80" }, open);
+            av.UpdataLSDH(av.InsertDDNewRow(new DDtb { _id = "2", ddh = "A002", ddtime = now, xsy_id = "1", stat = "0" }), "20240101000001-01");
+            av.InsertDDNewRow(new DDtb { _id = "3", ddh = "A003", ddtime = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"), xsy_id = "0", stat = "0" });
+            var f = TillJobs.Pos(con);
+            TillJobs.Run(() => TillJobs.Call(f, "button2_Click"), d =>
+            {
+                // Only today's unsettled order is offered, with its lines; other days on their own.
+                var dd = TillJobs.Get<DataGridView>(d, "DDdataGrid");
+                var date = TillJobs.Get<DateTimePicker>(d, "DDdate");
+                Assert.Equal(new[] { 1, 2 }, new[] { dd.RowCount, TillJobs.Get<DataGridView>(d, "MXdataGrid").RowCount });
+                date.Value = DateTime.Today.AddDays(-1);
+                Assert.Equal(1, dd.RowCount);
+                date.Value = DateTime.Today.AddDays(-2);
+                TillJobs.Call(d, "OKbut_Click");
+                Assert.Equal("请选择要取的订单", TillJobs.Text(d, "SMlab"));
+                date.Value = DateTime.Today;
+                TillJobs.Call(d, "OKbut_Click");
+            });
+            Assert.Equal("衬衫 50.00 2 100.00|长裤 80.00 1 80.00", TillJobs.Rows(f, 1, 6, 7, 8));
+            TillJobs.Run(() => TillJobs.Scan(f, ""), d =>
+            {
+                Assert.Equal("王五", TillJobs.Text(d, "XSYcombo"));
+                TillJobs.Call(d, "BCbut_Click");
+            });
+            Assert.Equal("1|" + Today + "000001-1001|1", TestDb.Scalar(con, "select stat||'|'||lsdh||'|'||(select xsy_id from XSYXS_Table) from DD_tb where id=@p0", open));
+        }
+
+        [Fact]
+        public void Cash_drawer_view_stores_the_float_and_added_cash_and_adds_the_cash_sales_since_the_float()
+        {
+            var con = TestDb.Fresh();
+            // A cash sale before the float is set does not count.
+            TestDb.Exec(con, "insert into SPQTXS_Table (QTLSH, xjje, Time) values ('a', 7, @p0), ('b', 30, @p1)",
+                DateTime.Now.AddMinutes(-5).ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss"));
+            var f = TillJobs.Pos(con);
+            string[] labels = { "INIJElab", "ZJJElab", "XJSRlab", "HJlab" };
+            TillJobs.Run(() => TillJobs.Call(f, "KQXbut_Click"), d =>
+            {
+                var je = TillJobs.Get<TextBox>(d, "JEBox");
+                foreach (string[] step in new[] { new[] { "50", "INIbut" }, new[] { "20", "ZJbut" }, new[] { "100", "INIbut" }, new[] { "20", "ZJbut" }, new[] { "5", "ZJbut" }, new[] { "abc", "ZJbut" } })
+                {
+                    je.Text = step[0];
+                    TillJobs.Call(d, step[1] + "_Click");
+                }
+                Assert.Equal("请输入正确的金额！", TillJobs.Text(d, "SMlab"));
+                Assert.Equal(new[] { "100.00", "25.00", "30.00", "155.00" }, labels.Select(l => TillJobs.Text(d, l)));
+                TillJobs.Call(d, "Closebut_Click");
+            });
+            Assert.Equal("100.0|25.0", TestDb.Scalar(con, "select inije||'|'||zjje from QX_TB"));
+        }
+
+        [Fact]
+        public void Front_desk_settings_go_to_Set_xml_adding_a_missing_key_and_the_till_uses_them_once_the_dialog_closes()
+        {
+            var con = TestDb.Fresh();
+            string path = Path.Combine(Application.StartupPath, "Set.xml");
+            TillJobs.WithSet(() =>
+            {
+                var xml = new XmlDocument();
+                xml.Load(path);
+                xml.DocumentElement.RemoveChild(xml.DocumentElement.SelectSingleNode("Toolip"));
+                xml.Save(path);
+                var f = TillJobs.Pos(con);
+                TillJobs.Run(() => TillJobs.Call(f, "QTSETbut_Click"), d =>
+                {
+                    TillJobs.Get<TextBox>(d, "PosBTBox").Text = "新店收银";
+                    TillJobs.Get<ComboBox>(d, "PRcombo").Text = "Receipt";
+                    TillJobs.Get<CheckBox>(d, "Toolipcheck").Checked = true;
+                    var grid = TillJobs.Get<DataGridView>(d, "XPdataGrid");
+                    grid.Rows[0].Cells[1].Value = "新店";       // XPBT
+                    grid.Rows[10].Cells[2].Value = false;       // XJX, the cash line switch
+                    TillJobs.Call(d, "OKbut_Click");
+                });
+                xml.Load(path);
+                // What was not touched keeps its value, leading spaces included.
+                Assert.Equal(new[] { "新店收银", "Receipt", "1", "新店", "0", " 数量", "27,112,0,60,255" },
+                    new[] { "PosBT", "PR", "Toolip", "XPBT", "XJX", "SPSL", "QXZL" }.Select(k => xml.DocumentElement.SelectSingleNode(k).InnerText));
+                Assert.Equal(new object[] { "新店收银", "Receipt", true }, new[] { TillJobs.Text(f, "DBTlab"), TillJobs.Field(f, "printname"), ((ToolTip)TillJobs.Field(f, "toolTip1")).ShowAlways });
+            });
         }
 
         [Fact]
