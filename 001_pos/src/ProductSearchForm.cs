@@ -61,10 +61,6 @@ namespace pos
         private Button ZPbut;
         private Button Cancelbut;
 
-        private ProductSearchForm() : this(null)
-        {
-        }
-
         public ProductSearchForm(SQLiteConnection con)
         {
             InitializeComponent();

@@ -15,8 +15,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using TordaVik;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("tests")]
-
 namespace pos
 {
     public class RegisterForm : Form
@@ -131,9 +129,9 @@ namespace pos
         }
 
         /// <summary>
-        /// Checks the staff number and password on the dialog. A wrong or unknown number, an empty
-        /// password or a wrong one shows its message in SMlab and returns false. On success the
-        /// output fields are filled, cancel is cleared and the login is recorded in Set.xml.
+        /// Checks the staff number and password on the dialog. A wrong or unknown number or a wrong
+        /// password shows its message in SMlab and returns false. On success the output fields are
+        /// filled, cancel is cleared and the login is recorded in Set.xml.
         /// </summary>
         internal bool CheckLogin()
         {
@@ -143,12 +141,6 @@ namespace pos
             {
                 SMlab.Text = "工号错误，请重新选择或输入工号！";
                 YGHcombo.Select();
-                return false;
-            }
-            if (string.IsNullOrEmpty(KLBox.Text))
-            {
-                SMlab.Text = "请输入密码！";
-                KLBox.Select();
                 return false;
             }
             string kl = null;
