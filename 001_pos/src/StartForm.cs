@@ -83,7 +83,6 @@ namespace pos {
             base.ResumeLayout(false);
         }
 
-        private Thread th;
         private Mutex newMutex = null;
         private System.ComponentModel.IContainer components = null;
     }
