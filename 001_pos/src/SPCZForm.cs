@@ -279,6 +279,7 @@ namespace pos
                     c8.Width = 60;
                     c8.ReadOnly = true;
                     c8.Visible = true;
+                    c8.SortMode = DataGridViewColumnSortMode.NotSortable;
                     DataGridViewColumnHeaderCell hc = c8.HeaderCell;
                     hc.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                 }
