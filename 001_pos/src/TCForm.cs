@@ -36,10 +36,9 @@ namespace pos {
         }
 
         /// <summary>
-        /// Closing through the panel5 icon leaves tc untouched, so it keeps its current value,
-        /// which starts as true.
+        /// Closing through the panel5 icon sets tc false, the same as the cancel button.
         /// </summary>
-        private void Closepanel_Click(object sender, EventArgs e) { base.Close(); }
+        private void Closepanel_Click(object sender, EventArgs e) { this.tc = false; base.Close(); }
 
         private void panel1_MouseDown(object sender, MouseEventArgs e) {
             // Releasing capture and then sending WM_SYSCOMMAND with 61458, which is SC_MOVE
