@@ -194,7 +194,7 @@ namespace TordaVik
         }
         /// <summary>
         /// Returns the img value of salesperson id. It returns 0 for id 0, for no row, or on any
-        /// exception; a DBNull img throws inside Convert.ToInt32 and so also ends as 0.
+        /// exception; a DBNull img also gives 0.
         /// </summary>
         public int GetXSYImg(int id)
         {
@@ -216,7 +216,8 @@ namespace TordaVik
                     }
                     if (reader.Read())
                     {
-                        img = Convert.ToInt32(reader["img"]);
+                        if (!Convert.IsDBNull(reader["img"]))
+                            img = Convert.ToInt32(reader["img"]);
 
                     }
                     reader.Close();
@@ -306,7 +307,7 @@ namespace TordaVik
                 spzl_table.Clear();
                 // zk is the discounted price divided by the retail price, rounded to 2 places. For
                 // example, SPDQZKJ 80 and SPLSJ 100 give 0.8.
-                string strsearch = String.Format("SELECT  id,spmc,spkh,spgg,spsize,(round(KCVIEW.[kc],4)) as kc ,SPLSJ,round(SPDQZKJ,2) as SPDQZKJ,SPZPSM ,(CASE  SPLSJ when 0||null then 0 else round(SPDQZKJ/SPLSJ,2) end ) as zk   FROM [SPZLAndSPJG] left join  KCVIEW on KCVIEW.[spzl_id]=SPZLAndSPJG.[id]  where jy=0 and spdl_id={0} order by spkh ", dlid.ToString());
+                string strsearch = String.Format("SELECT  id,spmc,spkh,spgg,spsize,(round(KCVIEW.[kc],4)) as kc ,SPLSJ,round(SPDQZKJ,2) as SPDQZKJ,SPZPSM ,(CASE  ifnull(SPLSJ,0) when 0 then 0 else round(SPDQZKJ/SPLSJ,2) end ) as zk   FROM [SPZLAndSPJG] left join  KCVIEW on KCVIEW.[spzl_id]=SPZLAndSPJG.[id]  where jy=0 and spdl_id={0} order by spkh ", dlid.ToString());
                 SQLiteDataAdapter adap = new SQLiteDataAdapter(strsearch, con);
                 adap.Fill(spzl_table);
                 if (spzl_table.Rows.Count > 0)
@@ -336,9 +337,9 @@ namespace TordaVik
                 // Only qx==1 returns the average purchase price. Otherwise pjjj is a constant 0,
                 // so both queries give the same columns to the caller.
                 if(qx==1)
-                strsearch = "SELECT [SPZLAndSPJG].[id] as id,spmc,spkh,spgg,spsize,(round(KCVIEW.[kc],4)) as kc,KCVIEW.pjjj as pjjj ,SPLSJ,round(SPDQZKJ,2) as SPDQZKJ,SPZPSM ,(CASE  SPLSJ when 0||null then 0 else round(SPDQZKJ/SPLSJ,2) end ) as zk   FROM [SPZLAndSPJG] left join  KCVIEW on KCVIEW.[spzl_id]=SPZLAndSPJG.[id] left join SPZLTOGHS as c on c.[spzl_id]=[SPZLAndSPJG].[id]   where jy=0 and (sptm=@tm or [spkh]=@tm or spmc like '%' || @tm || '%' or c.sm like '%' || @tm || '%') ";
+                strsearch = "SELECT [SPZLAndSPJG].[id] as id,spmc,spkh,spgg,spsize,(round(KCVIEW.[kc],4)) as kc,KCVIEW.pjjj as pjjj ,SPLSJ,round(SPDQZKJ,2) as SPDQZKJ,SPZPSM ,(CASE  ifnull(SPLSJ,0) when 0 then 0 else round(SPDQZKJ/SPLSJ,2) end ) as zk   FROM [SPZLAndSPJG] left join  KCVIEW on KCVIEW.[spzl_id]=SPZLAndSPJG.[id] left join SPZLTOGHS as c on c.[spzl_id]=[SPZLAndSPJG].[id]   where jy=0 and (sptm=@tm or [spkh]=@tm or spmc like '%' || @tm || '%' or c.sm like '%' || @tm || '%') ";
                 else
-                    strsearch = "SELECT [SPZLAndSPJG].[id] as id,spmc,spkh,spgg,spsize,(round(KCVIEW.[kc],4)) as kc,0 as pjjj ,SPLSJ,round(SPDQZKJ,2) as SPDQZKJ,SPZPSM ,(CASE  SPLSJ when 0||null then 0 else round(SPDQZKJ/SPLSJ,2) end ) as zk   FROM [SPZLAndSPJG] left join  KCVIEW on KCVIEW.[spzl_id]=SPZLAndSPJG.[id] left join SPZLTOGHS as c on c.[spzl_id]=[SPZLAndSPJG].[id]   where jy=0 and (sptm=@tm or [spkh]=@tm or spmc like '%' || @tm || '%' or c.sm like '%' || @tm || '%') ";
+                    strsearch = "SELECT [SPZLAndSPJG].[id] as id,spmc,spkh,spgg,spsize,(round(KCVIEW.[kc],4)) as kc,0 as pjjj ,SPLSJ,round(SPDQZKJ,2) as SPDQZKJ,SPZPSM ,(CASE  ifnull(SPLSJ,0) when 0 then 0 else round(SPDQZKJ/SPLSJ,2) end ) as zk   FROM [SPZLAndSPJG] left join  KCVIEW on KCVIEW.[spzl_id]=SPZLAndSPJG.[id] left join SPZLTOGHS as c on c.[spzl_id]=[SPZLAndSPJG].[id]   where jy=0 and (sptm=@tm or [spkh]=@tm or spmc like '%' || @tm || '%' or c.sm like '%' || @tm || '%') ";
                 SQLiteCommand searchCommand = new SQLiteCommand(strsearch, con);
                 searchCommand.Parameters.AddWithValue("@tm", tm ?? "");
                 SQLiteDataAdapter adap = new SQLiteDataAdapter(searchCommand);
