@@ -131,9 +131,11 @@ namespace TordaVik
            try
            {
                string strCon = string.Format("delete from SPDHJH_Table where id={0}", id.ToString());
-               SQLiteCommand cmd = new SQLiteCommand(strCon, con);
-               int iR = cmd.ExecuteNonQuery();
-               return iR;
+               using (SQLiteCommand cmd = new SQLiteCommand(strCon, con))
+               {
+                   int iR = cmd.ExecuteNonQuery();
+                   return iR;
+               }
            }
            catch (Exception)
            {
