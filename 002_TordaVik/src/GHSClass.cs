@@ -256,8 +256,8 @@ namespace TordaVik
        {
            int tid = 0;
            // max(id) picks the newest supplier when several share a name. When none matches, a
-           // single NULL row comes back, so HasRows is still true and Convert.ToInt32 turns DBNull
-           // into 0.
+           // single NULL row comes back, so HasRows is still true and the DBNull value is skipped,
+           // leaving 0.
            string strCon = "select max(id) as [id] FROM GHS_Table where GHS=@mc";
            SQLiteCommand cmd = new SQLiteCommand();
            try
@@ -273,7 +273,7 @@ namespace TordaVik
                    rdr.Close();
                    return 0;
                }
-               if (rdr.Read())
+               if (rdr.Read() && rdr["id"] != DBNull.Value)
                {
                    tid = Convert.ToInt32(rdr["id"]);
                }
