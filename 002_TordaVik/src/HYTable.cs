@@ -20,9 +20,9 @@ namespace TordaVik
         /// <returns>int型: 会员id</returns>
         public int GetHYTable(String hyhOrphone, ref string hykh, ref int ygh, ref String phone, ref int ydhjf, ref int zjf, ref bool zt)
         {
+            SQLiteDataReader Dr = null;
             try
             {
-                SQLiteDataReader Dr;
                 int hyid = 0;
                 string ccc = "";
 
@@ -59,6 +59,7 @@ namespace TordaVik
             }
             catch (System.Exception)
             {
+                if (Dr != null) Dr.Close();
                 return 0;
             }
         }
@@ -870,11 +871,12 @@ namespace TordaVik
             // between. On an empty table max returns NULL, Convert.ToInt32 throws, and the catch
             // returns 0.
             SQLiteCommand cmd = new SQLiteCommand("select max(id) as [id] FROM HY_Table");
+            SQLiteDataReader dr = null;
             try
             {
                 cmd.Connection = con;
                 cmd.CommandType = System.Data.CommandType.Text;
-                SQLiteDataReader dr = cmd.ExecuteReader();
+                dr = cmd.ExecuteReader();
                 if (!dr.HasRows)
                 {
                     dr.Close();
@@ -892,6 +894,8 @@ namespace TordaVik
             }
             catch (System.Exception)
             {
+                if (dr != null) dr.Close();
+                cmd.Dispose();
                 return 0;
             }
         }
@@ -979,11 +983,11 @@ namespace TordaVik
 
             try
             {
-                using (SQLiteCommand SQLupdata = new SQLiteCommand("update HY_Table set HYKH=@HYKH,StartTime=@StartTime,ZT=@ZT,Phone=@Phone,address=@address,name=@name,ZJF=@ZJF,YDHJF=@YDHJF,SR=@SR,SM=@SM,ZK=@ZK,KDL=@KDL  where id=@id ", this.con))
+                using (SQLiteCommand SQLupdata = new SQLiteCommand("update HY_Table set HYKH=@HYKH,StartTime=ifnull(StartTime,@StartTime),ZT=@ZT,Phone=@Phone,address=@address,name=@name,ZJF=@ZJF,YDHJF=@YDHJF,SR=@SR,SM=@SM,ZK=@ZK,KDL=@KDL  where id=@id ", this.con))
                 {
                     SQLupdata.Parameters.Add("@HYKH", DbType.String, 50, "HYKH").Value = hykh;
-                    // Every edit overwrites StartTime with today's date, so the card-creation date
-                    // does not survive an update. XFCS and yg_id are not touched here.
+                    // StartTime gets today's date only when it is empty, so the card-creation date
+                    // survives an update. XFCS and yg_id are not touched here.
                     SQLupdata.Parameters.Add("@StartTime", DbType.DateTime, 4, "StartTime").Value = DateTime.Now.ToString("yyyy-MM-dd");
                     SQLupdata.Parameters.Add("@ZT", DbType.Boolean, 1, "ZT").Value = zt;
                     SQLupdata.Parameters.Add("@Phone", DbType.String, 50, "Phone").Value = phone;
