@@ -130,7 +130,7 @@ namespace TordaVik
             }
             catch (Exception)
             {
-                return 0;
+                return -1;
             }
         }
         private DataRow GetKCDataRow(int spzl_id)
