@@ -749,7 +749,7 @@ namespace TordaVik
             try
             {
                 string sqlstr;
-                SQLiteDataReader sqlrd;
+                SQLiteDataReader sqlrd = null;
 
                 sqlstr = null;
                 if (spzl_id != 0)
@@ -820,6 +820,14 @@ namespace TordaVik
                 {
                     return false;
                 }
+                finally
+                {
+                    if (sqlrd != null)
+                    {
+                        sqlrd.Close();
+                    }
+                    cmd.Dispose();
+                }
             }
             catch (Exception er)
             {
@@ -847,7 +855,7 @@ namespace TordaVik
                     // Stock is the sum of the signed movement quantities. The average cost is the
                     // sum of amounts over the quantity, and falls back to 0 when nothing is found
                     // or the result is NULL.
-                    sqlstr = String.Format("select  a.spzl_id ,round(sum(a.SPSL),4) as [kc],sum(round(a.spje,2)) as [kcje] ,ifnull((case sum(a.SPSL)  when  sum(a.SPSL)<=0  then 0 else round(sum(a.spje)/sum(a.SPSL),2) end),0) as pjjj  From spck_table as a   where a.[spzl_id] ={0}", spzl_id.ToString());
+                    sqlstr = String.Format("select  a.spzl_id ,round(sum(a.SPSL),4) as [kc],sum(round(a.spje,2)) as [kcje] ,ifnull((case when sum(a.SPSL)<=0  then 0 else round(sum(a.spje)/sum(a.SPSL),2) end),0) as pjjj  From spck_table as a   where a.[spzl_id] ={0}", spzl_id.ToString());
 
                 }
                 else
@@ -920,8 +928,8 @@ namespace TordaVik
 
                 double dqlsj = price;
 
-                // dq comes straight from SPJG_Table.SPDQZKJ. A missing price row yields 0, and 0
-                // would then win the minimum below.
+                // dq comes straight from SPJG_Table.SPDQZKJ. A missing price row yields 0, which
+                // is skipped in the minimum below.
                 Double dq = GetDQLSJ(Convert.ToInt32(row["spjg_id"]));
 
                 double price1 = price;
@@ -978,13 +986,13 @@ namespace TordaVik
                     }
 
                     // The member price from SPJG_Table is taken as is. A missing row or an
-                    // exception yields 0, which would then become the price.
+                    // exception yields 0, which is skipped in the minimum below.
                     hyj = GetHYJ(Convert.ToInt32(row["spjg_id"]));
                 }
 
                 // Plain successive minima, so the order of these checks does not change the
                 // result.
-                if (dqlsj > dq)
+                if (dq > 0 && dqlsj > dq)
                 {
                     dqlsj = dq;
                 }
@@ -992,7 +1000,7 @@ namespace TordaVik
                 {
                     dqlsj = price1;
                 }
-                if (dqlsj > hyj)
+                if (hyj > 0 && dqlsj > hyj)
                 {
                     dqlsj = hyj;
                 }
@@ -1231,11 +1239,14 @@ namespace TordaVik
                 DataRow tmprow;
                 for (Int32 i = 0; i < count; i++)
                 {
-                    // Every line is repriced for the new member, including gift lines. Their zp_id
-                    // is then set to 0, which stops the sent-quantity update when the ticket is
-                    // saved.
+                    // Every line takes the new member. Gift lines keep their price and zp_id, so
+                    // the sent-quantity update still runs when the ticket is saved.
                     tmprow = dqls_table.Rows[i];
                     tmprow["hy_id"] = hy_id;
+                    if (Convert.ToInt32(tmprow["zp_id"]) != 0)
+                    {
+                        continue;
+                    }
 
                     //获取商品对应的折扣价
                     double price = GetSPDQLSJ(hyzk, czhy, tmprow);
@@ -1804,6 +1815,8 @@ namespace TordaVik
         /// <returns></returns>
         public Boolean InsterTHToQTTempTB(int ckid, string lsdh, int hy_id, int yg_id)
         {
+            SQLiteCommand cmd = null;
+            SQLiteDataReader sqlrd = null;
             try
             {
                 String sqlstr;
@@ -1812,11 +1825,11 @@ namespace TordaVik
                 sqlstr = String.Format(
                     "SELECT *  from spck_table where id={0} ", ckid.ToString());
 
-                SQLiteCommand cmd = new SQLiteCommand();
+                cmd = new SQLiteCommand();
                 cmd.Connection = con;
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = sqlstr;
-                SQLiteDataReader sqlrd = cmd.ExecuteReader();
+                sqlrd = cmd.ExecuteReader();
                 if (sqlrd.HasRows == false)
                 {
                     sqlrd.Close();
@@ -1900,6 +1913,17 @@ namespace TordaVik
             {
                 MessageBox.Show(er.Message, "提示！");
                 return false;
+            }
+            finally
+            {
+                if (sqlrd != null)
+                {
+                    sqlrd.Close();
+                }
+                if (cmd != null)
+                {
+                    cmd.Dispose();
+                }
             }
         }
 
@@ -2007,10 +2031,9 @@ namespace TordaVik
 
                 if (Convert.ToBoolean(row["kyjf"]))
                 {
-                    // Unlike the sale paths, points here are xsje multiplied by xfjf, not divided
-                    // by it. Because SPSL is negative, xsje comes out negative, so jf is negative
-                    // as well.
-                    row["jf"] = Convert.ToDouble(row["xsje"]) * xszkclass.xfjf;
+                    // As on the sale paths, points are xsje divided by xfjf. Because SPSL is
+                    // negative, xsje comes out negative, so jf is negative as well.
+                    row["jf"] = Convert.ToDouble(row["xsje"]) / xszkclass.xfjf;
                 }
                 else
                 {
@@ -2085,10 +2108,10 @@ namespace TordaVik
 
                         if (Convert.ToBoolean(dqls_table.Rows[i]["kyjf"]))
                         {
-                            // Also a multiplication by xfjf, unlike AddSPCKTable. It writes the
+                            // A division by xfjf, as in AddSPCKTable. It writes the
                             // row's jf before summing, and Convert.ToInt32 then rounds to even
                             // when the value is converted.
-                            dqls_table.Rows[i]["jf"] = Convert.ToDouble(dqls_table.Rows[i]["xsje"]) * xszkclass.xfjf;
+                            dqls_table.Rows[i]["jf"] = Convert.ToDouble(dqls_table.Rows[i]["xsje"]) / xszkclass.xfjf;
                         }
                         else
                         {
