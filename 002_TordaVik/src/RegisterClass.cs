@@ -197,11 +197,17 @@ namespace TordaVik
                         datatime = null;
                         return false;
                     }
-                    while (reader.Read())
+                    try
                     {
-                        datatime = Convert.ToDateTime(reader["datatime"]).ToString();
+                        while (reader.Read())
+                        {
+                            datatime = Convert.ToDateTime(reader["datatime"]).ToString();
+                        }
                     }
-                    reader.Close();
+                    finally
+                    {
+                        reader.Close();
+                    }
                     return true;
                 }
             }
@@ -358,9 +364,11 @@ namespace TordaVik
             try
             {
                 string sql_str = string.Format(@"delete from LSH_Table where ind={0}", id.ToString());
-                SQLiteCommand reader = new SQLiteCommand(sql_str, con);
-                int result = reader.ExecuteNonQuery();
-                return result;
+                using (SQLiteCommand reader = new SQLiteCommand(sql_str, con))
+                {
+                    int result = reader.ExecuteNonQuery();
+                    return result;
+                }
             }
             catch (Exception)
             {
