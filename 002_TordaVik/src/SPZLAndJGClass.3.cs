@@ -322,10 +322,9 @@ namespace TordaVik
                         }
                         if (!hasFind)
                         {
-                            // On a miss the index falls back to row 0, so the first row's data is
-                            // loaded, while SelRowData stays null. Any later Set call is then
-                            // ignored.
-                            index = 0;
+                            // On a miss nothing is loaded and SelRowData stays null, so any later
+                            // Set call is ignored.
+                            return false;
                         }
 
                         if (index >= spzl_table.Rows.Count )
@@ -738,7 +737,10 @@ namespace TordaVik
                                 // call inserts a new SPJG_Table row, and GetNewSPJGid then picks
                                 // up that row's id. Reversing the order would link the product to
                                 // the previous price record.
-                                SetSPJG_Table(sprkdata);
+                                if (SetSPJG_Table(sprkdata) == 0 && !sprkdata.tj)
+                                {
+                                    return false;
+                                }
 
 
 
@@ -801,7 +803,11 @@ namespace TordaVik
 
                         
 
-                         int aa = Comm.ExecuteNonQuery();
+                         int aa;
+                         using (Comm)
+                         {
+                             aa = Comm.ExecuteNonQuery();
+                         }
 
                          return aa;
                      }
@@ -946,7 +952,7 @@ namespace TordaVik
                 {
                     int Thespid = 0;
                     String sqltxt = "select max(id) as [id] FROM SPZL_Table";
-                    SQLiteCommand comm = new SQLiteCommand(sqltxt);
+                    using (SQLiteCommand comm = new SQLiteCommand(sqltxt))
                     
                     {
 
@@ -954,7 +960,8 @@ namespace TordaVik
                         {
                             comm.Connection = con;
                             comm.CommandType = CommandType.Text;
-                            SQLiteDataReader sqldr = comm.ExecuteReader();
+                            using (SQLiteDataReader sqldr = comm.ExecuteReader())
+                            {
 
 
                             if (!sqldr.HasRows)
@@ -974,6 +981,7 @@ namespace TordaVik
 
 
                             return Thespid;
+                            }
 
                         }
                         catch (Exception ex)
