@@ -40,9 +40,11 @@ namespace TordaVik
             try
             {
                 string sql_cmd = string.Format("PRAGMA foreign_keys=1;delete from spck_table where id={0};", id.ToString());
-                SQLiteCommand cmd = new SQLiteCommand(sql_cmd, this.con);
-                int v_count = cmd.ExecuteNonQuery();
-                return v_count;
+                using (SQLiteCommand cmd = new SQLiteCommand(sql_cmd, this.con))
+                {
+                    int v_count = cmd.ExecuteNonQuery();
+                    return v_count;
+                }
             }
                 
             catch (Exception myErr)
@@ -74,6 +76,10 @@ namespace TordaVik
             catch (Exception myErr)
             {
                 return false;
+            }
+            finally
+            {
+                cmd.Dispose();
             }
 
         }
