@@ -113,7 +113,7 @@ namespace TordaVik
                 sql_cmd = String.Format("select * from TMSet_Table where id={0}", id.ToString());
                 using (SQLiteCommand cmdd = new SQLiteCommand(sql_cmd, this.con))
                 {
-                    datar = cmdd.ExecuteReader();
+                    using (datar = cmdd.ExecuteReader())
                     if (datar.HasRows == false)
                     {
                         datar.Close();
@@ -151,7 +151,7 @@ namespace TordaVik
                 sql_cmd = String.Format("select * from TMSet_Table where id={0}", id.ToString());
                 using (SQLiteCommand cmdd = new SQLiteCommand(sql_cmd, this.con))
                 {
-                    datar = cmdd.ExecuteReader();
+                    using (datar = cmdd.ExecuteReader())
                     if (datar.HasRows == false)
                     {
                         datar.Close();
@@ -223,7 +223,8 @@ namespace TordaVik
                 int v_id = 0;
                 string sql_cmd = null;
                 sql_cmd = "select id as [id],spmc as [spmc],spdw as [spdw],spbm as [spbm],SPDQZKJ as [SPDQZKJ]  from SPZLAndSPJG where spbm=@spbm or spmc like @spmc";
-                SQLiteCommand AccessCmd = new SQLiteCommand();
+                using (SQLiteCommand AccessCmd = new SQLiteCommand())
+                {
                 AccessCmd.Connection = this.con;
                 AccessCmd.CommandType = CommandType.Text;
                 AccessCmd.CommandText = sql_cmd;
@@ -231,7 +232,7 @@ namespace TordaVik
                 // The name is wrapped in %, so "" matches every non-NULL name and any % or _ the
                 // caller passes acts as a wildcard; SQLite's LIKE ignores ASCII case.
                 AccessCmd.Parameters.Add("@spmc", DbType.String).Value = "%" + spmc + "%";
-                SQLiteDataReader datar = AccessCmd.ExecuteReader();
+                using (SQLiteDataReader datar = AccessCmd.ExecuteReader())
                 if (datar.HasRows == false)
                 {
                     datar.Close();
@@ -280,6 +281,7 @@ namespace TordaVik
                     }
                     datar.Close();
                     return v_id;
+                }
                 }
             }
             catch (Exception myErr)
