@@ -21,8 +21,11 @@ namespace TordaVik
                 // SPZL_Table.
                 string  selectstr = string.Format("select sptm,spgg,spsize,0 as [cskc],id" +
                                                   " from SPZL_Table where id=0 ");
-                SQLiteDataAdapter adc = new SQLiteDataAdapter(selectstr, con);
-                adc.Fill(spzl_table); 
+                using (SQLiteDataAdapter adc = new SQLiteDataAdapter(selectstr, con))
+                using (adc.SelectCommand)
+                {
+                    adc.Fill(spzl_table); 
+                }
                 return spzl_table;
             }
             catch (Exception ex)
