@@ -65,7 +65,7 @@ namespace TordaVik
             {
                 return null;
             }
-            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || starttime.Trim().Length == 0)
+            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || endtime.Trim().Length == 0)
             {//时间为空
                 return null;
             }
@@ -263,7 +263,7 @@ namespace TordaVik
             {
                 return null;
             }
-            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || starttime.Trim().Length == 0)
+            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || endtime.Trim().Length == 0)
             {//时间为空
                 return null;
             }
@@ -385,8 +385,10 @@ namespace TordaVik
                 string ssql = string.Format("PRAGMA foreign_keys=1;" +
                     "delete from SPQTXS_Table where id={0};"+
                     "delete from XSYXS_Table where spqtxs_id={0};", id.ToString());
-                SQLiteCommand dbcmd = new SQLiteCommand(ssql, con);
-                dbcmd.ExecuteNonQuery();
+                using (SQLiteCommand dbcmd = new SQLiteCommand(ssql, con))
+                {
+                    dbcmd.ExecuteNonQuery();
+                }
             }
             catch (Exception er)
             {
@@ -398,7 +400,7 @@ namespace TordaVik
         //5----------退换货明细------------(统计退换货汇总--)-----------
         public DataTable GetTHHTB(string starttime, string endtime)
         {
-            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || starttime.Trim().Length == 0)
+            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || endtime.Trim().Length == 0)
             {//时间为空
                 return null;
             }
@@ -440,7 +442,7 @@ namespace TordaVik
             {
                 return null;
             }
-            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || starttime.Trim().Length == 0)
+            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || endtime.Trim().Length == 0)
             {//时间为空
                 return null;
             }
@@ -1018,7 +1020,7 @@ namespace TordaVik
                 "  where  [scsl]=0 " +
                 "and [scsl] notnull " +
                 "and [jy]=0 "+
-                "order by SPZLAndSPJG.[spdl_id],SPZLAndSPJG.[spkh],spgg,spsize", SqlText(startime), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), dl_id.ToString());
+                "order by SPZLAndSPJG.[spdl_id],SPZLAndSPJG.[spkh],spgg,spsize", SqlText(startime), SqlText(endtime), dl_id.ToString());
 
                     }
                 }
@@ -1461,7 +1463,7 @@ namespace TordaVik
                 "  where  [scsl]=0 " +
                 "and [scsl] notnull " +
                 "and [jy]=0 " +
-                                "group by spmc,spdw,SPZLAndSPJG.spkh  order by SPZLAndSPJG.[spdl_id],SPZLAndSPJG.[spkh]", SqlText(startime), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                                "group by spmc,spdw,SPZLAndSPJG.spkh  order by SPZLAndSPJG.[spdl_id],SPZLAndSPJG.[spkh]", SqlText(startime), SqlText(endtime));
 
                     }
                 }
@@ -1860,7 +1862,7 @@ namespace TordaVik
         //-------------------销售员销售小票--------------------
         public DataTable GetXSYLSDTB(string starttime, string endtime,int xsy_id)
         {
-            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || starttime.Trim().Length == 0)
+            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || endtime.Trim().Length == 0)
             {//时间为空
                 return null;
             }
@@ -2081,7 +2083,7 @@ namespace TordaVik
             {
                 return null;
             }
-            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || starttime.Trim().Length == 0)
+            if (starttime == null || endtime == null || starttime.Trim().Length == 0 || endtime.Trim().Length == 0)
             {//时间为空
                 return null;
             }
