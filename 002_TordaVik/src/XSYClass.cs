@@ -141,9 +141,11 @@ namespace TordaVik
                 // the foreign-key constraints in force for XSY_Table. If a constraint rejects the
                 // delete, it throws and 0 is returned.
                 string sql = string.Format("PRAGMA foreign_keys=1;delete from XSY_Table where id={0};", id.ToString());
-                SQLiteCommand cmd = new SQLiteCommand(sql, con);
-                int r = cmd.ExecuteNonQuery();
-                return r;
+                using (SQLiteCommand cmd = new SQLiteCommand(sql, con))
+                {
+                    int r = cmd.ExecuteNonQuery();
+                    return r;
+                }
             }
             catch (Exception e)
             {
@@ -203,7 +205,7 @@ namespace TordaVik
                     }
                     while (dr.Read())
                     {
-                        je = Convert.ToDouble(dr["je"]);
+                        je = dr["je"] == DBNull.Value ? 0 : Convert.ToDouble(dr["je"]);
                     }
                     dr.Close();
                     return je;
@@ -292,8 +294,7 @@ namespace TordaVik
         {
             try
             {
-                // Returns 0 when the row is missing, and also on error, including when img is
-                // NULL.
+                // Returns 0 when the row is missing, when img is NULL, and also on error.
                 int img = 0;
                 string sql = string.Format("select img from XSY_Table where id={0}", id.ToString());
                 using (SQLiteCommand cmd = new SQLiteCommand(sql, con))
@@ -306,7 +307,7 @@ namespace TordaVik
                     }
                     if (dr.Read())
                     {
-                        img = Convert.ToInt32(dr["img"]);
+                        img = dr["img"] == DBNull.Value ? 0 : Convert.ToInt32(dr["img"]);
                     }
                     dr.Close();
                     return img;
