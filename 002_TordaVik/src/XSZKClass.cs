@@ -82,7 +82,8 @@ namespace TordaVik
 
             try
             {
-                System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand();
+                using (System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand())
+                {
                 string txtsql = "update CXSet_Table set qc=@qc,qczk=@qczk,qczktj=@qczktj,cz=@cz,czhyzk=@czhyzk ,czhytj=@czhytj," +
                     "jm=@jm,jmfxe=@jmfxe,jmjje=@jmjje,jmtj=@jmtj,xfjf=@xfjf where id=@id ";
 
@@ -109,6 +110,7 @@ namespace TordaVik
                 if (ExRes > 0)
                 {
                     return;
+                }
                 }
             }
             catch (Exception)
