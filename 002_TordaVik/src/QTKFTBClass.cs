@@ -447,11 +447,11 @@ namespace TordaVik
                     // The zk column is the current price divided by the list price, rounded to 2
                     // places; for example 85 over 100 gives 0.85. Products with jy set to non-zero
                     // are left out.
-                    txtsql = "SELECT  a.id as id,a.spmc as spmc,a.spkh as spkh,a.spgg as spgg,a.spsize as spsize,(round(b.[kc],4)) as kc,b.pjjj as pjjj ,SPLSJ,round(SPDQZKJ,2) as SPDQZKJ,a.SPZPSM as SPZPSM,a.spdw as spdw,a.sptm as sptm  ,(CASE  SPLSJ when 0||null then 0 else round(SPDQZKJ/SPLSJ,2) end ) as zk   FROM [SPZLAndSPJG] as a left join  KCVIEW as b on b.[spzl_id]=a.[id] join SPZLTOGHS as c on c.[spzl_id]=a.[id]   where a.jy=0 and ( c.sm like '%' || @tm || '%') ";
+                    txtsql = "SELECT  a.id as id,a.spmc as spmc,a.spkh as spkh,a.spgg as spgg,a.spsize as spsize,(round(b.[kc],4)) as kc,b.pjjj as pjjj ,SPLSJ,round(SPDQZKJ,2) as SPDQZKJ,a.SPZPSM as SPZPSM,a.spdw as spdw,a.sptm as sptm  ,(CASE  ifnull(SPLSJ,0) when 0 then 0 else round(SPDQZKJ/SPLSJ,2) end ) as zk   FROM [SPZLAndSPJG] as a left join  KCVIEW as b on b.[spzl_id]=a.[id] join SPZLTOGHS as c on c.[spzl_id]=a.[id]   where a.jy=0 and ( c.sm like '%' || @tm || '%') ";
                 }
                 else
                 {
-                    txtsql = "SELECT  id,spmc,spkh,spgg,spsize,(round(KCVIEW.[kc],4)) as kc,KCVIEW.pjjj as pjjj ,SPLSJ,round(SPDQZKJ,2) as SPDQZKJ,SPZPSM,spdw,sptm ,(CASE  SPLSJ when 0||null then 0 else round(SPDQZKJ/SPLSJ,2) end ) as zk   FROM [SPZLAndSPJG] left join  KCVIEW on KCVIEW.[spzl_id]=SPZLAndSPJG.[id]  where jy=0 and (sptm=@tm or [spkh]=@tm or spmc like '%' || @tm || '%') ";
+                    txtsql = "SELECT  id,spmc,spkh,spgg,spsize,(round(KCVIEW.[kc],4)) as kc,KCVIEW.pjjj as pjjj ,SPLSJ,round(SPDQZKJ,2) as SPDQZKJ,SPZPSM,spdw,sptm ,(CASE  ifnull(SPLSJ,0) when 0 then 0 else round(SPDQZKJ/SPLSJ,2) end ) as zk   FROM [SPZLAndSPJG] left join  KCVIEW on KCVIEW.[spzl_id]=SPZLAndSPJG.[id]  where jy=0 and (sptm=@tm or [spkh]=@tm or spmc like '%' || @tm || '%') ";
                 }
 
                 System.Data.SQLite.SQLiteDataAdapter tbadapt = new System.Data.SQLite.SQLiteDataAdapter(txtsql, con);

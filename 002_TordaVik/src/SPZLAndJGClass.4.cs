@@ -643,10 +643,8 @@ namespace TordaVik
             {
                 tjsp_table.Clear();
                 string sqlstr = null;
-                // The CASE compares SPLSJ against 0||null, which SQLite evaluates as string
-                // concatenation and yields NULL, so the branch never matches; the zero-price guard
-                // rests on SQLite returning NULL for division by zero instead.
-                sqlstr = string.Format("select a.id as id, a.spmc as spmc, a.sphh as sphh,a.jf as jf, a.spkh as [spkh],a.jy,a.spsize as [spsize],  a.spdw as spdw, a.spgg as spgg,a.spjg_id as spjg_id, a.SPLSJ as SPLSJ, a.SPZDLSJ as SPZDLSJ, a.SPDQZKJ AS SPDQZKJ,  a.[SPHYJ] as [SPHYJ],a.[SPZPSM] as spzpsm, a.[SPJGRQ] as [SPJGRQ],a.[tj] as tj,round(b.[kc],4) as [kc],b.pjjj as pjjj ,(CASE  a.SPLSJ when 0||null then 0 else round(a.SPDQZKJ/a.SPLSJ,2) end ) as [zk] ,ifnull(-(round((select sum(SPSL) from spck_table where spck_table.[CKDateTime] between a.[SPJGRQ]   and '{0}' and (spck_table.[CKYY]=2 or spck_table.[CKYY]=6 or spck_table.[CKYY]=11) and spck_table.[spzl_id]=a.id),4)),0.0) as [xssl] from SPZLANDSPJG as a left join  KCVIEW as b on b.[spzl_id]=a.[id] where a.bztxtime=1 and a.jy=0  order by a.spkh ", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                // The CASE reads a NULL SPLSJ as 0, so a zero or missing price gives zk 0.
+                sqlstr = string.Format("select a.id as id, a.spmc as spmc, a.sphh as sphh,a.jf as jf, a.spkh as [spkh],a.jy,a.spsize as [spsize],  a.spdw as spdw, a.spgg as spgg,a.spjg_id as spjg_id, a.SPLSJ as SPLSJ, a.SPZDLSJ as SPZDLSJ, a.SPDQZKJ AS SPDQZKJ,  a.[SPHYJ] as [SPHYJ],a.[SPZPSM] as spzpsm, a.[SPJGRQ] as [SPJGRQ],a.[tj] as tj,round(b.[kc],4) as [kc],b.pjjj as pjjj ,(CASE  ifnull(a.SPLSJ,0) when 0 then 0 else round(a.SPDQZKJ/a.SPLSJ,2) end ) as [zk] ,ifnull(-(round((select sum(SPSL) from spck_table where spck_table.[CKDateTime] between a.[SPJGRQ]   and '{0}' and (spck_table.[CKYY]=2 or spck_table.[CKYY]=6 or spck_table.[CKYY]=11) and spck_table.[spzl_id]=a.id),4)),0.0) as [xssl] from SPZLANDSPJG as a left join  KCVIEW as b on b.[spzl_id]=a.[id] where a.bztxtime=1 and a.jy=0  order by a.spkh ", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                 SQLiteDataAdapter da = new SQLiteDataAdapter(sqlstr, con);
                 //以实体的方式显示.
                 da.Fill(tjsp_table);               
