@@ -28,7 +28,7 @@ namespace tests
         }
 
         [Fact]
-        public void A_row_takes_the_lowest_of_list_discount_store_wide_member_and_stored_value_prices()
+        public void A_row_takes_the_lowest_of_list_discount_store_wide_member_and_stored_value_prices_and_an_unset_one_never_wins()
         {
             var con = TestDb.Fresh();
             int list = TillJobs.Product(con, "甲", "1", 10, 5);
@@ -36,10 +36,12 @@ namespace tests
             int hyj = TillJobs.Product(con, "丙", "3", 10, 5, hyj: 6);
             int rate = TillJobs.Product(con, "丁", "4", 10, 5, abcl: false);
             int noRate = TillJobs.Product(con, "戊", "5", 10, 5);
+            int unset = TillJobs.Product(con, "己", "6", 10, 5);
+            TestDb.Exec(con, "update SPJG_Table set SPDQZKJ=null,HYJ=null where id=(select spjg_id from SPZL_Table where id=@p0)", unset);
             var q = Bill(con);
-            Assert.Equal(new[] { 10.0, 8.5, 10, 10 }, new[] { Price(q, list), Price(q, dq), Price(q, hyj), Price(q, rate) });
+            Assert.Equal(new[] { 10.0, 8.5, 10, 10, 10 }, new[] { Price(q, list), Price(q, dq), Price(q, hyj), Price(q, rate), Price(q, unset) });
             q = Bill(con);
-            Assert.Equal(new[] { 10.0, 6, 7, 10 }, new[] { Price(q, list, 1, 0.7), Price(q, hyj, 1, 0.7), Price(q, rate, 1, 0.7), Price(q, noRate, 1, 0.7) });
+            Assert.Equal(new[] { 10.0, 6, 7, 10, 10 }, new[] { Price(q, list, 1, 0.7), Price(q, hyj, 1, 0.7), Price(q, rate, 1, 0.7), Price(q, noRate, 1, 0.7), Price(q, unset, 1, 0.7) });
 
             var zk = new XSZKClass { con = con };
             zk.IniXSZK();

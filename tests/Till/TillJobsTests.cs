@@ -350,6 +350,10 @@ namespace tests
             int p = TillJobs.Product(con, "可乐", "6901", 3.5, 20);
             TillJobs.Product(con, "雪碧", "6902", 4, 20);
             int hy = TillJobs.Member(con, "8001", 1, 0);
+            var zk = new XSZKClass { con = con };
+            zk.IniXSZK();
+            zk.xfjf = 0.5;
+            zk.SetXSZK();
             var f = TillJobs.Pos(con);
             TillJobs.Get<TextBox>(f, "HYKHBox").Text = "8001";
             TillJobs.Run(() => TillJobs.Key(f, "HYKHBox", Keys.Return), d => TillJobs.Call(d, "OKbut_Click"));
@@ -357,7 +361,7 @@ namespace tests
             TillJobs.Scan(f, "6901");
             TillJobs.Scan(f, "6901");
             TillJobs.Run(() => TillJobs.Scan(f, ""), d => TillJobs.Call(d, "BCbut_Click"));
-            Assert.Equal(new[] { 18.0, 11.0 }, new[] { new PosQtDataLibClass { con = con }.GetKC(p), TillJobs.Num(con, "select ZJF from HY_Table") });
+            Assert.Equal(new[] { 18.0, 22.0 }, new[] { new PosQtDataLibClass { con = con }.GetKC(p), TillJobs.Num(con, "select ZJF from HY_Table") });
 
             TillJobs.Run(() => f.F1_F12Handle(Keys.F8),
                 d =>
@@ -382,7 +386,7 @@ namespace tests
                 Assert.Equal(new[] { "-7.00", "0.00" }, new[] { TillJobs.Text(d, "XJlab"), TillJobs.Text(d, "ZLlab") });
                 TillJobs.Call(d, "BCbut_Click");
             });
-            Assert.Equal(new[] { 20.0, 4.0 }, new[] { new PosQtDataLibClass { con = con }.GetKC(p), TillJobs.Num(con, "select ZJF from HY_Table") });
+            Assert.Equal(new[] { 20.0, 8.0 }, new[] { new PosQtDataLibClass { con = con }.GetKC(p), TillJobs.Num(con, "select ZJF from HY_Table") });
             Assert.Equal(new[] { -7.0, -7.0, 1.0, hy }, new[] { "ss", "xjje", "thdh_id", "HY_id" }.Select(c => TillJobs.Num(con, "select " + c + " from SPQTXS_Table where id=2")));
             Assert.Equal(2.0, TillJobs.Num(con, "select SPSL from spck_table where CKYY=6"));
         }
@@ -532,7 +536,7 @@ namespace tests
         }
 
         [Fact]
-        public void F12_adds_a_product_found_by_its_initials_and_a_gift_at_0_marked_as_a_gift()
+        public void F12_adds_a_product_found_by_its_initials_and_a_gift_at_0_marked_as_a_gift_that_stays_0_for_a_member()
         {
             var con = TestDb.Fresh();
             TillJobs.Product(con, "牛奶", "6907", 3, 3);
@@ -554,6 +558,10 @@ namespace tests
             TillJobs.Run(() => f.F1_F12Handle(Keys.F12), d => TillJobs.Call(d, "ZPbut_Click"));
             Assert.Equal("羊毛袜子 1 10.00 |钥匙扣 1 0.00 赠品", TillJobs.Rows(f, 1, 7, 8, 9));
             Assert.Equal("10.00", TillJobs.Text(f, "SSlab"));
+            TillJobs.Member(con, "8001", 0.9, 0);
+            TillJobs.Get<TextBox>(f, "HYKHBox").Text = "8001";
+            TillJobs.Run(() => TillJobs.Key(f, "HYKHBox", Keys.Return), d => TillJobs.Call(d, "OKbut_Click"));
+            Assert.Equal("羊毛袜子 1 10.00 |钥匙扣 1 0.00 赠品", TillJobs.Rows(f, 1, 7, 8, 9));
         }
 
         [Fact]
@@ -669,12 +677,14 @@ namespace tests
         }
 
         [Fact]
-        public void Exit_asks_first_and_cancelling_keeps_the_till_open()
+        public void Exit_asks_first_and_cancelling_or_closing_the_question_keeps_the_till_open()
         {
             var con = TestDb.Fresh();
             var f = TillJobs.Pos(con);
             TillJobs.Run(() => TillJobs.Call(f, "Closepanel_MouseClick", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)),
                 d => TillJobs.Call(d, "button2_Click"));
+            TillJobs.Run(() => TillJobs.Call(f, "Closepanel_MouseClick", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)),
+                d => TillJobs.Call(d, "Closepanel_Click"));
             Assert.Equal(System.Data.ConnectionState.Open, con.State);
         }
     }
