@@ -58,8 +58,8 @@ namespace TordaVik
                 // id is an int, so the formatted SQL cannot be altered by it. Returns the number
                 // of rows deleted, or 0 on error.
                 sql = string.Format("delete from Color_table where id={0}", (id.ToString()));
-                SQLiteCommand da = new SQLiteCommand(sql, this.con);
-                int rt = da.ExecuteNonQuery();
+                SQLiteCommand cmd = new SQLiteCommand(sql, this.con);
+                int rt = cmd.ExecuteNonQuery();
                 return rt;
             }
 
@@ -198,8 +198,8 @@ namespace TordaVik
             {
                 string sql;
                 sql = string.Format("delete from Size_Table where id={0}", (id.ToString()));
-                SQLiteCommand da = new SQLiteCommand(sql, this.con);
-                int rt = da.ExecuteNonQuery();
+                SQLiteCommand cmd = new SQLiteCommand(sql, this.con);
+                int rt = cmd.ExecuteNonQuery();
                 return rt;
             }
 
@@ -327,8 +327,8 @@ namespace TordaVik
             {
                 string sql;
                 sql = string.Format("delete from pp_Table where id={0}", (id.ToString()));
-                SQLiteCommand da = new SQLiteCommand(sql, this.con);
-                int rt = da.ExecuteNonQuery();
+                SQLiteCommand cmd = new SQLiteCommand(sql, this.con);
+                int rt = cmd.ExecuteNonQuery();
                 return rt;
             }
 
@@ -455,8 +455,8 @@ namespace TordaVik
             {
                 string sql;
                 sql = string.Format("delete from jj_Table where id={0}", (id.ToString()));
-                SQLiteCommand da = new SQLiteCommand(sql, this.con);
-                int rt = da.ExecuteNonQuery();
+                SQLiteCommand cmd = new SQLiteCommand(sql, this.con);
+                int rt = cmd.ExecuteNonQuery();
                 return rt;
             }
 

@@ -88,7 +88,7 @@ namespace TordaVik
            {
 
                SQLiteDataAdapter odda = new SQLiteDataAdapter();
-               SQLiteCommand oleDbCommand = new SQLiteCommand();
+               SQLiteCommand cmd = new SQLiteCommand();
                string strCon = "update SPDHJH_Table set jhj=@jhj,spsl=@spsl,ghs_id=@ghs_id,gxtime=@gxtime,sm=@sm,spzl_id=@spzl_id where id=@id ";
                // Unlike UpdataGHS, every live row is written, changed or not, and every gxtime is
                // set to today.
@@ -96,19 +96,19 @@ namespace TordaVik
                {
                    if (dhjh_table.Rows[i].RowState != DataRowState.Detached && dhjh_table.Rows[i].RowState != DataRowState.Deleted)
                    {
-                       oleDbCommand.Connection = con;
-                       oleDbCommand.CommandText = strCon;
+                       cmd.Connection = con;
+                       cmd.CommandText = strCon;
                        // One command is reused for all rows, so the previous row's parameters are
                        // cleared first.
-                       oleDbCommand.Parameters.Clear();
-                       oleDbCommand.Parameters.Add("@jhj", DbType.Double, 8, "jhj").Value = dhjh_table.Rows[i]["jhj"];
-                       oleDbCommand.Parameters.Add("@spsl", DbType.Double, 8, "spsl").Value = dhjh_table.Rows[i]["spsl"];
-                       oleDbCommand.Parameters.Add("@ghs_id", DbType.Int32, 4, "ghs_id").Value = dhjh_table.Rows[i]["ghs_id"];
-                       oleDbCommand.Parameters.Add("@spzl_id", DbType.Int32, 4, "spzl_id").Value = dhjh_table.Rows[i]["spzl_id"];
-                       oleDbCommand.Parameters.Add("@gxtime", DbType.DateTime, 4, "gxtime").Value = DateTime.Now.ToString("yyyy-MM-dd");
-                       oleDbCommand.Parameters.Add("@sm", DbType.String, 500, "sm").Value = dhjh_table.Rows[i]["sm"];
-                       oleDbCommand.Parameters.Add("@id", DbType.Int32, 4, "id").Value = dhjh_table.Rows[i]["id"];
-                       oleDbCommand.ExecuteNonQuery();
+                       cmd.Parameters.Clear();
+                       cmd.Parameters.Add("@jhj", DbType.Double, 8, "jhj").Value = dhjh_table.Rows[i]["jhj"];
+                       cmd.Parameters.Add("@spsl", DbType.Double, 8, "spsl").Value = dhjh_table.Rows[i]["spsl"];
+                       cmd.Parameters.Add("@ghs_id", DbType.Int32, 4, "ghs_id").Value = dhjh_table.Rows[i]["ghs_id"];
+                       cmd.Parameters.Add("@spzl_id", DbType.Int32, 4, "spzl_id").Value = dhjh_table.Rows[i]["spzl_id"];
+                       cmd.Parameters.Add("@gxtime", DbType.DateTime, 4, "gxtime").Value = DateTime.Now.ToString("yyyy-MM-dd");
+                       cmd.Parameters.Add("@sm", DbType.String, 500, "sm").Value = dhjh_table.Rows[i]["sm"];
+                       cmd.Parameters.Add("@id", DbType.Int32, 4, "id").Value = dhjh_table.Rows[i]["id"];
+                       cmd.ExecuteNonQuery();
 
                    }
                }

@@ -170,21 +170,21 @@ namespace TordaVik
            {
 
                SQLiteDataAdapter odda = new SQLiteDataAdapter();
-               SQLiteCommand oleDbCommand = new SQLiteCommand();
+               SQLiteCommand cmd = new SQLiteCommand();
                // Each parameter is bound to a source column of ghs_table, so the adapter fills it
                // per row from the modified rows only.
                string strCon = "update GHS_Table set GHS=@GHS,lxr=@lxr,phone=@phone,addre=@addre,zh=@zh,emial=@emial,sm=@sm where id=@id ";
-               oleDbCommand.Connection = con;
-               oleDbCommand.CommandText = strCon;
-                  oleDbCommand.Parameters.Add("@GHS", DbType.String, 50, "GHS");
-               oleDbCommand.Parameters.Add("@lxr", DbType.String, 50, "lxr");
-               oleDbCommand.Parameters.Add("@phone", DbType.String, 50, "phone");
-               oleDbCommand.Parameters.Add("@addre", DbType.String, 50, "addre");
-               oleDbCommand.Parameters.Add("@zh", DbType.String, 50, "zh");
-               oleDbCommand.Parameters.Add("@emial", DbType.String, 50, "emial");
-               oleDbCommand.Parameters.Add("@sm", DbType.String, 200, "sm");
-               oleDbCommand.Parameters.Add("@id", DbType.Int32, 4, "id");
-               odda.UpdateCommand = oleDbCommand;
+               cmd.Connection = con;
+               cmd.CommandText = strCon;
+                  cmd.Parameters.Add("@GHS", DbType.String, 50, "GHS");
+               cmd.Parameters.Add("@lxr", DbType.String, 50, "lxr");
+               cmd.Parameters.Add("@phone", DbType.String, 50, "phone");
+               cmd.Parameters.Add("@addre", DbType.String, 50, "addre");
+               cmd.Parameters.Add("@zh", DbType.String, 50, "zh");
+               cmd.Parameters.Add("@emial", DbType.String, 50, "emial");
+               cmd.Parameters.Add("@sm", DbType.String, 200, "sm");
+               cmd.Parameters.Add("@id", DbType.Int32, 4, "id");
+               odda.UpdateCommand = cmd;
                // Update returns the number of rows written; when nothing was changed this returns
                // false even though nothing failed.
                if (odda.Update(ghs_table) > 0)

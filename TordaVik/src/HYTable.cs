@@ -24,14 +24,14 @@ namespace TordaVik
             try
             {
                 int hyid = 0;
-                string ccc = "";
+                string sql = "";
 
                 // Matches on card number or on phone number. Only the last matching row's values
                 // reach the ref arguments. On 0 (no match or error) the ref arguments keep the
                 // values they came in with.
-                ccc = "select * from HY_Table where HYKH=@key or Phone=@key";
+                sql = "select * from HY_Table where HYKH=@key or Phone=@key";
 
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     CMDHY.Parameters.AddWithValue("@key", hyhOrphone ?? "");
                     Dr = CMDHY.ExecuteReader();
@@ -149,11 +149,11 @@ namespace TordaVik
             try
             {
                 SQLiteDataReader Dr;
-                string ccc = "";
+                string sql = "";
 
                 // The id is an int, so formatting it into the SQL cannot inject text.
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -201,10 +201,10 @@ namespace TordaVik
             string hykh = null;
             try
             {
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -241,10 +241,10 @@ namespace TordaVik
             {
 
                 SQLiteDataReader Dr;
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -279,10 +279,10 @@ namespace TordaVik
             string Phone = null;
             try
             {
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -315,36 +315,36 @@ namespace TordaVik
         {
             if (id == 0) return null;
             SQLiteDataReader Dr;
-            string ccc = null;
+            string sql = null;
             try
             {
 
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
                     if (!Dr.HasRows)
                     {
                         Dr.Close();
-                        ccc = null;
-                        return ccc;
+                        sql = null;
+                        return sql;
                     }
                     while (Dr.Read())
                     {
                         // The date is formatted with the current culture's short date pattern, so
                         // the text changes with the machine's regional settings.
-                        ccc = Convert.ToDateTime(Dr["StartTime"]).ToShortDateString();
+                        sql = Convert.ToDateTime(Dr["StartTime"]).ToShortDateString();
                     }
                     Dr.Close();
-                    return ccc;
+                    return sql;
                 }
             }
             catch (System.Exception)
             {
-                ccc = null;
-                return ccc;
+                sql = null;
+                return sql;
             }
         }
 
@@ -359,10 +359,10 @@ namespace TordaVik
             string name = null;
             try
             {
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -398,10 +398,10 @@ namespace TordaVik
             string name = null;
             try
             {
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -436,10 +436,10 @@ namespace TordaVik
             string name = null;
             try
             {
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -474,10 +474,10 @@ namespace TordaVik
             string name = null;
             try
             {
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -513,10 +513,10 @@ namespace TordaVik
             try
             {
                 SQLiteDataReader Dr;
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
                     if (!Dr.HasRows)
@@ -549,10 +549,10 @@ namespace TordaVik
             try
             {
                 SQLiteDataReader Dr;
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -586,10 +586,10 @@ namespace TordaVik
             bool zt = false;
             try
             {
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -625,12 +625,12 @@ namespace TordaVik
             string kdl = null;
             try
             {
-                string ccc = "";
+                string sql = "";
 
             // The level name comes from HYDL_Table via KDL. A member whose KDL has no matching
             // level yields DBNull, which becomes an empty string rather than null.
-            ccc = string.Format("select (select dlmc from HYDL_Table where HYDL_Table.id=HY_Table.KDL) as [KDL] from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+            sql = string.Format("select (select dlmc from HYDL_Table where HYDL_Table.id=HY_Table.KDL) as [KDL] from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -666,10 +666,10 @@ namespace TordaVik
             double zk = 0;
             try
             {
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -703,10 +703,10 @@ namespace TordaVik
             double cz = 0;
             try
             {
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("SELECT sum(czje) as CZ from QTKF_TABLE where QTKF_TABLE.hy_id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("SELECT sum(czje) as CZ from QTKF_TABLE where QTKF_TABLE.hy_id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -741,10 +741,10 @@ namespace TordaVik
             int xfcs = 0;
             try
             {
-                string ccc = "";
+                string sql = "";
 
-                ccc = string.Format("select * from HY_Table where id={0}", id.ToString());
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                sql = string.Format("select * from HY_Table where id={0}", id.ToString());
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     Dr = CMDHY.ExecuteReader();
 
@@ -777,14 +777,14 @@ namespace TordaVik
             {
                 SQLiteDataReader Dr;
                 int hyid = 0;
-                string ccc = "";
+                string sql = "";
 
         // When the key matches several rows, the loop keeps only the id of the last row read. A
         // partial name can therefore resolve to an arbitrary member. Zero means no match or an
         // error.
-        ccc = "select id from HY_Table where HYKH=@key or Phone=@key or name like '%' || @key || '%'";
+        sql = "select id from HY_Table where HYKH=@key or Phone=@key or name like '%' || @key || '%'";
 
-                using (SQLiteCommand CMDHY = new SQLiteCommand(ccc, this.con))
+                using (SQLiteCommand CMDHY = new SQLiteCommand(sql, this.con))
                 {
                     CMDHY.Parameters.AddWithValue("@key", hykh ?? "");
                     Dr = CMDHY.ExecuteReader();
@@ -921,24 +921,24 @@ namespace TordaVik
             hy_table.Clear();
             try
             {
-                string ccc = null;
+                string sql = null;
                 if (hykh == null || hykh.Trim().Length == 0)
                 {
                     // With no key this returns every member. KYJF is the available points, ZJF
                     // minus YDHJF; for example 500 total and 120 redeemed gives 380. CZ is the sum
                     // of czje in QTKF_TABLE and is DBNull for a member with no rows there.
-                    ccc = string.Format("Select a.[id],[HYKH],[StartTime],[ZT],[Phone],[address],[name],[ZJF],[ZJF]-[YDHJF] as [KYJF],[SR],[ZJF] ,[SM],[XFCS],[ZK],(select dlmc from HYDL_Table where HYDL_Table.id=a.KDL) as [KDL] ,(SELECT sum(QTKF_TABLE.[czje]) from QTKF_TABLE where QTKF_TABLE.[hy_id]=a.[id]) as [CZ] From [HY_Table]  as a ");
+                    sql = string.Format("Select a.[id],[HYKH],[StartTime],[ZT],[Phone],[address],[name],[ZJF],[ZJF]-[YDHJF] as [KYJF],[SR],[ZJF] ,[SM],[XFCS],[ZK],(select dlmc from HYDL_Table where HYDL_Table.id=a.KDL) as [KDL] ,(SELECT sum(QTKF_TABLE.[czje]) from QTKF_TABLE where QTKF_TABLE.[hy_id]=a.[id]) as [CZ] From [HY_Table]  as a ");
                 }
                 else
                 {
                     // With a key, a row matches on an exact card number or phone number, or on a
                     // name containing the key, so more than one member can come back.
-                    ccc = "Select a.[id],[HYKH],[StartTime],[ZT],[Phone],[address],[name],[ZJF]-[YDHJF] as [KYJF],[SR],[ZJF] ,[SM],[XFCS],[ZK],(select dlmc from HYDL_Table where HYDL_Table.id=a.KDL) as [KDL]  ,(SELECT sum(QTKF_TABLE.[czje]) from QTKF_TABLE where QTKF_TABLE.[hy_id]=a.[id]) as [CZ] From [HY_Table]  as a where HYKH=@key or Phone=@key or name like '%' || @key || '%'";
+                    sql = "Select a.[id],[HYKH],[StartTime],[ZT],[Phone],[address],[name],[ZJF]-[YDHJF] as [KYJF],[SR],[ZJF] ,[SM],[XFCS],[ZK],(select dlmc from HYDL_Table where HYDL_Table.id=a.KDL) as [KDL]  ,(SELECT sum(QTKF_TABLE.[czje]) from QTKF_TABLE where QTKF_TABLE.[hy_id]=a.[id]) as [CZ] From [HY_Table]  as a where HYKH=@key or Phone=@key or name like '%' || @key || '%'";
                 }
 
 
 
-                SQLiteDataAdapter Da = new SQLiteDataAdapter(ccc, this.con);
+                SQLiteDataAdapter Da = new SQLiteDataAdapter(sql, this.con);
                 if (hykh != null && hykh.Trim().Length != 0)
                 {
                     Da.SelectCommand.Parameters.AddWithValue("@key", hykh);
@@ -1026,9 +1026,9 @@ namespace TordaVik
                 // Foreign key enforcement is off by default in SQLite for each connection. Turning
                 // it on in the same batch lets rows in other tables that reference this member be
                 // affected by the delete or block it, depending on their declared ON DELETE rule.
-                string ccc = string.Format("PRAGMA foreign_keys=1;delete from HY_Table where id={0};", id.ToString());
+                string sql = string.Format("PRAGMA foreign_keys=1;delete from HY_Table where id={0};", id.ToString());
 
-                SQLiteCommand SQLdelete = new SQLiteCommand(ccc, this.con);
+                SQLiteCommand SQLdelete = new SQLiteCommand(sql, this.con);
                 int isOk = SQLdelete.ExecuteNonQuery();
                 return isOk;
             }
@@ -1267,8 +1267,8 @@ namespace TordaVik
             {
                 DataTable tb = new DataTable();
 
-                string ccc = string.Format("SELECT [id],[ZJF],[YDHJF] FROM [HY_Table] ");
-                SQLiteDataAdapter Da = new SQLiteDataAdapter(ccc, this.con);
+                string sql = string.Format("SELECT [id],[ZJF],[YDHJF] FROM [HY_Table] ");
+                SQLiteDataAdapter Da = new SQLiteDataAdapter(sql, this.con);
                 Da.Fill(tb);
                 for (int i = 0; i < tb.Rows.Count; i++)
                 {
@@ -1277,8 +1277,8 @@ namespace TordaVik
                     // writes each row, because each assignment marks the row Modified.
                     tb.Rows[i]["YDHJF"] = tb.Rows[i]["ZJF"];
                 }
-                ccc = string.Format("UPDATE [HY_Table] SET ZJF=@ZJF,YDHJF=@YDHJF where id=@id ");
-                SQLiteCommand SQLupdate = new SQLiteCommand(ccc, this.con);
+                sql = string.Format("UPDATE [HY_Table] SET ZJF=@ZJF,YDHJF=@YDHJF where id=@id ");
+                SQLiteCommand SQLupdate = new SQLiteCommand(sql, this.con);
                 SQLupdate.Parameters.Add("@ZJF", DbType.Int32, 4, "ZJF");
                 SQLupdate.Parameters.Add("@YDHJF", DbType.Int32, 4, "YDHJF");
                 SQLupdate.Parameters.Add("@id", DbType.Int32, 4, "id");
@@ -1303,9 +1303,9 @@ namespace TordaVik
             hydl_table.Clear();
             try
             {
-                string ccc = string.Format("select * from HYDL_Table ");
+                string sql = string.Format("select * from HYDL_Table ");
 
-                SQLiteDataAdapter Da = new SQLiteDataAdapter(ccc, this.con);
+                SQLiteDataAdapter Da = new SQLiteDataAdapter(sql, this.con);
                 Da.Fill(hydl_table);
 
                 return hydl_table.Rows.Count;
@@ -1504,17 +1504,17 @@ namespace TordaVik
 
             try
             {
-                string ccc = null;
+                string sql = null;
                 // Id 0 is refused here, unlike DelDX, where 0 deletes every contact.
                 if (id != 0)
                 {
-                    ccc = string.Format("delete from HYDL_Table where id={0}", id.ToString());
+                    sql = string.Format("delete from HYDL_Table where id={0}", id.ToString());
                 }
                 else
                 {
                     return 0;
                 }
-                SQLiteCommand SQLdelete = new SQLiteCommand(ccc, this.con);
+                SQLiteCommand SQLdelete = new SQLiteCommand(sql, this.con);
                 int isOk = SQLdelete.ExecuteNonQuery();
                 return isOk;
             }
@@ -1534,9 +1534,9 @@ namespace TordaVik
                 // Pushes a level's discount onto every member of that level, because each member
                 // keeps its own copy in ZK. Call this after SetDL changes zk, or members keep the
                 // old rate.
-                string ccc = string.Format("UPDATE [HY_Table] SET ZK=@ZK where KDL=@KDL ");
+                string sql = string.Format("UPDATE [HY_Table] SET ZK=@ZK where KDL=@KDL ");
 
-                SQLiteCommand SQLupdata = new SQLiteCommand(ccc, this.con);
+                SQLiteCommand SQLupdata = new SQLiteCommand(sql, this.con);
                 SQLupdata.Parameters.Add("@ZK", DbType.Double, 8, "ZK").Value = zk;
                 SQLupdata.Parameters.Add("@KDL", DbType.Int32, 4, "KDL").Value = kdl;
                 int isOk = SQLupdata.ExecuteNonQuery();
@@ -1633,11 +1633,11 @@ namespace TordaVik
             DX_table.Clear();
             try
             {
-                string ccc = null;
+                string sql = null;
 
-                ccc = string.Format("Select * from DX_TB ");
+                sql = string.Format("Select * from DX_TB ");
 
-                SQLiteDataAdapter Da = new SQLiteDataAdapter(ccc, this.con);
+                SQLiteDataAdapter Da = new SQLiteDataAdapter(sql, this.con);
                 Da.Fill(DX_table);
 
                 return DX_table;
@@ -1657,17 +1657,17 @@ namespace TordaVik
 
             try
             {
-                string ccc = null;
+                string sql = null;
                 if (id != 0)
                 {
-                    ccc = string.Format("delete from DX_TB where id={0}", id.ToString());
+                    sql = string.Format("delete from DX_TB where id={0}", id.ToString());
                 }
                 else
                 {
                     // Id 0 empties the whole contact list.
-                    ccc = string.Format("delete from DX_TB ");
+                    sql = string.Format("delete from DX_TB ");
                 }
-                SQLiteCommand SQLdelete = new SQLiteCommand(ccc, this.con);
+                SQLiteCommand SQLdelete = new SQLiteCommand(sql, this.con);
                 int isOk = SQLdelete.ExecuteNonQuery();//返回删除的行数
                 return isOk;
             }

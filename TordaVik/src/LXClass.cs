@@ -229,8 +229,8 @@ namespace TordaVik
                 // cascade or restrict rule on rows that refer to the category takes effect. A
                 // restrict failure throws and ends up returning 0.
                 sql = string.Format("PRAGMA foreign_keys=1;delete from SPDL_Table where id={0};", id.ToString());
-                SQLiteCommand da = new SQLiteCommand(sql, this.con);
-                int rt = da.ExecuteNonQuery();
+                SQLiteCommand cmd = new SQLiteCommand(sql, this.con);
+                int rt = cmd.ExecuteNonQuery();
                 return rt;
             }
 
@@ -680,8 +680,8 @@ namespace TordaVik
             {
                 string sql;
                 sql = string.Format("delete from spxl_Table where id={0};", id.ToString());
-                SQLiteCommand da = new SQLiteCommand(sql, this.con);
-                int rt = da.ExecuteNonQuery();
+                SQLiteCommand cmd = new SQLiteCommand(sql, this.con);
+                int rt = cmd.ExecuteNonQuery();
                 return rt;
             }
 

@@ -364,9 +364,9 @@ namespace TordaVik
             try
             {
                 string sql_str = string.Format(@"delete from LSH_Table where ind={0}", id.ToString());
-                using (SQLiteCommand reader = new SQLiteCommand(sql_str, con))
+                using (SQLiteCommand cmd = new SQLiteCommand(sql_str, con))
                 {
-                    int result = reader.ExecuteNonQuery();
+                    int result = cmd.ExecuteNonQuery();
                     return result;
                 }
             }

@@ -479,15 +479,15 @@ namespace TordaVik
                     }
                     i++;
                 }
-                SQLiteCommand con1 = new SQLiteCommand();
+                SQLiteCommand cmd = new SQLiteCommand();
                 string sql3 = "update spck_table set SPJE=@SPJE,cbjhj=@cbjhj,xscb=@xscb where id=@id ";
-                con1.Connection = con;
-                con1.CommandText = sql3;
-                con1.Parameters.Add("@SPJE", DbType.Double, 8, "SPJE");
-                con1.Parameters.Add("@cbjhj", DbType.Double, 8, "cbjhj");
-                con1.Parameters.Add("@xscb", DbType.Double, 8, "xscb");
-                con1.Parameters.Add("@id", DbType.Int32, 4, "id");
-                currentsqldataSource.UpdateCommand = con1;
+                cmd.Connection = con;
+                cmd.CommandText = sql3;
+                cmd.Parameters.Add("@SPJE", DbType.Double, 8, "SPJE");
+                cmd.Parameters.Add("@cbjhj", DbType.Double, 8, "cbjhj");
+                cmd.Parameters.Add("@xscb", DbType.Double, 8, "xscb");
+                cmd.Parameters.Add("@id", DbType.Int32, 4, "id");
+                currentsqldataSource.UpdateCommand = cmd;
                 if (currentsqldataSource.Update(currenttempDT) > 0)
                 {
                     // i counts the rows visited, not the rows changed. The adapter writes back
@@ -1155,10 +1155,10 @@ namespace TordaVik
         {
             try
             {
-                SQLiteCommand con1 = new SQLiteCommand("update zp_tbale set yssl=@yssl where id=@id ", con);
-                                    con1.Parameters.Add("@yssl", System.Data.DbType.Double, 8, "yssl").Value = sl;
-                                    con1.Parameters.Add("@id", System.Data.DbType.Int32, 4, "id").Value = id;
-                                    con1.ExecuteNonQuery();
+                SQLiteCommand cmd = new SQLiteCommand("update zp_tbale set yssl=@yssl where id=@id ", con);
+                                    cmd.Parameters.Add("@yssl", System.Data.DbType.Double, 8, "yssl").Value = sl;
+                                    cmd.Parameters.Add("@id", System.Data.DbType.Int32, 4, "id").Value = id;
+                                    cmd.ExecuteNonQuery();
             }
             catch (System.Exception)
             {

@@ -398,11 +398,11 @@ namespace TordaVik
                 #endregion
                 // The adapter is built from str and con; str must hold one of the texts by now,
                 // since every branch and the IsSYB check only assign it.
-                using (SQLiteDataAdapter cmd = new SQLiteDataAdapter(str, con))
+                using (SQLiteDataAdapter adapter = new SQLiteDataAdapter(str, con))
                 {
                     // Fill appends the query rows to spzl_table; on the first call it also creates the
                     // columns from the result set, and later calls reuse them.
-                    cmd.Fill(spzl_table);
+                    adapter.Fill(spzl_table);
                 }
                 // Zero rows, for example a czff 1 filter when nothing sold since startime, return
                 // null rather than an empty table, so callers need a null check; spzl_table itself

@@ -166,22 +166,22 @@ namespace TordaVik
                 
                 
              
-                SQLiteDataAdapter myCommand = new SQLiteDataAdapter(sql, con);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
                 // Dates are compared as text. The pattern covers a whole day only if CKDateTime is
                 // stored as "yyyy-MM-dd HH:mm:ss" and startdate and enddate are passed as
                 // "yyyy-MM-dd". BETWEEN includes both ends, so a row stamped exactly 23:59:59 on
                 // the end day is kept.
-                myCommand.SelectCommand.Parameters.AddWithValue("@startdate", startdate + " 00:00:00");
-                myCommand.SelectCommand.Parameters.AddWithValue("@enddate", enddate + " 23:59:59");
+                adapter.SelectCommand.Parameters.AddWithValue("@startdate", startdate + " 00:00:00");
+                adapter.SelectCommand.Parameters.AddWithValue("@enddate", enddate + " 23:59:59");
                 // @sptm is bound only when a search string was given, because only the search
                 // queries reference it.
                 if (!String.IsNullOrEmpty(sptm))
                 {
-                    myCommand.SelectCommand.Parameters.AddWithValue("@sptm", sptm);
+                    adapter.SelectCommand.Parameters.AddWithValue("@sptm", sptm);
                 }
                 // Fill adds the rows to the cleared shared table. The column names come from the
                 // select aliases (lr, kcyy, jc, jcje), which the caller relies on.
-                myCommand.Fill(sprktemp_table); 
+                adapter.Fill(sprktemp_table); 
 
 
                 return sprktemp_table;

@@ -75,7 +75,7 @@ namespace TordaVik
             SPXStable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                 // A product id of 0 returns null rather than listing every product.
                 if (spzl_id == 0)//当前非单品
                 {
@@ -83,7 +83,7 @@ namespace TordaVik
                 }
                 // Quantities for outgoing rows are stored negative, so they are negated for
                 // display. For example, SPSL -3 with xsje 30 shows SPSL 3 and xsjg -(30/-3) = 10.
-                a = string.Format(" Select spck_table.[id],[spmc],[sptm],[CKDateTime],[CKYY],[SPLSJ],[cbjhj],-[SPSL] as [SPSL],[xsje],[SPJE],[YGH_id],spck_table.[sm]" +
+                sql = string.Format(" Select spck_table.[id],[spmc],[sptm],[CKDateTime],[CKYY],[SPLSJ],[cbjhj],-[SPSL] as [SPSL],[xsje],[SPJE],[YGH_id],spck_table.[sm]" +
                     ",[spqtls_id],-(case when SPSL <>0 then round(xsje/SPSL,2) else 0 end) as [xsjg],LSH_TABLE.[ygh] as [ygh] ,SPQTXS_TABLE.[QTLSH] as lsd " +
                     " From spck_table "+
                     "   left join LSH_TABLE  on LSH_TABLE.[ind]=spck_table.[YGH_id]" +
@@ -92,10 +92,10 @@ namespace TordaVik
                     " and (spck_table.[CKYY]=2 or  spck_table.[CKYY]=3 or spck_table.[CKYY]=5 or spck_table.[CKYY]=7 " +
                     " or spck_table.[CKYY]=8 or spck_table.[CKYY]=11 or spck_table.[CKYY]=14) ", SqlText(starttime), SqlText(endtime), spzl_id.ToString());//正常销售 + 删除销售 + 散货可用， 不可用操作组合
                 //销售单 、 删除的销售单 ， erp导入的 ， 电子秤的销售明细  
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
                 // Fill appends rows to the table, which is why the Clear above must come first.
                 // Without it, results from repeated calls would pile up.
-                MyCommand.Fill(SPXStable);
+                adapter.Fill(SPXStable);
                 return SPXStable;
             }
             catch (Exception er)
@@ -121,13 +121,13 @@ namespace TordaVik
             LSDtable.Clear();
             try
             {
-                string a = GetXSStr(starttime, endtime, yg_id, lsd);
-                if (a == null)
+                string sql = GetXSStr(starttime, endtime, yg_id, lsd);
+                if (sql == null)
                 {
                     return null;
                 }
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(LSDtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(LSDtable);
                 return LSDtable;
             }
             catch (Exception er)
@@ -232,9 +232,9 @@ namespace TordaVik
             LSMXtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
 
-                a = string.Format("Select [id],[spmc],[sptm],[sphh],[spdw],[spgg],[rkdh],[CKDateTime],[spzl_id],[spdl_id] " +
+                sql = string.Format("Select [id],[spmc],[sptm],[sphh],[spdw],[spgg],[rkdh],[CKDateTime],[spzl_id],[spdl_id] " +
                     " ,[CKYY],[SPLSJ],[cbjhj],-[SPSL] as [SPSL],[xsje],-[SPJE],[YGH_id] " +
                     " ,[sm],[spqtls_id],[xscb] " +
                     ",-case [SPSL] when 0 then 0.0 else  round(xsje/SPSL,2) end as [xsj] " +
@@ -243,8 +243,8 @@ namespace TordaVik
                     "     where spqtls_id={0}", spqtxs_id);
 
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(LSMXtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(LSMXtable);
                 return LSMXtable;
             }
             catch (Exception er)
@@ -273,9 +273,9 @@ namespace TordaVik
             SPXStable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
 
-                a = string.Format("Select [SPQTXS_Table].[id],[QTLSH],[HY_id],[Time],spck_table.[spmc],spck_table.[sptm]" +
+                sql = string.Format("Select [SPQTXS_Table].[id],[QTLSH],[HY_id],[Time],spck_table.[spmc],spck_table.[sptm]" +
                     ",spck_table.[spkh] " +
                     ",-spck_table.[SPSL] as [SPSL],spck_table.[xsje] as [xsje],case spck_table.[SPSL] when 0 then 0 else  -spck_table.[xsje]/spck_table.[SPSL] end as xsj" +
                     " , LSH_TABLE.[ygh] " +
@@ -284,8 +284,8 @@ namespace TordaVik
                     " left join LSH_TABLE on LSH_TABLE.[ind]=[SPQTXS_Table].[yg_id] " +
                     "where [SPQTXS_Table].[HY_id]={2} and " +
                     "  [SPQTXS_Table].[Time] between '{0}' and '{1} 23:59:59' ", SqlText(starttime), SqlText(endtime), hy_id.ToString());//正常销售 + 删除销售 + 散货
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(SPXStable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(SPXStable);
                 return SPXStable;
             }
             catch (Exception er)
@@ -407,9 +407,9 @@ namespace TordaVik
             THHtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                 //转入 +退换货
-                a = string.Format(" Select [id],[spmc],[sptm],[spkh] ,[spdw],[rkdh],[CKDateTime],[spzl_id],[CKYY] " +
+                sql = string.Format(" Select [id],[spmc],[sptm],[spkh] ,[spdw],[rkdh],[CKDateTime],[spzl_id],[CKYY] " +
                " ,[SPLSJ],[cbjhj],-([SPSL]) as SPSL,[xsje],[SPJE],[YGH_id],[sm],[spqtls_id],[xscb] " +
                ",(select LSH_TABLE.[ygh] from LSH_TABLE where LSH_TABLE.[ind]=YGH_id) as [ygh] " +
                ",-(case [SPSL] when 0 then 0 else round(xsje/SPSL,2) end) as [spsj] " +
@@ -421,8 +421,8 @@ namespace TordaVik
                   "CKDateTime between '{0} 00:00:00' and '{1} 23:59:00' ", SqlText(starttime), SqlText(endtime));
 
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(THHtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(THHtable);
                 return THHtable;
             }
             catch (Exception er)
@@ -450,10 +450,10 @@ namespace TordaVik
             LSDTJtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                 if (yg_id == 0)
                 {//不按业务员
-                    a = string.Format("Select a.[id] as [qtlsid],a.[QTLSH] as [QYLSH],a.[ss] as [ss],a.[ys] as [ys] " +
+                    sql = string.Format("Select a.[id] as [qtlsid],a.[QTLSH] as [QYLSH],a.[ss] as [ss],a.[ys] as [ys] " +
                    " ,a.[xjje] as [xj],a.[ylje] as [yl],a.[kfje] as [kf],a.[zp] as [zp],a.[dj] as [dj] " +
                    " ,(a.ys-a.ss) as [yh],a.[sm] as [lssm],b.[ygh] as [YGH],a.[Time] as [time] " +
                    " ,(case a.[HY_id] when 0 then d.[khmc]  else c.[HYKH] end) as [hy_kh] " +
@@ -474,7 +474,7 @@ namespace TordaVik
                 }
                 else
                 {//按业务员
-                    a = string.Format("Select a.[id] as [qtlsid],a.[QTLSH] as [QYLSH],a.[ss] as [ss],a.[ys] as [ys] " +
+                    sql = string.Format("Select a.[id] as [qtlsid],a.[QTLSH] as [QYLSH],a.[ss] as [ss],a.[ys] as [ys] " +
                     " ,a.[xjje] as [xj],a.[ylje] as [yl],a.[kfje] as [kf],a.[zp] as [zp],a.[dj] as [dj] " +
                    " ,(a.ys-a.ss) as [yh],a.[sm] as [lssm],b.[ygh] as [YGH],a.[Time] as [time] " +
                    " ,(case a.[HY_id] when 0 then d.[khmc]  else c.[HYKH] end) as [hy_kh] " +
@@ -492,8 +492,8 @@ namespace TordaVik
                    " where a.[Time] between '{0}' and '{1} 23:59:59' and a.yg_id={2}" +
                    " order by  a.[Time]  ", SqlText(starttime), SqlText(endtime), yg_id.ToString());
                 }
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(LSDTJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(LSDTJtable);
                 return LSDTJtable;
             }
             catch (Exception er)
@@ -513,11 +513,11 @@ namespace TordaVik
             LSMXtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
 
                 if (yg_id == 0)
                 {//不按业务员
-                    a = string.Format("Select [id],[spmc],[sptm],[sphh],[spdw],[spgg],[rkdh],[CKDateTime],[spzl_id],[spdl_id] " +
+                    sql = string.Format("Select [id],[spmc],[sptm],[sphh],[spdw],[spgg],[rkdh],[CKDateTime],[spzl_id],[spdl_id] " +
                      " ,[spsize],[spkh] " +
                     " ,[CKYY],[SPLSJ],[cbjhj],-[SPSL] as [SPSL],[xsje],-[SPJE],[YGH_id] " +
                     " ,[sm],[spqtls_id],[xscb] " +
@@ -529,7 +529,7 @@ namespace TordaVik
                 }
                 else
                 {//按业务员
-                    a = string.Format("Select [id],[spmc],[sptm],[sphh],[spdw],[spgg],[rkdh],[CKDateTime],[spzl_id],[spdl_id] " +
+                    sql = string.Format("Select [id],[spmc],[sptm],[sphh],[spdw],[spgg],[rkdh],[CKDateTime],[spzl_id],[spdl_id] " +
                       " ,[spsize],[spkh]  " +
                     " ,[CKYY],[SPLSJ],[cbjhj],-[SPSL] as [SPSL],[xsje],-[SPJE],[YGH_id] " +
                     " ,[sm],[spqtls_id],[xscb] " +
@@ -540,8 +540,8 @@ namespace TordaVik
                         , SqlText(starttime), SqlText(endtime), yg_id.ToString());//即时零售单
 
                 }
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(LSMXtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(LSMXtable);
                 return LSMXtable;
             }
             catch (Exception er)
@@ -558,11 +558,11 @@ namespace TordaVik
             LSMXTableExecl.Clear();
             try
             {
-                string a = null;
+                string sql = null;
 
                 if (yg_id == 0)
                 {//不按业务员
-                    a = string.Format(" Select a.[spmc],a.[sptm],a.[sphh],a.[spdw],a.[rkdh],a.[CKDateTime],a.[spsize]" +
+                    sql = string.Format(" Select a.[spmc],a.[sptm],a.[sphh],a.[spdw],a.[rkdh],a.[CKDateTime],a.[spsize]" +
                     " ,a.[spkh],a.[spgg] " +
                     " , a.[SPLSJ],a.[cbjhj],-a.[SPSL] as [SPSL],a.[xsje],a.[sm],a.[xscb] " +
                     " ,-case a.[SPSL] when 0 then 0.0 else  round(a.xsje/a.SPSL,2) end as [xsj] " +
@@ -582,7 +582,7 @@ namespace TordaVik
                 }
                 else
                 {//按业务员
-                    a = string.Format(" Select a.[spmc],a.[sptm],a.[sphh],a.[spdw],a.[rkdh],a.[CKDateTime],a.[spsize]" +
+                    sql = string.Format(" Select a.[spmc],a.[sptm],a.[sphh],a.[spdw],a.[rkdh],a.[CKDateTime],a.[spsize]" +
                     " ,a.[spkh],a.[spgg] " +
                     " , a.[SPLSJ],a.[cbjhj],-a.[SPSL] as [SPSL],a.[xsje],a.[sm],a.[xscb] " +
                     " ,-case a.[SPSL] when 0 then 0.0 else  round(a.xsje/a.SPSL,2) end as [xsj] " +
@@ -601,8 +601,8 @@ namespace TordaVik
                         , SqlText(starttime), SqlText(endtime), yg_id.ToString());
 
                 }
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(LSMXTableExecl);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(LSMXTableExecl);
                 return LSMXTableExecl;
             }
             catch (Exception er)
@@ -631,11 +631,11 @@ namespace TordaVik
             LSMXtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
 
                 if (yg_id == 0)
                 {//不按业务员
-                    a = string.Format("Select [spmc],[spgg],[sptm],[spdw],[spzl_id],[spkh],[spsize] " +
+                    sql = string.Format("Select [spmc],[spgg],[sptm],[spdw],[spzl_id],[spkh],[spsize] " +
                     ",-round(sum([SPSL]),3) as [SPSL],round(sum([xsje]),2) as [xsje] " +
                     " From [spck_table]" +
                     "     where [CKDateTime] between '{0}' and '{1}' and (CKYY=2 or CKYY=6) group by [spmc],[spgg],[sptm],[spdw],[spzl_id],[spkh],[spsize]"
@@ -644,14 +644,14 @@ namespace TordaVik
                 else
                 {//按业务员
 
-                    a = string.Format("Select [spmc],[spgg],[sptm],[spdw],[spzl_id],[spkh],[spsize] " +
+                    sql = string.Format("Select [spmc],[spgg],[sptm],[spdw],[spzl_id],[spkh],[spsize] " +
                     ",-round(sum([SPSL]),3) as [SPSL],round(sum([xsje]),2) as [xsje] " +
                     " From [spck_table]" +
                     "     where [CKDateTime] between '{0}' and '{1}' and [YGH_id]={2} and (CKYY=2 or CKYY=6)  group by [spmc],[spgg],[sptm],[spdw],[spzl_id],[spkh],[spsize]"
                         , SqlText(starttime), SqlText(endtime), yg_id.ToString());//即时零售单
                 }
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(LSMXtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(LSMXtable);
                 return LSMXtable;
             }
             catch (Exception er)
@@ -677,10 +677,10 @@ namespace TordaVik
              RXSETJtable.Clear();
             try
             {
-                string a=null;
+                string sql=null;
             
                 // One row per calendar day. date([Time]) drops the time part.
-                a = string.Format(" Select  round(sum([ss]),2) as [ss],round(sum([xjje]),2) as [xj],round(sum([ylje]),2) as [yl],round(sum([zp]),2) as [zp],round(sum([dj]),2) as [dj] " +
+                sql = string.Format(" Select  round(sum([ss]),2) as [ss],round(sum([xjje]),2) as [xj],round(sum([ylje]),2) as [yl],round(sum([zp]),2) as [zp],round(sum([dj]),2) as [dj] " +
                  " ,round(sum([kfje]),2) as [kf],date([Time]) as [xsdate] " +
                 " ,count(id) as [ds] " +
                 " ,round(sum((select sum(xsje-xscb) from spck_table where spck_table.[spqtls_id]=SPQTXS_Table.id)),2) as [lslr] " +
@@ -689,8 +689,8 @@ namespace TordaVik
                 " where  Time between '{0} 00:00:00' and '{1} 23:59:59' " +
                 "   group by date([Time])  order by  [Time] ", SqlText(starttime), SqlText(endtime));
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(RXSETJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(RXSETJtable);
                 return RXSETJtable;
             }
             catch (Exception er)
@@ -733,7 +733,7 @@ namespace TordaVik
             SCSPTJtable.Clear();
             try
             {
-                string a=null;
+                string sql=null;
                 
                 // Zero totals are replaced by 0.1 so the share columns never divide by zero.
                 if (zlr == 0)
@@ -754,7 +754,7 @@ namespace TordaVik
 
                         if (czff == 0)
                         {
-                            a = string.Format("Select c.[spmc] as [spmc],c.[sphh] as [sphh],c.[spdw] as [spdw],c.[id] as [id],c.[spdl_id] as [spdl_id]" +
+                            sql = string.Format("Select c.[spmc] as [spmc],c.[sphh] as [sphh],c.[spdw] as [spdw],c.[id] as [id],c.[spdl_id] as [spdl_id]" +
                      ",c.[spkh] as [spkh],c.[spgg] as [spgg],c.[spsize] as [spsize] " +
                      ",ifnull((case sum(a.[SPSL]) when 0 then c.[SPLSJ] else -round(sum(a.[xsje])/sum(a.[SPSL]),2) end ),c.[SPLSJ]) as [pjsj] " +//销售均价
                      ",ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spzl_id]=c.[id] " +
@@ -788,7 +788,7 @@ namespace TordaVik
                         }
                         if (czff == 1)
                         {//商品按表的销售表
-                            a = string.Format("Select a.[spmc],a.[sphh] as [sphh],a.[spdw],a.[spzl_id] as [id] " +
+                            sql = string.Format("Select a.[spmc],a.[sphh] as [sphh],a.[spdw],a.[spzl_id] as [id] " +
                      ",a.[spdl_id],a.[spkh] as [spkh],a.[spgg] as [spgg],a.[spsize] as [spsize] " +
                      ",ifnull((case sum(a.[SPSL]) when 0 then c.[SPLSJ] else -round(sum(a.[xsje])/sum(a.[SPSL]),2) end ),c.[SPLSJ]) as [pjsj] " +//销售均价
                      ",ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spzl_id]=c.[id] " +
@@ -823,7 +823,7 @@ namespace TordaVik
                             // scsl counts CKYY 2, 6, 11, 3, 5 and 14 and is used by name in WHERE,
                             // so this layout lists only products with no such movement in the
                             // range.
-                            a = string.Format("SELECT id,spmc,sptm,sphh,spdl_id,spdl as dlmc,abcl,spgg,spdw,kcxx,spjg_id,SPLSJ, SPZDLSJ, SPDQZKJ, SPHYJ,jf,SPZPSM,DJTime,SPJGRQ,sm,tj,sphh, [spkh],[spgg],[spsize] " +
+                            sql = string.Format("SELECT id,spmc,sptm,sphh,spdl_id,spdl as dlmc,abcl,spgg,spdw,kcxx,spjg_id,SPLSJ, SPZDLSJ, SPDQZKJ, SPHYJ,jf,SPZPSM,DJTime,SPJGRQ,sm,tj,sphh, [spkh],[spgg],[spsize] " +
                              " ,pjjj,(round(KCVIEW.[kc],4)) as [kc],round(KCVIEW.kcje,2) as [kcje] " +
                              " ,0.0 as [cb],0.0 as [xsezb],0.0 as [lrzb],(0.0) as [rjxl],0,0 as [mll] " +
                               " ,ifnull(-(select round(sum(SPSL),4) from spck_table where spck_table.[CKDateTime] between  '{0}' and '{1}' " +
@@ -847,7 +847,7 @@ namespace TordaVik
                     {//以性价比条件查找
                         if (czff == 0)
                         {
-                            a = string.Format("Select c.[spmc] as [spmc],c.[sphh] as [sphh],c.[spdw] as [spdw],c.[id] as [id],c.[spdl_id] as [spdl_id]" +
+                            sql = string.Format("Select c.[spmc] as [spmc],c.[sphh] as [sphh],c.[spdw] as [spdw],c.[id] as [id],c.[spdl_id] as [spdl_id]" +
                      ",c.[spkh] as [spkh],c.[spgg] as [spgg],c.[spsize] as [spsize] " +
                      ",ifnull((case sum(a.[SPSL]) when 0 then c.[SPLSJ] else -round(sum(a.[xsje])/sum(a.[SPSL]),2) end ),c.[SPLSJ]) as [pjsj] " +//销售均价
                      ",ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spzl_id]=c.[id] " +
@@ -881,7 +881,7 @@ namespace TordaVik
                         }
                         if (czff == 1)
                         {//商品按表的销售表
-                            a = string.Format("Select a.[spmc],a.[sphh] as [sphh],a.[spdw],a.[spzl_id] as [id] " +
+                            sql = string.Format("Select a.[spmc],a.[sphh] as [sphh],a.[spdw],a.[spzl_id] as [id] " +
                      ",a.[spdl_id],a.[spkh] as [spkh] ,a.[spgg] as[spgg],a.[spsize] as [spsize] " +
                      ",ifnull((case sum(a.[SPSL]) when 0 then c.[SPLSJ] else -round(sum(a.[xsje])/sum(a.[SPSL]),2) end ),c.[SPLSJ]) as [pjsj] " +//销售均价
                      ",ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spzl_id]=c.[id] " +
@@ -912,7 +912,7 @@ namespace TordaVik
                         }
                         if (czff == 2)
                         {//库存联动显示
-                            a = string.Format("SELECT id,spmc,sptm,sphh,spdl_id,spdl as dlmc,abcl,spgg,spdw,kcxx,spjg_id,SPLSJ, SPZDLSJ, SPDQZKJ, SPHYJ,jf,SPZPSM,DJTime,SPJGRQ,sm,tj,spkh,spsize   "+
+                            sql = string.Format("SELECT id,spmc,sptm,sphh,spdl_id,spdl as dlmc,abcl,spgg,spdw,kcxx,spjg_id,SPLSJ, SPZDLSJ, SPDQZKJ, SPHYJ,jf,SPZPSM,DJTime,SPJGRQ,sm,tj,spkh,spsize   "+
                              " ,pjjj,(round(KCVIEW.[kc],4)) as [kc],round(KCVIEW.kcje,2) as [kcje] " +
                              " ,0.0 as [cb],0.0 as [xsezb],0.0 as [lrzb],(0.0) as [rjxl],0,0 as [mll] " +
                               " ,ifnull(-(select round(sum(SPSL),4) from spck_table where spck_table.[CKDateTime] between  '{0}' and '{1}' " +
@@ -939,7 +939,7 @@ namespace TordaVik
                 {
                     if (czff == 0)
                     {
-                        a = string.Format("Select c.[spmc] as [spmc],c.[sphh] as [sphh],c.[spdw] as [spdw],c.[id] as [id],c.[spdl_id] as [spdl_id]" +
+                        sql = string.Format("Select c.[spmc] as [spmc],c.[sphh] as [sphh],c.[spdw] as [spdw],c.[id] as [id],c.[spdl_id] as [spdl_id]" +
                     ",c.[spkh] as [spkh],c.[spgg] as [spgg],c.[spsize] as [spsize] " +
                     ",ifnull((case sum(a.[SPSL]) when 0 then c.[SPLSJ] else -round(sum(a.[xsje])/sum(a.[SPSL]),2) end ),c.[SPLSJ]) as [pjsj] " +//销售均价
                      ",ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spzl_id]=c.[id] " +
@@ -973,7 +973,7 @@ namespace TordaVik
                     }
                     if (czff == 1)
                     {//商品按表的销售表
-                        a = string.Format("Select a.[spmc],a.[sphh] as [sphh],a.[spdw],a.[spzl_id] as [id] " +
+                        sql = string.Format("Select a.[spmc],a.[sphh] as [sphh],a.[spdw],a.[spzl_id] as [id] " +
                  ",a.[spdl_id],a.[spkh] as [spkh] ,a.[spgg] as[spgg],a.[spsize] as [spsize] " +
                  ",ifnull((case sum(a.[SPSL]) when 0 then c.[SPLSJ] else -round(sum(a.[xsje])/sum(a.[SPSL]),2) end ),c.[SPLSJ]) as [pjsj] " +//销售均价
                      ",ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spzl_id]=c.[id] " +
@@ -1004,7 +1004,7 @@ namespace TordaVik
                     }
                     if (czff == 2)
                     {//库存联动显示
-                        a = string.Format("SELECT id,spmc,sphh,sptm,spdl_id,spdl as dlmc,abcl,spgg,spdw,kcxx,spjg_id,SPLSJ, SPZDLSJ, SPDQZKJ, SPHYJ,jf,SPZPSM,DJTime,SPJGRQ,sm,tj,spkh,spsize   " +
+                        sql = string.Format("SELECT id,spmc,sphh,sptm,spdl_id,spdl as dlmc,abcl,spgg,spdw,kcxx,spjg_id,SPLSJ, SPZDLSJ, SPDQZKJ, SPHYJ,jf,SPZPSM,DJTime,SPJGRQ,sm,tj,spkh,spsize   " +
                          " ,pjjj,(round(KCVIEW.[kc],4)) as [kc],round(KCVIEW.kcje,2) as [kcje] " +
                          " ,0.0 as [cb],0.0 as [xsezb],0.0 as [lrzb],(0.0) as [rjxl],0,0 as [mll] " +
                               " ,ifnull(-(select round(sum(SPSL),4) from spck_table where spck_table.[CKDateTime] between  '{0}' and '{1}' " +
@@ -1025,8 +1025,8 @@ namespace TordaVik
                     }
                 }
                 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(SCSPTJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(SCSPTJtable);
                 return SCSPTJtable;
             }
             catch (Exception er)
@@ -1141,7 +1141,7 @@ namespace TordaVik
             SCSPTJtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
 
                 if (zlr == 0)
                 {
@@ -1158,7 +1158,7 @@ namespace TordaVik
                     {//性价比为空
                         if (czff == 0)
                         {
-                            a = string.Format("Select c.[spmc] as [spmc],c.[spdw] as [spdw],c.[spkh] as [spkh] " +
+                            sql = string.Format("Select c.[spmc] as [spmc],c.[spdw] as [spdw],c.[spkh] as [spkh] " +
                     ",ifnull(round(b.[kc],3),0.0) as [kc],ifnull(round(b.[kcje],2),0.0) as [kcje] " +
 
                     ",ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spkh]=c.[spkh] " +
@@ -1213,7 +1213,7 @@ namespace TordaVik
                         }
                         if (czff == 1)
                         {//商品按表的销售表
-                            a = string.Format("Select a.[spmc],a.[spdw],a.[spkh] as [spkh] " +
+                            sql = string.Format("Select a.[spmc],a.[spdw],a.[spkh] as [spkh] " +
                     " ,-round(sum(a.spsl),2) as [scsl] " +
                     " ,round(sum(a.[xsje]),2) as [xsje] " +
                     " ,round(sum(a.[xscb]),2) as [cb] "+       //成本
@@ -1238,7 +1238,7 @@ namespace TordaVik
                         }
                         if (czff == 2)
                         {//库存联动显示
-                            a = string.Format("SELECT spmc,spdw,SPZLAndSPJG.spkh as spkh " +
+                            sql = string.Format("SELECT spmc,spdw,SPZLAndSPJG.spkh as spkh " +
                             "   ,KHKCVIEW.pjj as pjjj,(round(KHKCVIEW.[kc],4)) as [kc] " +
                             " ,0.0 as [cb],0.0 as [xsezb],0.0 as [lrzb],0,0 as [mll] " +
                               " ,ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spkh]=SPZLAndSPJG.[spkh] " +
@@ -1263,7 +1263,7 @@ namespace TordaVik
                         if (czff == 0)
                         {
 
-                            a = string.Format("Select c.[spmc] as [spmc],c.[spdw] as [spdw],c.[spkh] as [spkh] " +
+                            sql = string.Format("Select c.[spmc] as [spmc],c.[spdw] as [spdw],c.[spkh] as [spkh] " +
                     ",ifnull(round(b.[kc],3),0.0) as [kc],ifnull(round(b.[kcje],2),0.0) as [kcje] " +
 
                     ",ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spkh]=c.[spkh] " +
@@ -1318,7 +1318,7 @@ namespace TordaVik
                         }
                         if (czff == 1)
                         {//商品按表的销售表
-                            a = string.Format("Select a.[spmc],a.[spdw],a.[spkh] as [spkh] " +
+                            sql = string.Format("Select a.[spmc],a.[spdw],a.[spkh] as [spkh] " +
                     " ,-round(sum(a.spsl),2) as [scsl] " +
                     " ,round(sum(a.[xsje]),2) as [xsje] " +
                     " ,round(sum(a.[xscb]),2) as [cb] "+       //成本
@@ -1343,7 +1343,7 @@ namespace TordaVik
                         }
                         if (czff == 2)
                         {//库存联动显示
-                            a = string.Format("SELECT spmc,spdw,SPZLAndSPJG.spkh as spkh " +
+                            sql = string.Format("SELECT spmc,spdw,SPZLAndSPJG.spkh as spkh " +
                             "   ,KHKCVIEW.pjj as pjjj,(round(KHKCVIEW.[kc],4)) as [kc] " +
                             " ,0.0 as [cb],0.0 as [xsezb],0.0 as [lrzb],0,0 as [mll] " +
                               " ,ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spkh]=SPZLAndSPJG.[spkh] " +
@@ -1368,7 +1368,7 @@ namespace TordaVik
                     if (czff == 0)
                     {
 
-                        a = string.Format("Select c.[spmc] as [spmc],c.[spdw] as [spdw],c.[spkh] as [spkh] " +
+                        sql = string.Format("Select c.[spmc] as [spmc],c.[spdw] as [spdw],c.[spkh] as [spkh] " +
                 ",ifnull(round(b.[kc],3),0.0) as [kc],ifnull(round(b.[kcje],2),0.0) as [kcje] " +
 
                 ",ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spkh]=c.[spkh] " +
@@ -1423,7 +1423,7 @@ namespace TordaVik
                     }
                     if (czff == 1)
                     {//商品按表的销售表
-                        a = string.Format("Select a.[spmc],a.[spdw],a.[spkh] as [spkh] " +
+                        sql = string.Format("Select a.[spmc],a.[spdw],a.[spkh] as [spkh] " +
                 " ,-round(sum(a.spsl),2) as [scsl] " +
                 " ,round(sum(a.[xsje]),2) as [xsje] " +
                 " ,round(sum(a.[xscb]),2) as [cb] "+       //成本
@@ -1448,7 +1448,7 @@ namespace TordaVik
                     }
                     if (czff == 2)
                     {//库存联动显示
-                        a = string.Format("SELECT spmc,spdw,SPZLAndSPJG.spkh as spkh " +
+                        sql = string.Format("SELECT spmc,spdw,SPZLAndSPJG.spkh as spkh " +
                         "   ,KHKCVIEW.pjj as pjjj,(round(KHKCVIEW.[kc],4)) as [kc] " +
                         " ,0.0 as [cb],0.0 as [xsezb],0.0 as [lrzb],0,0 as [mll] " +
                           " ,ifnull((select -round(sum(f.[SPSL]),4) from spck_table as f where f.[spkh]=SPZLAndSPJG.[spkh] " +
@@ -1467,8 +1467,8 @@ namespace TordaVik
 
                     }
                 }
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(SCSPTJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(SCSPTJtable);
                 return SCSPTJtable;
             }
             catch (Exception er)
@@ -1494,12 +1494,12 @@ namespace TordaVik
              KCTJtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
              
                 if (dl_id == 0)
                 {//所有
 
-                    a = string.Format(" select  a.[spzl_id],a.[spmc],a.[spdw],a.[spgg],a.[sphh],a.[spkh],a.[spsize] " +
+                    sql = string.Format(" select  a.[spzl_id],a.[spmc],a.[spdw],a.[spgg],a.[sphh],a.[spkh],a.[spsize] " +
                     " ,ifnull((select round(sum(b.SPSL),3) from spck_table as b where b.spzl_id=a.spzl_id and b.[CKDateTime]< '{0}'),0.0) as [qcsl] " +
                     " ,ifnull((select sum(b.spje) from spck_table as b where b.spzl_id=a.spzl_id and b.[CKDateTime]< '{0}'),0.0) as [qcje] " +
                     " ,round(case (select sum(b.SPSL) from spck_table as b where b.spzl_id=a.spzl_id and b.[CKDateTime]< '{0}') when 0.0 then 0.0 else " +
@@ -1524,7 +1524,7 @@ namespace TordaVik
                 }else if (xl_id == 0)
                 {//按大类id查询所有
 
-                    a = string.Format(" select  a.[spzl_id],a.[spmc],a.[spdw],a.[spgg],a.[sphh],a.[spkh],a.[spsize] " +
+                    sql = string.Format(" select  a.[spzl_id],a.[spmc],a.[spdw],a.[spgg],a.[sphh],a.[spkh],a.[spsize] " +
                      " ,ifnull((select round(sum(b.SPSL),3) from spck_table as b where b.spzl_id=a.spzl_id and b.[CKDateTime]< '{0}'),0.0) as [qcsl] " +
                     " ,ifnull((select sum(b.spje) from spck_table as b where b.spzl_id=a.spzl_id and b.[CKDateTime]< '{0}'),0.0) as [qcje] " +
                     " ,round(case (select sum(b.SPSL) from spck_table as b where b.spzl_id=a.spzl_id and b.[CKDateTime]< '{0}') when 0.0 then 0.0 else " +
@@ -1550,7 +1550,7 @@ namespace TordaVik
                 }
                 else
                 {
-                    a = string.Format(" select  a.[spzl_id],a.[spmc],a.[spdw],a.[spgg],a.[sphh],a.[spkh],a.[spsize] " +
+                    sql = string.Format(" select  a.[spzl_id],a.[spmc],a.[spdw],a.[spgg],a.[sphh],a.[spkh],a.[spsize] " +
                      " ,ifnull((select round(sum(b.SPSL),3) from spck_table as b where b.spzl_id=a.spzl_id and b.[CKDateTime]< '{0}'),0.0) as [qcsl] " +
                     " ,ifnull((select sum(b.spje) from spck_table as b where b.spzl_id=a.spzl_id and b.[CKDateTime]< '{0}'),0.0) as [qcje] " +
                     " ,round(case (select sum(b.SPSL) from spck_table as b where b.spzl_id=a.spzl_id and b.[CKDateTime]< '{0}') when 0.0 then 0.0 else " +
@@ -1573,8 +1573,8 @@ namespace TordaVik
                     " left join spzl_Table as f on f.id=a.spzl_id where ([qcsl]<>0 or bqjh<>0 or [bqsc]<>0) and a.[CKDateTime]<'{1}' and (f.[xl_id]={2} or (a.[xl_id]={2} )) group by  a.[spzl_id] order by a.[spkh]"
                         , SqlText(starttime), SqlText(endtime), xl_id.ToString());
                 }
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(KCTJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(KCTJtable);
                 return KCTJtable;
             }
             catch (Exception er)
@@ -1605,12 +1605,12 @@ namespace TordaVik
              KCTJtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                
                 if (dl_id == 0)
                 {//不以性价比查询条件
 
-                    a = string.Format(" select  a.[spmc],a.[spdw],a.[spkh] " +
+                    sql = string.Format(" select  a.[spmc],a.[spdw],a.[spkh] " +
                     " ,ifnull((select round(sum(b.SPSL),3) from spck_table as b where b.spkh=a.spkh and b.[CKDateTime]< '{0}'),0.0) as [qcsl] " +
                     " ,ifnull((select sum(b.spje) from spck_table as b where b.spkh=a.spkh and b.[CKDateTime]< '{0}'),0.0) as [qcje] " +
                     " ,round(case (select sum(b.SPSL) from spck_table as b where b.spkh=a.spkh and b.[CKDateTime]< '{0}') when 0.0 then 0.0 else " +
@@ -1635,7 +1635,7 @@ namespace TordaVik
                 }else if (xl_id == 0)
                 {
 
-                    a = string.Format(" select  a.[spmc],a.[spdw],a.[spkh] " +
+                    sql = string.Format(" select  a.[spmc],a.[spdw],a.[spkh] " +
                     " ,ifnull((select round(sum(b.SPSL),3) from spck_table as b where b.spkh=a.spkh and b.[CKDateTime]< '{0}'),0.0) as [qcsl] " +
                     " ,ifnull((select sum(b.spje) from spck_table as b where b.spkh=a.spkh and b.[CKDateTime]< '{0}'),0.0) as [qcje] " +
                     " ,round(case (select sum(b.SPSL) from spck_table as b where b.spkh=a.spkh and b.[CKDateTime]< '{0}') when 0.0 then 0.0 else " +
@@ -1662,7 +1662,7 @@ namespace TordaVik
                 else
                 {
 
-                    a = string.Format(" select  a.[spmc],a.[spdw],a.[spkh] " +
+                    sql = string.Format(" select  a.[spmc],a.[spdw],a.[spkh] " +
                     " ,ifnull((select round(sum(b.SPSL),3) from spck_table as b where b.spkh=a.spkh and b.[CKDateTime]< '{0}'),0.0) as [qcsl] " +
                     " ,ifnull((select sum(b.spje) from spck_table as b where b.spkh=a.spkh and b.[CKDateTime]< '{0}'),0.0) as [qcje] " +
                     " ,round(case (select sum(b.SPSL) from spck_table as b where b.spkh=a.spkh and b.[CKDateTime]< '{0}') when 0.0 then 0.0 else " +
@@ -1686,8 +1686,8 @@ namespace TordaVik
                     "     where ([qcsl]<>0 or bqjh<>0 or [bqsc]<>0) and a.[CKDateTime]<'{1}' and (f.[xl_id]={2} or (a.[xl_id]={2} )) group by  a.[spkh] order by a.[spkh]"
                         , SqlText(starttime), SqlText(endtime), xl_id.ToString());
                 }
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(KCTJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(KCTJtable);
                 return KCTJtable;
             }
             catch (Exception er)
@@ -1714,18 +1714,18 @@ namespace TordaVik
             LBTJtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                 // Every category appears, because of the left join. Categories without sales show
                 // NULL totals.
-                a = string.Format(" select spdl_table.[dlmc],sum(spck_table.xsje) as [xsje] ,sum(spck_table.[xsje]-spck_table.xscb) as [lr] " +//令 spck_table.[spje] 正好是进货金额，出货金额和销售金额
+                sql = string.Format(" select spdl_table.[dlmc],sum(spck_table.xsje) as [xsje] ,sum(spck_table.[xsje]-spck_table.xscb) as [lr] " +//令 spck_table.[spje] 正好是进货金额，出货金额和销售金额
                    " from spdl_table left join spck_table on spdl_table.[id]=spck_table.[spdl_id] " +
                    " and spck_table.CKYY<>12 and (spck_table.CKYY=2 or spck_table.CKYY=6 or spck_table.CKYY=3 or spck_table.CKYY=5 or spck_table.CKYY=14 or spck_table.CKYY=11 )" +
                    " and spck_table.[CKDateTime] between '{0} 00:01:00' and '{1} 23:59:30' " +
                    " group by spdl_table.[id],spdl_table.[dlmc] ", SqlText(starttime), SqlText(endtime));
              
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(LBTJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(LBTJtable);
                 return LBTJtable;
             }
             catch (Exception er)
@@ -1752,10 +1752,10 @@ namespace TordaVik
             ABCTJtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                
                 // One row per abcl value in spzl_table, including classes with no sales.
-                a = string.Format(" select a.[abcl],round(sum(b.[xsje]),2) as [xsje] " +//令 spck_table.[spje] 正好是进货金额，出货金额和销售金额
+                sql = string.Format(" select a.[abcl],round(sum(b.[xsje]),2) as [xsje] " +//令 spck_table.[spje] 正好是进货金额，出货金额和销售金额
                     " ,round(sum(b.[xsje]-b.xscb),2) as [lr] " +
                     " from spzl_table as a " +
                     " left join spck_table as b on b.[spzl_id]=a.[id] " +
@@ -1763,8 +1763,8 @@ namespace TordaVik
                     " and b.[CKDateTime] between '{0} 00:01:00' and '{1} 23:59:30' " +
                     " group by a.[abcl] ", SqlText(starttime), SqlText(endtime));
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(ABCTJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(ABCTJtable);
                 return ABCTJtable;
             }
             catch (Exception er)
@@ -1830,10 +1830,10 @@ namespace TordaVik
             XSYTJtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
 
                 // Every salesperson row is returned. Missing sales show 0.0 through ifnull.
-                a = string.Format(" select xsy_table.[id],xsy_table.[mc],xsy_table.[xsgh] " +
+                sql = string.Format(" select xsy_table.[id],xsy_table.[mc],xsy_table.[xsgh] " +
                     " ,ifnull((select  round(sum(xsyxs_table.[ss]),2) from " +
                     " xsyxs_table where xsyxs_table.[xsy_id]=xsy_table.id " +
                     " and xsyxs_table.[xstime] between '{0}' and '{1} 23:59:59' ),0.0) as [ss]" +
@@ -1848,8 +1848,8 @@ namespace TordaVik
                     , SqlText(starttime), SqlText(endtime));
           
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(XSYTJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(XSYTJtable);
                 return XSYTJtable;
             }
             catch (Exception er)
@@ -1869,7 +1869,7 @@ namespace TordaVik
             XSYLSDtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                 // A salesperson id of 0 returns null instead of all salespeople.
                 if (xsy_id == 0)
                 {//不按销售员
@@ -1877,7 +1877,7 @@ namespace TordaVik
                 }
                 else
                 {//按业务员
-                    a = string.Format("select a.[xstime],a.[xsygh],a.[ss] " +
+                    sql = string.Format("select a.[xstime],a.[xsygh],a.[ss] " +
                     ",b.[QTLSH],c.[ygh],d.[HYKH],a.[spqtxs_id],b.[ys] " +
                    " ,(b.ys-b.ss) as [yh] " +
                      " ,(case b.[HY_id] when 0 then e.[khmc]  else d.[HYKH] end) as [hy_kh]  from xsyxs_table as a" +
@@ -1892,8 +1892,8 @@ namespace TordaVik
                     " where a.[xstime] between '{0}' and '{1} 23:59:59' and a.[xsy_id]={2} ", SqlText(starttime), SqlText(endtime), xsy_id.ToString());
                 }
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(XSYLSDtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(XSYLSDtable);
                 return XSYLSDtable;
             }
             catch (Exception er)
@@ -1914,7 +1914,7 @@ namespace TordaVik
             LSMXTableExecl.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                 // A salesperson id of 0 returns null.
                 if (xsy_id == 0)
                 {//不按业务员
@@ -1922,7 +1922,7 @@ namespace TordaVik
                 }
                 else
                 {//按业务员
-                    a = string.Format("Select a.[spmc],a.[sphh],a.[spdw],a.[rkdh],a.[CKDateTime],a.[spkh],a.[spgg],a.[spsize] " +
+                    sql = string.Format("Select a.[spmc],a.[sphh],a.[spdw],a.[rkdh],a.[CKDateTime],a.[spkh],a.[spgg],a.[spsize] " +
                     " , a.[SPLSJ],a.[cbjhj],-a.[SPSL] as [SPSL],a.[xsje],a.[sm],a.[xscb] " +
                     " ,-case a.[SPSL] when 0 then 0.0 else  round(a.xsje/a.SPSL,2) end as [xsj] " +
                     " ,-round((case a.[SPSL] when 0 then 0.0 else  round(a.xsje/a.SPSL,2) end)/a.SPLSJ,2) as [zk] " +
@@ -1943,8 +1943,8 @@ namespace TordaVik
                         , SqlText(starttime), SqlText(endtime), xsy_id.ToString());
 
                 }
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(LSMXTableExecl);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(LSMXTableExecl);
                 return LSMXTableExecl;
             }
             catch (Exception er)
@@ -2091,7 +2091,7 @@ namespace TordaVik
             LSDTJtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                 
                 // With a receipt number, the dates and clerk are ignored and only that number is
                 // matched.
@@ -2099,7 +2099,7 @@ namespace TordaVik
                 {//零售单为空
                     if (yghid == 0)
                     {//不按业务员
-                        a = string.Format("Select a.[id] as [qtlsid],a.[QTLSH] as [QYLSH],a.[ss] as [ss],a.[ys] as [ys] " +
+                        sql = string.Format("Select a.[id] as [qtlsid],a.[QTLSH] as [QYLSH],a.[ss] as [ss],a.[ys] as [ys] " +
                                    " ,a.[xjje] as [xj],a.[ylje] as [yl],a.[kfje] as [kf],a.[zp] as [zp],a.[dj] as [dj] " +
                                    " ,(a.ys-a.ss) as [yh],a.[sm] as [lssm],b.[ygh] as [YGH],a.[Time] as [time] " +
                                    " ,(case a.[HY_id] when 0 then d.[khmc]  else c.[HYKH] end) as [hy_kh] " +
@@ -2120,7 +2120,7 @@ namespace TordaVik
                     }
                     else
                     {//按业务员
-                        a = string.Format("Select a.[id] as [qtlsid],a.[QTLSH] as [QYLSH],a.[ss] as [ss],a.[ys] as [ys] " +
+                        sql = string.Format("Select a.[id] as [qtlsid],a.[QTLSH] as [QYLSH],a.[ss] as [ss],a.[ys] as [ys] " +
                         " ,a.[xjje] as [xj],a.[ylje] as [yl],a.[kfje] as [kf],a.[zp] as [zp],a.[dj] as [dj] " +
                        " ,(a.ys-a.ss) as [yh],a.[sm] as [lssm],b.[ygh] as [YGH],a.[Time] as [time] " +
                        " ,(case a.[HY_id] when 0 then d.[khmc]  else c.[HYKH] end) as [hy_kh] " +
@@ -2141,7 +2141,7 @@ namespace TordaVik
                 }
                 else
                 {//以零售单为条件   
-                    a = string.Format("Select a.[id] as [qtlsid],a.[QTLSH] as [QYLSH],a.[ss] as [ss],a.[ys] as [ys] " +
+                    sql = string.Format("Select a.[id] as [qtlsid],a.[QTLSH] as [QYLSH],a.[ss] as [ss],a.[ys] as [ys] " +
                      " ,a.[xjje] as [xj],a.[ylje] as [yl],a.[kfje] as [kf],a.[zp] as [zp],a.[dj] as [dj] " +
                     " ,(a.ys-a.ss) as [yh],a.[sm] as [lssm],b.[ygh] as [YGH],a.[Time] as [time] " +
                     " ,(case a.[HY_id] when 0 then d.[khmc]  else c.[HYKH] end) as [hy_kh] " +
@@ -2160,8 +2160,8 @@ namespace TordaVik
                      " order by  a.[Time]  ", SqlText(starttime), SqlText(endtime), SqlText(lsdh));
                 }
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(LSDTJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(LSDTJtable);
                 return LSDTJtable;
             }
             catch (Exception er)
@@ -2188,18 +2188,18 @@ namespace TordaVik
             LSMXtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
 
                 // Unlike GetLSMXTB, zk is divided here without rounding.
-                a = string.Format("Select [spmc],[sptm],[sphh],[spdw],[spgg],[spsize],[spkh] " +
+                sql = string.Format("Select [spmc],[sptm],[sphh],[spdw],[spgg],[spsize],[spkh] " +
                     " ,[CKYY],[SPLSJ],-[SPSL] as [SPSL],[xsje],[sm],[spqtls_id],[xscb] " +
                     ",-(case [SPSL] when 0 then 0.0 else  round(xsje/SPSL,2) end)/SPLSJ as [zk] " +
                     " From [spck_table]" +
                     "     where spqtls_id={0}", spqtxs_id);
 
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(LSMXtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(LSMXtable);
                 return LSMXtable;
             }
             catch (Exception er)
@@ -2222,12 +2222,12 @@ namespace TordaVik
             SCSPTJtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                 if (string.IsNullOrEmpty(lsdh) == true)
                 {//零售单为空
                     if (yghid == 0)
                     {//不按业务员
-                        a = string.Format("Select [spmc],[spgg],[spdw],[spzl_id],[sphh],[spsize],[spkh] " +
+                        sql = string.Format("Select [spmc],[spgg],[spdw],[spzl_id],[sphh],[spsize],[spkh] " +
                         ",-round(sum([SPSL]),3) as [SPSL],round(sum([xsje]),2) as [xsje] " +
                         ",ifnull(round(sum([xsje])-sum([xscb]),2),0.0) as [lr] " +
                         ",ifnull((case sum([SPSL]) when 0 then 0 else -round(sum([xsje])/sum([SPSL]),2) end ),0) as [pjsj] " +
@@ -2237,7 +2237,7 @@ namespace TordaVik
                     }
                     else
                     {//按业务员
-                        a = string.Format("Select [spmc],[spgg],[spdw],[spzl_id],[sphh],[spsize],[spkh] " +
+                        sql = string.Format("Select [spmc],[spgg],[spdw],[spzl_id],[sphh],[spsize],[spkh] " +
                         ",-round(sum([SPSL]),3) as [SPSL],round(sum([xsje]),2) as [xsje] " +
                         ",ifnull(round(sum([xsje])-sum([xscb]),2),0.0) as [lr] " +
                         ",ifnull((case sum([SPSL]) when 0 then 0 else -round(sum([xsje])/sum([SPSL]),2) end ),0) as [pjsj] " +
@@ -2248,7 +2248,7 @@ namespace TordaVik
                 }
                 else
                 {//以零售单为条件   
-                    a = string.Format("Select [spmc],[spgg],[spdw],[spzl_id],[sphh],[spsize],[spkh] " +
+                    sql = string.Format("Select [spmc],[spgg],[spdw],[spzl_id],[sphh],[spsize],[spkh] " +
                     ",-round(sum([SPSL]),3) as [SPSL],round(sum([xsje]),2) as [xsje] " +
                     ",ifnull(round(sum([xsje])-sum([xscb]),2),0.0) as [lr] " +
                      ",ifnull((case sum([SPSL]) when 0 then 0 else -round(sum([xsje])/sum([SPSL]),2) end ),0) as [pjsj] " +
@@ -2257,8 +2257,8 @@ namespace TordaVik
                         , SqlText(starttime), SqlText(endtime), SqlText(lsdh));//即时零售单
                 }
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(SCSPTJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(SCSPTJtable);
                 return SCSPTJtable;
             }
             catch (Exception er)
@@ -2280,12 +2280,12 @@ namespace TordaVik
             SCSPTJtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                 if (string.IsNullOrEmpty(lsdh) == true)
                 {//零售单为空
                     if (yghid == 0)
                     {//不按业务员
-                        a = string.Format("Select [spmc],[spgg],[spdw],[spzl_id],[sphh],[spsize],[spkh] " +
+                        sql = string.Format("Select [spmc],[spgg],[spdw],[spzl_id],[sphh],[spsize],[spkh] " +
                         ",-round(sum([SPSL]),3) as [SPSL],round(sum([xsje]),2) as [xsje] " +
                         ",ifnull(round(sum([xsje])-sum([xscb]),2),0.0) as [lr] " +
                         ",ifnull((case sum([SPSL]) when 0 then 0 else -round(sum([xsje])/sum([SPSL]),2) end ),0) as [pjsj] " +
@@ -2295,7 +2295,7 @@ namespace TordaVik
                     }
                     else
                     {//按业务员
-                        a = string.Format("Select [spmc],[spgg],[spdw],[spzl_id],[sphh],[spsize],[spkh] " +
+                        sql = string.Format("Select [spmc],[spgg],[spdw],[spzl_id],[sphh],[spsize],[spkh] " +
                         ",-round(sum([SPSL]),3) as [SPSL],round(sum([xsje]),2) as [xsje] " +
                         ",ifnull(round(sum([xsje])-sum([xscb]),2),0.0) as [lr] " +
                         ",ifnull((case sum([SPSL]) when 0 then 0 else -round(sum([xsje])/sum([SPSL]),2) end ),0) as [pjsj] " +
@@ -2308,7 +2308,7 @@ namespace TordaVik
                 {//以零售单为条件   
                     // Search text matches spkh or sptm exactly, or appears anywhere in the name or
                     // the SPZLTOGHS note.
-                    a = string.Format("Select [spmc],[spgg],[spdw],spck_table.[spzl_id] as [spzl_id],[sphh],[spsize],[spkh] " +
+                    sql = string.Format("Select [spmc],[spgg],[spdw],spck_table.[spzl_id] as [spzl_id],[sphh],[spsize],[spkh] " +
                     ",-round(sum([SPSL]),3) as [SPSL],round(sum([xsje]),2) as [xsje] " +
                     ",ifnull(round(sum([xsje])-sum([xscb]),2),0.0) as [lr] " +
                      ",ifnull((case sum([SPSL]) when 0 then 0 else -round(sum([xsje])/sum([SPSL]),2) end ),0) as [pjsj] " +
@@ -2324,8 +2324,8 @@ namespace TordaVik
                         , SqlText(starttime), SqlText(endtime), SqlText(lsdh));//即时零售单
                 }
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
-                MyCommand.Fill(SCSPTJtable);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
+                adapter.Fill(SCSPTJtable);
                 return SCSPTJtable;
             }
             catch (Exception er)
@@ -2356,14 +2356,14 @@ namespace TordaVik
 
             try
             {
-                string a = null;
+                string sql = null;
                 if (string.IsNullOrEmpty(lsdh) == true)
                 {//零售单为空
                     if (yghid== 0)
                     {//不按业务员
                         // The join to SPQTXS_Table is an inner join, so only lines tied to a
                         // receipt appear.
-                        a = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
+                        sql = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
                   " ,b.rkdh as rkdh,d.[ygh] as ygh " +
                   " ,-case b.SPLSJ when 0 then 0.0 else (case b.[SPSL]  when 0 then 0.0 else  round(b.xsje/b.SPSL,2) end)/b.SPLSJ end as [zk],b.sm as [sm] " +
                   " ,e.[xsygh],(case a.[HY_id] when 0 then f.[khmc]  else c.[HYKH] end) as [hy_kh] " +
@@ -2384,7 +2384,7 @@ namespace TordaVik
                     }
                     else
                     {
-                        a = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
+                        sql = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
                   " ,b.rkdh as rkdh,d.[ygh] as ygh " +
                   " ,-case b.SPLSJ when 0 then 0.0 else (case b.[SPSL]  when 0 then 0.0 else  round(b.xsje/b.SPSL,2) end)/b.SPLSJ end as [zk],b.sm as [sm] " +
                   " ,e.[xsygh],(case a.[HY_id] when 0 then f.[khmc]  else c.[HYKH] end) as [hy_kh] " +
@@ -2409,7 +2409,7 @@ namespace TordaVik
                 {
                         // The lsdh value only selects this branch. It is not part of the query,
                         // and the filter is the same as the no-clerk branch.
-                        a = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
+                        sql = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
                   " ,b.rkdh as rkdh,d.[ygh] as ygh " +
                   " ,-case b.SPLSJ when 0 then 0.0 else (case b.[SPSL]  when 0 then 0.0 else  round(b.xsje/b.SPSL,2) end)/b.SPLSJ end as [zk],b.sm as [sm] " +
                   " ,e.[xsygh],(case a.[HY_id] when 0 then f.[khmc]  else c.[HYKH] end) as [hy_kh] " +
@@ -2428,9 +2428,9 @@ namespace TordaVik
                   " and b.[CKDateTime] between '{1} 00:01:59' and '{2} 23:59:59' "
                    , spzl_id.ToString(), SqlText(starttime), SqlText(endtime));
                 }
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
 
-                int n = MyCommand.Fill(XSMXtable);
+                int n = adapter.Fill(XSMXtable);
 
                 // Zero rows returns null. Callers must check for null rather than for an empty
                 // table.
@@ -2453,14 +2453,14 @@ namespace TordaVik
             SCMXtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                 // An empty receipt number lists sales by date, optionally for one clerk. Otherwise
                 // the query matches rkdh exactly and ignores the dates.
                 if (string.IsNullOrEmpty(lsdh) == true)
                 {//零售单为空
                     if (yghid != 0)
                     {//按业务员
-                        a = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
+                        sql = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
                         " ,b.rkdh as rkdh,d.[ygh] as ygh " +
                         " ,b.[spmc],b.[spgg],b.[spdw],b.[sphh],b.[spsize],b.[spkh] " +
                         " ,(b.xsje-b.xscb) as [lr] " +
@@ -2484,7 +2484,7 @@ namespace TordaVik
                     }
                     else
                     {
-                        a = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
+                        sql = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
                         " ,b.rkdh as rkdh,d.[ygh] as ygh " +
                         " ,b.[spmc],b.[spgg],b.[spdw],b.[sphh],b.[spsize],b.[spkh] " +
                         " ,(b.xsje-b.xscb) as [lr] " +
@@ -2508,7 +2508,7 @@ namespace TordaVik
                 }
                 else
                 {
-                        a = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
+                        sql = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
                         " ,b.rkdh as rkdh,d.[ygh] as ygh " +
                         " ,b.[spmc],b.[spgg],b.[spdw],b.[sphh],b.[spsize],b.[spkh] " +
                         " ,(b.xsje-b.xscb) as [lr] " +
@@ -2530,9 +2530,9 @@ namespace TordaVik
                         , SqlText(starttime), SqlText(endtime), SqlText(lsdh));
                 }
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
 
-                int n = MyCommand.Fill(SCMXtable);
+                int n = adapter.Fill(SCMXtable);
 
                 // Zero rows returns null, and errors also return null without signalling ent.
                 if (n != 0)
@@ -2553,12 +2553,12 @@ namespace TordaVik
             SCMXtable.Clear();
             try
             {
-                string a = null;
+                string sql = null;
                 if (string.IsNullOrEmpty(lsdh) == true)
                 {//零售单为空
                     if (yghid != 0)
                     {//按业务员
-                        a = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
+                        sql = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
                         " ,b.rkdh as rkdh,d.[ygh] as ygh " +
                         " ,b.[spmc],b.[spgg],b.[spdw],b.[sphh],b.[spsize],b.[spkh] " +
                         " ,(b.xsje-b.xscb) as [lr] " +
@@ -2582,7 +2582,7 @@ namespace TordaVik
                     }
                     else
                     {
-                        a = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
+                        sql = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
                         " ,b.rkdh as rkdh,d.[ygh] as ygh " +
                         " ,b.[spmc],b.[spgg],b.[spdw],b.[sphh],b.[spsize],b.[spkh] " +
                         " ,(b.xsje-b.xscb) as [lr] " +
@@ -2606,7 +2606,7 @@ namespace TordaVik
                 }
                 else
                 {
-                    a = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
+                    sql = string.Format("SELECT b.CKDateTime as CKDateTime,-b.SPSL as SPSL,b.xsje as [xsje],b.SPLSJ as SPLSJ " +
                                   " ,b.rkdh as rkdh,d.[ygh] as ygh " +
                                   " ,b.[spmc],b.[spgg],b.[spdw],b.[sphh],b.[spsize],b.[spkh] " +
                                   " ,(b.xsje-b.xscb) as [lr] " +
@@ -2634,9 +2634,9 @@ namespace TordaVik
                                , SqlText(starttime), SqlText(endtime), SqlText(lsdh));
                 }
 
-                SQLiteDataAdapter MyCommand = new SQLiteDataAdapter(a, con);
+                SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, con);
 
-                int n = MyCommand.Fill(SCMXtable);
+                int n = adapter.Fill(SCMXtable);
 
                 if (n != 0)
                 {
