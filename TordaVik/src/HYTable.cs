@@ -1170,7 +1170,7 @@ namespace TordaVik
 
                     if (Convert.IsDBNull(tb.Rows[i]["XFCS"]))
                     {
-                        _parameters[6].Value = Convert.ToInt32(0);
+                        _parameters[6].Value = 0;
                     }
                     else
                     {
@@ -1179,7 +1179,7 @@ namespace TordaVik
 
                     if (Convert.IsDBNull(tb.Rows[i]["ZJF"]))
                     {
-                        _parameters[7].Value = Convert.ToInt32(0);
+                        _parameters[7].Value = 0;
                     }
                     else
                     {
@@ -1187,7 +1187,7 @@ namespace TordaVik
                     }
                     if (Convert.IsDBNull(tb.Rows[i]["KYJF"]))
                     {
-                        _parameters[8].Value = Convert.ToInt32(0);
+                        _parameters[8].Value = 0;
                     }
                     else
                     {
@@ -1195,7 +1195,7 @@ namespace TordaVik
                     }
                     if (Convert.IsDBNull(tb.Rows[i]["CZ"]))
                     {
-                        _parameters[9].Value = Convert.ToDouble(0);
+                        _parameters[9].Value = 0.0;
                     }
                     else
                     {

@@ -176,7 +176,7 @@ namespace TordaVik
                             comm.Parameters.Add("@rkdh", DbType.String, 50, "rkdh").Value =Convert.DBNull;
                             // The time is passed as formatted text so that SQLite stores a
                             // readable local timestamp.
-                            comm.Parameters.Add("@CKDateTime", DbType.DateTime, 4, "CKDateTime").Value = Convert.ToString(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                            comm.Parameters.Add("@CKDateTime", DbType.DateTime, 4, "CKDateTime").Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                             comm.Parameters.Add("@spzl_id", DbType.Int32, 4, "spzl_id").Value = spzlid;
                             comm.Parameters.Add("@spdl_id", DbType.Int32, 4, "spdl_id").Value = dlid;
                             comm.Parameters.Add("@bztime", DbType.DateTime, 4, "bztime").Value = Convert.DBNull;
@@ -730,7 +730,7 @@ namespace TordaVik
                                 }
 
 
-                                SelRowData["SPJGRQ"] = Convert.ToString(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                                SelRowData["SPJGRQ"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
                                 SelRowData["tj"] = sprkdata.tj;
                                 // This runs before the tj branch below. When tj is false, this
@@ -803,13 +803,10 @@ namespace TordaVik
 
                         
 
-                         int aa;
                          using (Comm)
                          {
-                             aa = Comm.ExecuteNonQuery();
+                             return Comm.ExecuteNonQuery();
                          }
-
-                         return aa;
                      }
                      catch (Exception ex)
                      {
@@ -925,17 +922,13 @@ namespace TordaVik
                          }
                          // DJTime appears only in the INSERT text, so it is stamped only when the
                          // product is created. The update path ignores this parameter.
-                         Comm.Parameters.Add("@DJTime", DbType.DateTime, 4, "DJTime").Value = Convert.ToString(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                         Comm.Parameters.Add("@DJTime", DbType.DateTime, 4, "DJTime").Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
                         // Used only by the UPDATE text. For an insert the id is left to the
                         // database.
                         Comm.Parameters.Add("@id", DbType.Int32, 4, "id").Value = sprkdata.spzl_id;
 
-                        int aa = Comm.ExecuteNonQuery();
-                      
-                        
-
-                        return aa;
+                        return Comm.ExecuteNonQuery();
                     }
                     catch (Exception ex)
                     {
@@ -1052,7 +1045,7 @@ namespace TordaVik
                         {
                             Comm.Parameters.Add("@HYJ", DbType.Double, 8, "HYJ").Value = sprkdata.splsj;
                         }
-                        Comm.Parameters.Add("@SPJGRQ", DbType.DateTime, 4, "SPJGRQ").Value = Convert.ToString(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                        Comm.Parameters.Add("@SPJGRQ", DbType.DateTime, 4, "SPJGRQ").Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                        
                         if (sprkdata.SPZPSM != null)
                         {
@@ -1073,8 +1066,7 @@ namespace TordaVik
 
 
 
-                        int aa = Comm.ExecuteNonQuery();
-                        return aa;
+                        return Comm.ExecuteNonQuery();
                     }
                     catch (Exception ex)
                     {

@@ -41,11 +41,11 @@ namespace pos {
         private void Closepanel_Click(object sender, EventArgs e) { this.tc = false; base.Close(); }
 
         private void panel1_MouseDown(object sender, MouseEventArgs e) {
-            // Releasing capture and then sending WM_SYSCOMMAND with 61458, which is SC_MOVE
+            // Releasing capture and then sending WM_SYSCOMMAND with SC_MOVE
             // (61456) plus HTCAPTION (2), makes Windows drag the form as if its caption were
             // pressed; without this the borderless form could not be moved.
             ReleaseCapture();
-            SendMessage(base.Handle, WM_SYSCOMMAND, 61458, 0);
+            SendMessage(base.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
         }
 
         /// <summary>
