@@ -894,9 +894,12 @@ namespace TordaVik
             }
             catch (System.Exception)
             {
+                return 0;
+            }
+            finally
+            {
                 if (dr != null) dr.Close();
                 cmd.Dispose();
-                return 0;
             }
         }
 
