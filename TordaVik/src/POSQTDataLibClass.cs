@@ -1270,8 +1270,6 @@ namespace TordaVik
                     {
                         tmprow["jf"] = 0;
                     }
-
-                    tmprow["zp_id"] = 0;
                 }
             }
             catch (Exception er)

@@ -327,10 +327,6 @@ namespace TordaVik
                             return false;
                         }
 
-                        if (index >= spzl_table.Rows.Count )
-                        {
-                            return false;
-                        }
                         if (spzl_table.Rows[index].RowState == DataRowState.Detached || spzl_table.Rows[index].RowState == DataRowState.Deleted)
                         {
                             return false;
