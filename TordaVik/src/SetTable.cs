@@ -36,9 +36,9 @@ namespace TordaVik
                // A missing key leaves t_xn null, and the access below throws, so an unknown key
                // ends in the catch and returns false.
                System.Xml.XmlNode t_xn1 = t_xn.FirstChild;
-               // Text that starts with a digit or minus sign but is not a whole integer (such as "12a") throws
-               // in Convert and makes the method return false; empty or non-digit text gives 0
-               // with a true result.
+               // Text that starts with a digit or minus sign but is not a whole integer (such as
+               // "12a") throws in Convert and makes the method return false; empty or other text
+               // gives 0 with a true result.
                if (t_xn1.InnerText.Length != 0 && (Char.IsDigit(t_xn1.InnerText[0]) || t_xn1.InnerText[0] == '-'))
                {
                    keyValue = System.Convert.ToInt32(t_xn1.InnerText);

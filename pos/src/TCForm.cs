@@ -41,9 +41,9 @@ namespace pos {
         private void Closepanel_Click(object sender, EventArgs e) { this.tc = false; base.Close(); }
 
         private void panel1_MouseDown(object sender, MouseEventArgs e) {
-            // Releasing capture and then sending WM_SYSCOMMAND with SC_MOVE
-            // (61456) plus HTCAPTION (2), makes Windows drag the form as if its caption were
-            // pressed; without this the borderless form could not be moved.
+            // Releasing capture and then sending WM_SYSCOMMAND with SC_MOVE (61456) plus
+            // HTCAPTION (2) makes Windows drag the form as if its caption were pressed; without
+            // this the borderless form could not be moved.
             ReleaseCapture();
             SendMessage(base.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
         }
