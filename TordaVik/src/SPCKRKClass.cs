@@ -126,8 +126,8 @@ namespace TordaVik
                         // The current price is the retail price unless the row is flagged as
                         // special price. In that case it is SPDQZKJ, or 0 when that is null.
                         spdqzkj = splsj;
-                        // A NULL tj cannot be converted, so the exception path returns false.
-                        if (System.Convert.ToBoolean(sqldr["tj"]))
+                        // A NULL tj, as for a product with no price row, counts as false.
+                        if (sqldr["tj"] != System.Convert.DBNull && System.Convert.ToBoolean(sqldr["tj"]))
                         {
                             if (sqldr["SPDQZKJ"] != System.Convert.DBNull)
                             {
@@ -1362,12 +1362,12 @@ namespace TordaVik
         {
             try
             {
-                // Removes the itemised reason 2 and 6 rows that GetQLTable summarised. Any row
-                // linked to a credit record is kept, whether that record is settled or not. Run
-                // this after GetQLTable has filled its table and before SaveQLTB writes the
-                // summary rows; otherwise the freshly written reason 2 rows dated at the range end
-                // would be deleted too.
-                string sqlstr = "PRAGMA foreign_keys=1;delete from SPCK_Table where (CKYY=2 or [CKYY]=6)  and CKDateTime between @start and @end  and spck_table.[spqtls_id] not in  (select a.[spqt_id]  from tg_table as a ); ";
+                // Removes the itemised reason 2 and 6 rows that GetQLTable summarised. A row linked
+                // to a credit record is kept only while that record has an open balance, the same
+                // test GetQLTable uses. Run this after GetQLTable has filled its table and before
+                // SaveQLTB writes the summary rows; otherwise the freshly written reason 2 rows
+                // dated at the range end would be deleted too.
+                string sqlstr = "PRAGMA foreign_keys=1;delete from SPCK_Table where (CKYY=2 or [CKYY]=6)  and CKDateTime between @start and @end  and spck_table.[spqtls_id] not in  (select [spqt_id] from tg_table  where  ((select sum(a.[xsje]) from spck_table as a where  a.[spqtls_id]=tg_table.[spqt_id] ) -ifnull((select sum(tgmx_table.[yfk]) from tgmx_table where tgmx_table.[tg_id]=tg_table.[id]),0)) <>0   ); ";
                 SQLiteCommand mycom = new SQLiteCommand(sqlstr, con);
                 mycom.Parameters.AddWithValue("@start", start);
                 mycom.Parameters.AddWithValue("@end", end);

@@ -75,7 +75,8 @@ namespace TordaVik
 
         /// <summary>
         /// Writes the fields back to the settings row with id 1 only; when that row is missing
-        /// nothing changes and no error is raised.
+        /// nothing changes and no error is raised. An update that fails (a locked database or a
+        /// closed connection) throws to the caller.
         /// </summary>
         public void SetXSZK()
         {
@@ -115,8 +116,7 @@ namespace TordaVik
             }
             catch (Exception)
             {
-
-                
+                throw;
             }
         }
     }

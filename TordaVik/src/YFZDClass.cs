@@ -194,9 +194,10 @@ namespace TordaVik
         }
 
         /// <summary>
-        /// Every live row in the working grid is written as a payment under fkd_id with mck forced
-        /// to 0. This returns false on the first insert that changes nothing. Rows already written
-        /// stay written, since there is no transaction. An empty grid returns true.
+        /// Every row InsterTemp added to the working grid is written as a payment under fkd_id with
+        /// mck forced to 0. This returns false on the first insert that changes nothing. Rows
+        /// already written stay written, since there is no transaction. An empty grid returns
+        /// true.
         /// </summary>
         public bool SaveTemp(int fkd_id,int yg_id)
         {
@@ -211,9 +212,9 @@ namespace TordaVik
                     string times=DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                     for (int i = 0; i < rkfkmx_table.Rows.Count; i++)
                     {
-                        // Rows removed with Rows.RemoveAt are already gone from the collection.
-                        // This check only matters for rows marked Delete() elsewhere.
-                        if (rkfkmx_table.Rows[i].RowState != System.Data.DataRowState.Deleted && rkfkmx_table.Rows[i].RowState != System.Data.DataRowState.Detached)
+                        // Only rows added by InsterTemp are written; rows read from the database
+                        // by GetfkdfkMX are stored already.
+                        if (rkfkmx_table.Rows[i].RowState == System.Data.DataRowState.Added)
                         {
                             // Parameters are added again on every pass over the same command, so
                             // the collection grows each time. The values are bound by name.
@@ -705,10 +706,10 @@ namespace TordaVik
                         this.splsj = 0;
                     }
                     // The current discount price defaults to the retail price. It is replaced by
-                    // SPDQZKJ, or by 0 if that is NULL, only when tj is true. A NULL tj makes
-                    // Convert.ToBoolean return false.
+                    // SPDQZKJ, or by 0 if that is NULL, only when tj is true. A NULL tj, as for
+                    // an item with no price row, counts as false.
                     this.spdqzkj = this.splsj;
-                    if (Convert.ToBoolean(sdr["tj"]))
+                    if (sdr["tj"] != System.Convert.DBNull && Convert.ToBoolean(sdr["tj"]))
                     {
                         if (sdr["SPDQZKJ"] != System.Convert.DBNull)
                         {

@@ -248,8 +248,8 @@ namespace TordaVik
             }
         }
         /// <summary>
-        /// Writes every row still in the shared table as a payment line under the given receipt and
-        /// employee. mck is always stored as 0. Returns false at the first failed insert. Rows
+        /// Writes every row InsterTemp added to the shared table as a payment line under the given
+        /// receipt and employee. mck is always stored as 0. Returns false at the first failed insert. Rows
         /// written before that are not rolled back, because no transaction wraps the loop.
         /// </summary>
         public bool SaveTemp( int skd_id, int yg_id)
@@ -263,14 +263,13 @@ namespace TordaVik
                     string fktime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                     for (int i = 0; i < this.skqkmx_table.Rows.Count; i++)
                     {
-                        // Rows removed with Rows.RemoveAt are gone from the collection. This check
-                        // only skips rows that were marked deleted in place.
-                        if (this.skqkmx_table.Rows[i].RowState != DataRowState.Deleted && this.skqkmx_table.Rows[i].RowState != DataRowState.Detached)
+                        // Only rows added by InsterTemp are written; rows read from the database
+                        // by GetskdskMX are stored already.
+                        if (this.skqkmx_table.Rows[i].RowState == DataRowState.Added)
                         {
                           
                             // Parameters are added again on each pass, so the command collects
-                            // repeated names. Rows read from the database by GetskdskMX are
-                            // inserted again as well.
+                            // repeated names; the last one added under each name is bound.
                             cmd.Parameters.Add("@tg_id", DbType.Int32, 4, "tg_id").Value = this.skqkmx_table.Rows[i]["tg_id"];
                             cmd.Parameters.Add("@fktime", DbType.DateTime, 4, "fktime").Value = fktime;
                             cmd.Parameters.Add("@yg_id", DbType.Int32, 4, "yg_id").Value = yg_id;
@@ -636,11 +635,10 @@ namespace TordaVik
                         this.splsj = 0;
                     }
                     // The current price starts as the retail price. When tj is true, the current
-                    // price is taken from SPDQZKJ instead, or set to 0 when SPDQZKJ is NULL.
-                    // Convert.ToBoolean throws on a NULL tj, so a product with no price row
-                    // reaches the catch and returns false.
+                    // price is taken from SPDQZKJ instead, or set to 0 when SPDQZKJ is NULL. A
+                    // NULL tj, as for a product with no price row, counts as false.
                     this.spdqzkj = this.splsj;
-                    if ((Convert.ToBoolean( mydataread["tj"])))
+                    if (mydataread["tj"] != System.Convert.DBNull && (Convert.ToBoolean( mydataread["tj"])))
                     {
                         if (mydataread["SPDQZKJ"] != System.Convert.DBNull)
                         {

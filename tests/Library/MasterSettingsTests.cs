@@ -26,6 +26,10 @@ namespace tests
             back.IniXSZK();
             Assert.Equal("True|0.9|True|True|0.85|True|True|100|10|True|2", back.qc + "|" + back.qczk + "|" + back.qczktj + "|" + back.cz + "|" + back.czhyzk + "|"
                 + back.czhyzltj + "|" + back.jm + "|" + back.jmxf + "|" + back.jmj + "|" + back.jmtj + "|" + back.xfjf);
+
+            // a save that cannot be written is reported, not passed off as saved
+            con.Close();
+            Assert.ThrowsAny<System.Exception>(() => zk.SetXSZK());
         }
 
         [Fact]

@@ -34,7 +34,7 @@ namespace tests
             int p = Product(con, "可乐", "690001", 5);
             In(con, p, 10, 2, "2024-01-02");
             string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            double[] sold = { 2, 3, 1, 2 };
+            double[] sold = { 2, 3, 1, 2, 1 };
             int[] sq = new int[sold.Length];
             for (int i = 0; i < sold.Length; i++)
             {
@@ -46,24 +46,27 @@ namespace tests
             SPCKRKClass tgck = new SPCKRKClass(0, con);
             tgck.Insttgmx(tgck.AddTGTB(sq[2], "XS2", 1, "客户甲", 0, 1, 0, Today, null), 2, 1, 0, "部分收款", null, 0);
             tgck.AddTGTB(sq[3], "XS3", 1, "客户乙", 0, 2, 0, Today, null);
+            tgck.Insttgmx(tgck.AddTGTB(sq[4], "XS4", 1, "客户丙", 0, 1, 0, Today, null), 5, 1, 0, "结清", null, 0);
             string start = Today + " 00:00:00", end = Today + " 23:59:59";
 
             SPCKRKClass ck = new SPCKRKClass(0, con);
             double ss = 0, xj = 0, yl = 0, kf = 0, dj = 0, zp = 0, ys = 0;
             Assert.True(ck.GetQLTable(start, end));
             ck.GetQTLS(start, end, ref ss, ref xj, ref yl, ref kf, ref dj, ref zp, ref ys);
-            Assert.Equal(new[] { 5.0, 25.0 }, new[] { ss, xj });
-            Assert.True(ck.DelQTLS(start, end));
+            Assert.Equal(new[] { 6.0, 30.0 }, new[] { ss, xj });
+            // the lines of a settled credit sale are merged, so they go like the others
             Assert.True(ck.Del_12And1(start, end));
+            Assert.Equal(0L, Count(con, "spck_table where spqtls_id=@p0", sq[4]));
+            Assert.True(ck.DelQTLS(start, end));
             int merged = ck.InsterQTLS(end, ss, xj, yl, kf, dj, zp, ys, 1);
             Assert.Equal(1, ck.SaveQLTB(start, end, merged));
 
             Assert.Equal(3L, Count(con, "SPQTXS_Table"));
             Assert.Equal(2L, Count(con, "spck_table where spqtls_id in (@p0,@p1) and SPSL in (-1,-2)", sq[2], sq[3]));
             string sm = DateTime.Now.Year + "年" + DateTime.Now.Month + "月出库合计";
-            Assert.Equal(1L, Count(con, "spck_table where spqtls_id=@p0 and CKYY=2 and SPSL=-5 and SPJE=-10 and xsje=25 and sm=@p1", merged, sm));
+            Assert.Equal(1L, Count(con, "spck_table where spqtls_id=@p0 and CKYY=2 and SPSL=-6 and SPJE=-12 and xsje=30 and sm=@p1", merged, sm));
             Assert.Equal(4L, Count(con, "spck_table"));
-            Assert.Equal(new[] { 2.0, 4.0, 2.0 }, Kc(con, p));
+            Assert.Equal(new[] { 1.0, 2.0, 2.0 }, Kc(con, p));
         }
 
         [Fact]

@@ -44,6 +44,14 @@ namespace tests
             Assert.Equal(new[] { 4.0, 10.0, 2.5 }, Kc(con, p));
             Assert.Equal(4.0, N(Scalar(con, "select cbjhj from spck_table where rkdh='XS1'")));
             Assert.Equal(0, new YFZDClass { con = con, spzl_id = 99 }.SPCK(1, 1, 0, 0, 1, 0, 0, 1, null, null, 0));
+
+            // an item whose price row is missing still moves, at a retail price of 0
+            int q = Product(con, "雪碧", "690002", 4);
+            Exec(con, "update spzl_table set spjg_id=0 where id=@p0", q);
+            Assert.NotEqual(0, new SPCKRKClass(q, con).SPRK(1, 5, 0, 0, 10, 0, 0, 1, "RK2", null));
+            Assert.NotEqual(0, new YFZDClass { con = con, spzl_id = q }.SPCK(7, -1, 0, 0, -2, 0, 0, 1, "TH2", null, 0));
+            Assert.NotEqual(0, new YSZDClass { con = con, spzl_id = q }.SPCK(2, -1, 4, 2, -2, 0, 0, 1, "XS2", null, 0));
+            Assert.Equal(new[] { 3.0, 6.0, 2.0 }, Kc(con, q));
         }
     }
 }

@@ -37,10 +37,15 @@ namespace tests
             Assert.True(yf.SaveTemp(fkd, 1));
             t = yf.Getrkd(d, d, 0, 0);
             Assert.Equal(new object[] { 60.0, 90.0, "管理员" }, new[] { t.Rows[0]["yzf"], t.Rows[0]["qk"], t.Rows[0]["zbr"] });
-            Assert.NotEqual(0, yf.InsterYFK(rkd, 1, 90, 0, "付清", fkd));
+            // a line added to the loaded slip is saved alone, not with the stored one again
+            yf.GetfkdfkMX(fkd);
+            yf.InsterTemp(rkd, 1, 30, 0, "再付", fkd, 150, 60, 90, "RK1");
+            Assert.True(yf.SaveTemp(fkd, 1));
+            Assert.Equal(60.0, yf.Getrkd(d, d, 0, 0).Rows[0]["qk"]);
+            Assert.NotEqual(0, yf.InsterYFK(rkd, 1, 60, 0, "付清", fkd));
             Assert.Empty(yf.Getrkd(d, d, 0, 0).Rows);
             Assert.Equal(0.0, yf.Getrkd("RK1").Rows[0]["qk"]);
-            Assert.Equal(2, yf.GetrkfkMX(rkd).Rows.Count);
+            Assert.Equal(3, yf.GetrkfkMX(rkd).Rows.Count);
             Assert.Equal(150.0, yf.GetfkdfkMX(fkd).Rows[0]["rkzje"]);
             Assert.Equal(1, yf.UpdataRKD(rkd, "已核对"));
 

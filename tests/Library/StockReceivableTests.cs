@@ -36,14 +36,18 @@ namespace tests
             Assert.True(ys.SaveTemp(skd, 1));
             Assert.Equal(5.0, ys.Gettgd("2024-03-20", "2024-03-20", "甲", 0).Rows[0]["qk"]);
             Assert.Equal(5.0, ys.GetskdskMX(skd).Rows[0]["qk"]);
+            // a line added to the loaded slip is saved alone, not with the stored one again
+            ys.InsterTemp(tg, 1, 1, 0, "再付", skd, 15, 10, 5, lsh);
+            Assert.True(ys.SaveTemp(skd, 1));
+            Assert.Equal(4.0, ys.Gettgd("2024-03-20", "2024-03-20", null, 0).Rows[0]["qk"]);
             ys.spzl_id = p;
             Assert.NotEqual(0, ys.SPCK(2, -1, 5, 2, -2, sq, 0, 1, lsh, null, 0));
-            Assert.Equal(10.0, ys.Gettgd("2024-03-20", "2024-03-20", null, 0).Rows[0]["qk"]);
-            Assert.NotEqual(0, ck.Insttgmx(tg, 10, 1, 0, "结清", null, ck.InstSKD("SK2", 1, "客户甲", null)));
+            Assert.Equal(9.0, ys.Gettgd("2024-03-20", "2024-03-20", null, 0).Rows[0]["qk"]);
+            Assert.NotEqual(0, ck.Insttgmx(tg, 9, 1, 0, "结清", null, ck.InstSKD("SK2", 1, "客户甲", null)));
             Assert.Empty(ys.Gettgd("2024-03-20", "2024-03-20", null, 0).Rows);
-            Assert.Equal(2, ys.GetskqkMX(tg).Rows.Count);
+            Assert.Equal(3, ys.GetskqkMX(tg).Rows.Count);
             DataTable m = new DataTable();
-            Assert.Equal(2, ys.GetskkMXTB(tg, ref m));
+            Assert.Equal(3, ys.GetskkMXTB(tg, ref m));
             Assert.Equal(tg, ys.Gettgid(lsh));
             Assert.Equal(1, ys.UpdataTGD(tg, "已结清"));
             t = ys.GetRKTB(sq);
