@@ -1398,7 +1398,9 @@ namespace pos
                 Brush bh = new SolidBrush(Color.Black);
                 Point pt = new Point(0, 2);
                 Font font = new Font("宋题", 8, FontStyle.Bold);
-                int m = bzrowofpage;
+                // m is the receipt row this page stops before: bzrowofpage rows on from where the
+                // previous page stopped.
+                int m = printfindrow + bzrowofpage;
                 SetTable syvxyc = new SetTable();
                 // The header is read fresh from settings for each print, so settings changes show
                 // on the next receipt.
@@ -2700,15 +2702,15 @@ namespace pos
         internal static bool IsDec(string dec, int ff)
         {
             // Modes 0 to 2 match exactly two decimals with a nonzero last digit: 12.34 matches,
-            // but 12.30 and 12.3 do not. Mode 3 needs a nonzero first decimal, so 12.34 matches
-            // and 12.05 does not. Other modes return false.
+            // but 12.30 and 12.3 do not. Mode 3 needs a nonzero first decimal, so 12.34 and 12.3
+            // match and 12.05 does not. Other modes return false.
             if (ff == 0 || ff == 1 || ff == 2)
             {
                 return System.Text.RegularExpressions.Regex.IsMatch(dec, @"^[0-9]+\.[0-9]{1}[1-9]{1}$");
             }
             else if (ff == 3)
             {
-                return System.Text.RegularExpressions.Regex.IsMatch(dec, @"^[0-9]+\.[1-9]{1}[0-9]{1}$");
+                return System.Text.RegularExpressions.Regex.IsMatch(dec, @"^[0-9]+\.[1-9]{1}[0-9]?$");
             }
             return false;
         }
@@ -2735,6 +2737,7 @@ namespace pos
                 if (thop)
                 {
                     qtlsid = postdatalibclass.THtoSPQTXSAndCKTable(lsdh, sz.order, gmhyclass.hyid, 6, thdh_id, ss, xjje, ylje, kfje, null, ys, djj);
+                    if (qtlsid == 0) throw new Exception("结账保存失败");
 
                     // Either way, the returned id links a salesperson record when xsy_id is
                     // nonzero.
@@ -2748,6 +2751,7 @@ namespace pos
                 else
                 {
                     qtlsid = postdatalibclass.QTLStoSPQTXSAndCKTable(lsdh, sz.order, gmhyclass.hyid, 2, 0, ss, xjje, ylje, kfje, sm, ys, djj);//出库
+                    if (qtlsid == 0) throw new Exception("结账保存失败");
                     if (xsy_id != 0)
                     {
                         XSYClass xsyclass = new XSYClass();
@@ -2756,12 +2760,14 @@ namespace pos
                     }
                 }
                 // ent is set on both success and failure, so a thread waiting on it is released
-                // whatever the outcome.
+                // whatever the outcome. A failed save (id 0) is passed on to the caller, which then
+                // neither prints the receipt nor clears the bill.
                 ent.Set();
             }
             catch (Exception ex)
             {
                 ent.Set();
+                throw;
             }
         }
         private void MLBC_KeyDown(KeyEventArgs e)
@@ -2808,7 +2814,7 @@ namespace pos
                         if (mlff == 3)
                         {
                             // Mode 3 rounds to a whole amount. With a nonzero tenths digit it goes
-                            // up, so 12.34 → 13.
+                            // up, so 12.34 and 12.3 → 13.
                             bool IsHave2Decimals = IsDec(ss.ToString(), 3);
                             if (IsHave2Decimals)
                             {
@@ -2816,8 +2822,8 @@ namespace pos
                             }
                             else
                             {
-                                // Convert.ToInt32 rounds to the nearest whole number with ties to
-                                // even, so 12.05 → 12, 12.5 → 12 and 13.5 → 14.
+                                // Only a tenths digit of 0 is left here, so Convert.ToInt32 drops
+                                // the cents: 12.05 → 12.
                                 int ii = Convert.ToInt32(ss);   // 取整
                                 nextss = ii;
                             }
@@ -3021,7 +3027,8 @@ namespace pos
                             Control cn = GetCurrentCn();         //     获取当前活动控件
                             string tm = null;
                             // If a grid cell is being edited, the grid's OnPosDefWndProc supplies
-                            // the code. Otherwise the text of the focused box is used.
+                            // the code, which goes to SPTMBox with one Enter. Otherwise the text of
+                            // the focused box is used.
                             if (PosSpDataGrid.EditingControl != null)
                             {
                                 tm = PosSpDataGrid.OnPosDefWndProc();    //     是否是datagridview的编辑控件
@@ -3032,6 +3039,7 @@ namespace pos
                                     SPTMBox.Text = tmstr;
                                     SPTMBox.SelectAll();
                                     PostMessage(SPTMBox.Handle, WM_KEYDOWN, 13, (int)1835009);
+                                    return;
                                 }
                             }
                             else

@@ -35,7 +35,8 @@ namespace pos
         /// </summary>
         public bool ok = false;
         /// <summary>
-        /// Filled by GetQTLSHYId only after a lookup returns a nonzero qtls_id.
+        /// Filled by GetQTLSHYId after a lookup returns a nonzero qtls_id, and 0 again after a lookup
+        /// that finds nothing.
         /// </summary>
         public int hy_id = 0;
 
@@ -356,8 +357,8 @@ namespace pos
         /// <summary>
         /// On Enter with an empty box, focus moves to OK so a second Enter confirms without a
         /// receipt; qtls_id is not reset. A number that resolves to 0 shows the not-found message
-        /// and returns before hy_id or the grid are touched. Otherwise the grid is rebound and OK
-        /// takes focus, so the next Enter confirms the selection.
+        /// and clears hy_id and the grid, so OK returns no rows of an earlier receipt. Otherwise
+        /// the grid is rebound and OK takes focus, so the next Enter confirms the selection.
         /// </summary>
         private void LSHBox_KeyDown(object sender, KeyEventArgs e)
         {
@@ -374,6 +375,8 @@ namespace pos
                     if (this.qtls_id == 0)
                     {
                         this.SMlab.Text = "无此流水单";
+                        this.hy_id = 0;
+                        this.MXdataGrid.DataSource = null;
                         return;
                     }
                     this.hy_id = xsclass.GetQTLSHYId(qtls_id);

@@ -218,6 +218,16 @@ namespace tests
                     due.Add(TillJobs.Text(f, "SSlab") + " " + TillJobs.Cell(f, 1, 8));
                 }, "ML", 1, "MLFF", mode);
             Assert.Equal(new[] { "15.30 12.30", "15.30 12.30", "15.40 12.40", "16.00 13.00" }, due);
+            // mode 3 rounds a total with one decimal up as well: 15.30 → 16
+            TillJobs.Product(con, "盐", "6907", 12.3, 20);
+            TillJobs.WithSet(() =>
+            {
+                var f = TillJobs.Pos(con);
+                TillJobs.Scan(f, "6901");
+                TillJobs.Scan(f, "6907");
+                TillJobs.Key(f, "SPTMBox", Keys.Space);
+                Assert.Equal("16.00 13.00", TillJobs.Text(f, "SSlab") + " " + TillJobs.Cell(f, 1, 8));
+            }, "ML", 1, "MLFF", 3);
         }
 
         [Fact]
@@ -249,6 +259,12 @@ namespace tests
             Assert.Equal(18.0, new PosQtDataLibClass { con = con }.GetKC(p));
             Assert.Equal(0, TillJobs.Grid(f).RowCount);
             Assert.Equal(Today + "000002-1001", TillJobs.Field(f, "lsdh"));
+
+            // a save that fails is reported, and the bill is neither printed nor cleared
+            TillJobs.Scan(f, "6901");
+            TestDb.Exec(con, "create trigger busy before insert on SPQTXS_Table begin select raise(abort,'busy'); end");
+            Assert.Equal(new[] { "constraint failed\nbusy", "输入内容错误！请检查当前输入方法！" }, TillJobs.Run(() => TillJobs.Call(f, "button1_Click"), d => TillJobs.Call(d, "BCbut_Click")));
+            Assert.Equal(new object[] { 1, "3.50", Today + "000002-1001" }, new[] { TillJobs.Grid(f).RowCount, TillJobs.Text(f, "SSlab"), TillJobs.Field(f, "lsdh") });
         }
 
         [Fact]
@@ -369,6 +385,14 @@ namespace tests
                     TillJobs.Call(d, "CZLSbut_Click");
                     var g = TillJobs.Get<DataGridView>(d, "MXdataGrid");
                     Assert.Equal(2, g.RowCount);
+                    // a number that finds no receipt leaves none of the loaded one to return
+                    var box = TillJobs.Get<TextBox>(d, "LSHBox");
+                    string no = box.Text;
+                    box.Text = "999";
+                    TillJobs.Key(d, "LSHBox", Keys.Return);
+                    Assert.Equal(new object[] { 0, 0, 0 }, new[] { g.RowCount, TillJobs.Field(d, "hy_id"), TillJobs.Field(d, "qtls_id") });
+                    box.Text = no;
+                    TillJobs.Key(d, "LSHBox", Keys.Return);
                     g.ClearSelection();
                     g.Rows[1].Selected = true;
                     TillJobs.Call(d, "OKbut_Click");
@@ -532,6 +556,15 @@ namespace tests
                 f.F1_F12Handle(Keys.F4);
                 Assert.Equal(printed, Receipt(f));
                 Assert.NotEqual(printed, Receipt(f));
+
+                // a receipt longer than a page goes on over the next pages: at one line a page
+                // every item is still printed
+                Action<string, int> set = (name, value) => typeof(CheckoutForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(f, value);
+                set("printheight", (int)TillJobs.Field(f, "rowheight"));
+                set("bzcurpage", 0);
+                set("printfindrow", 0);
+                Receipt(f);
+                Assert.Equal(new object[] { 2, 2 }, new[] { TillJobs.Field(f, "BZTBrowcount"), TillJobs.Field(f, "printfindrow") });
             }, "PR", "Receipt");
         }
 
