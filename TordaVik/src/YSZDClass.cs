@@ -249,8 +249,9 @@ namespace TordaVik
         }
         /// <summary>
         /// Writes every row InsterTemp added to the shared table as a payment line under the given
-        /// receipt and employee. mck is always stored as 0. Returns false at the first failed insert. Rows
-        /// written before that are not rolled back, because no transaction wraps the loop.
+        /// receipt and employee. mck is always stored as 0. Returns false at the first failed
+        /// insert. Rows written before that are not rolled back, because no transaction wraps the
+        /// loop.
         /// </summary>
         public bool SaveTemp( int skd_id, int yg_id)
         {
